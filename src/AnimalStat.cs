@@ -621,7 +621,7 @@ public class AnimalStat : MonoBehaviour {
         int lastMealTimeDay = (data.lastMealTime - gameEpsilonTime).Days;
         int timeMinus = currentTimeDay - lastMealTimeDay;
 
-        if (currentMealTime == MealTime.midnight)
+        if (currentMealTime == MealTime.before_breakfast)
         {
             // Around midnight, dinner or after_dinner on the previous day still counts as fed. For
             // example, eating at dinner yesterday and checking at midnight gives timeMinus 1, so
@@ -649,7 +649,7 @@ public class AnimalStat : MonoBehaviour {
             {
                 mealCondition = MealCondition.ate;
             }
-            else if (lastMealTime == MealTime.midnight && timeMinus == 0)
+            else if (lastMealTime == MealTime.before_breakfast && timeMinus == 0)
             {
                 // At breakfast, a meal at midnight today or at dinner yesterday gives wait instead
                 // of hungry. Wait only shows the eat icon; hungry also costs -2 smile points and
@@ -681,7 +681,7 @@ public class AnimalStat : MonoBehaviour {
                 // ate.
                 mealCondition = MealCondition.ate;
             }
-            else if (lastMealTime == MealTime.midnight && timeMinus == 0)
+            else if (lastMealTime == MealTime.before_breakfast && timeMinus == 0)
             {
                 mealCondition = MealCondition.hungry;
             }

@@ -9,7 +9,7 @@ using System.Linq;
 public static class CheckCondition
 {
     //조건 검사를 합니다.
-    public static bool Check(CheckType checkType, string checkValue1, string checkValue2)
+    public static bool Check(CheckType checkType, string checkValue1, string checkValue2 = null)
     {
         // Each branch returns true only when its threshold is reached. Branches that fall through
         // without returning end at the final return false. None always passes.
@@ -262,14 +262,14 @@ public static class CheckCondition
 
     /// <summary>
     /// Goal tables per AnimalCheckType, indexed by achievement rank. CheckAnimalAchievement returns
-    /// the lowest index whose goal is met, so in the descending tables index 0 is the hardest goal.
+    /// the lowest index whose goal is met, so index 0 is the hardest goal.
     /// </summary>
     private static int[] goals_level = new int[] { 40, 30, 25 };
     private static int[] goals_animalQuestSuccessNum = new int[] { 100, 50, 20 };
     private static int[] goals_snackSetEatNum = new int[] { 200, 100, 20 };
     private static int[] goals_petNum = new int[] { 300, 150, 50 };
     private static int[] goals_inGardenDuration = new int[] { 48, 36, 24 };
-    private static int[] goals_letterNum = new int[] { 3, 6, 10 };
+    private static int[] goals_letterNum = new int[] { 10, 6, 3 };
 
     /// <summary>
     /// 동물 조건 체크
@@ -651,7 +651,7 @@ public static class CheckCondition
     /// <summary>
     /// checkType과 checkValue1,2값을 이용하여적절한 조건 텍스트를 생성합니다.
     /// </summary>
-    public static string GetConditionText(CheckType checkType, string checkValue1, string checkValue2)
+    public static string GetConditionText(CheckType checkType, string checkValue1, string checkValue2 = null)
     {
         // Only the types listed here have text. Others, such as CageSlotNum and got_animal, log an
         // error and return an empty string.

@@ -245,7 +245,7 @@ public class ExplorePopupUIController : MonoBehaviour
                 yield return null;
                 animal_met.animalFXrender.faceRenderer.SetFace(FaceType.laugh, true);
                 animal_user.animalFXrender.faceRenderer.SetFace(FaceType.laugh, true);
-                animal_met.animalFXrender.faceRenderer.SetFace(FaceType.laugh, true);
+                animal_graduation.animalFXrender.faceRenderer.SetFace(FaceType.laugh, true);
                 mainText.text = TextHelper.GetText("exploreNarration_FirstVisit3");
 
                 //졸업동물랑 이별

@@ -157,7 +157,7 @@ public class GameManager : MonoBehaviour
             loadResult = SaveLoadManager.LoadResult.noSaveFile;
 
         // A loaded game skips the opening and only checks the music box and starts the music.
-        if (loadResult == SaveLoadManager.LoadResult.success)
+        if (loadResult == SaveLoadManager.LoadResult.loadSuccess)
         {
             CheckAndSpawn_MusicBox();
             MusicBoxManager.instance.PlayBGM();
@@ -222,8 +222,8 @@ public class GameManager : MonoBehaviour
     private IEnumerator Prologue() {
         ScheduleManager.instance.SetSeason(SeasonType.winter);
         ScheduleManager.instance.currentMonthIndex = 2;
-        ScreenEffectManager.instance.SetMainUICanvasGroup(0);
-        ScreenEffectManager.instance.PlayPrologueFadeIn();
+        ScreenEffectManager.instance.SetMainUICanvasGroup(0, 0f, false, UI_hideMode.hideAll);
+        ScreenEffectManager.instance.PlayPrologueFadeIn(true, 0f);
         yield return new WaitForSeconds(ScreenEffectManager.MONTHCHANGE_FADEIN_TIME + 2);
 
         ScheduleManager.instance.OnSeasonChanged(SeasonType.spring);
@@ -243,7 +243,7 @@ public class GameManager : MonoBehaviour
     {
         // The first animal is a fox in cage 0: hungry, fully petted, level 5, and recorded as
         // entering in month 1.
-        GameObject firstAnimalObj = CageManager.instance.SpawnAnimalWithCageIndex(0, AnimalType.fox);
+        GameObject firstAnimalObj = CageManager.instance.SpawnAnimalWithCageIndex(0, AnimalType.fox, AnimalInviteType.normal);
         AnimalStat firstAnimalStat = firstAnimalObj.GetComponent<AnimalStat>();
         firstAnimalStat.SetMeal_Hungry();
         firstAnimalStat.SetFullyPet();

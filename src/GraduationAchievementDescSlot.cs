@@ -50,7 +50,7 @@ public class GraduationAchievementDescSlot : MonoBehaviour
 			{
 				text1 = data.animalRecord.inGardenDuarion.ToString();
 			}
-			else if (type == AnimalCheckType.level)
+			else if (type == AnimalCheckType.AnimalCheckType_level)
 			{
 				text1 = data.animalLevel.ToString();
 			}

@@ -132,7 +132,7 @@ public class GraduationDataManager : MonoBehaviour
 				animalSaveData.gagScore = reader.Read<float> (i + "AnimalSaveData." + j + ".gagScore");
 				animalSaveData.loveScore = reader.Read<float> (i + "AnimalSaveData." + j + ".loveScore");
 				animalSaveData.inventScore = reader.Read<float> (i + "AnimalSaveData." + j + ".inventScore");
-                animalSaveData.animalRecord = reader.Read<AnimalRecord>("AnimalSaveData." + j + ".animalRecord");
+                animalSaveData.animalRecord = reader.Read<AnimalRecord>(i + "AnimalSaveData." + j + ".animalRecord");
 				animalSaveData.petRemainTime = reader.Read<float> (i + "AnimalSaveData." + j + ".petRemainTime");
 				animalSaveData.remainSnackTime = reader.Read<float> (i + "AnimalSaveData." + j + ".remainSnackTime");
 				animalSaveData.lastMealTime = reader.Read<System.DateTime> (i + "AnimalSaveData." + j + ".lastMealTime");
@@ -144,8 +144,8 @@ public class GraduationDataManager : MonoBehaviour
 				animalSaveData.remainUnHappyTime = reader.Read<float> (i + "AnimalSaveData." + j + ".remainUnHappyTime");
 
 				// Read only when the tag exists; otherwise the field keeps its default.
-				if (ES2.Exists ("gradutionAnimalData.gd?tag=AnimalSaveData." + j + ".getLetterToday")) {
-					animalSaveData.getLetterToday = reader.Read<bool> ("AnimalSaveData." + j + ".getLetterToday");
+				if (ES2.Exists ("gradutionAnimalData.gd?tag=" + i + "AnimalSaveData." + j + ".getLetterToday")) {
+					animalSaveData.getLetterToday = reader.Read<bool> (i + "AnimalSaveData." + j + ".getLetterToday");
 				}
 
 

@@ -28,7 +28,7 @@ public class PetTutorial : MonoBehaviour {
     public void StartTutorial()
     {
         //펫 키우기가 가능하면, 펫 튜토리얼 진행,
-        if (TutorialManager.instance.IsPetTutorialEnable() && InputManager.touchMode == TouchMode.normalMode)
+        if (TutorialManager.instance.IsPetTutorialEnable() && InputManager.touchMode == TouchMode.normal)
         {
             PetTutorialGO.SetActive(true);
         }
@@ -45,7 +45,7 @@ public class PetTutorial : MonoBehaviour {
     /// </summary>
     void OnTouchMode(TouchMode touchmode)
     {
-        if (touchmode != TouchMode.normalMode)
+        if (touchmode != TouchMode.normal)
         {
             PetTutorialGO.SetActive(false); 
         }

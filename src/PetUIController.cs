@@ -75,7 +75,7 @@ public class PetUIController : MonoBehaviour
     {
 
         petUI.SetActive(true);
-        ScreenEffectManager.instance.SetMainUICanvasGroup(0, 0.5f, interactive: true, UI_hideMode.showResource);
+        ScreenEffectManager.instance.SetMainUICanvasGroup(0, 0.5f, true, UI_hideMode.showResource);
 
         StartCoroutine(dragUpdateIEnumerator);
 
@@ -101,7 +101,7 @@ public class PetUIController : MonoBehaviour
 
     public void ClosePanel()
     {
-        ScreenEffectManager.instance.SetMainUICanvasGroup(1f, 0.5f, interactive: true, UI_hideMode.showResource);
+        ScreenEffectManager.instance.SetMainUICanvasGroup(1f, 0.5f, true, UI_hideMode.showResource);
 
         StopCoroutine(dragUpdateIEnumerator);
 

@@ -58,7 +58,7 @@ public static class SaveLoadManager
         for (int i = 0; i < 10; i++)
         {
             int curBackupIndex = (BACKUP_INDEX + i) % 10;
-            savePath = Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + NORMAL_SAVENAME + BACKUP_INDEX;
+            savePath = Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + BACKUP_SAVENAME + curBackupIndex;
             if (File.Exists(savePath))
             {
                 return true;
@@ -240,7 +240,7 @@ public static class SaveLoadManager
 
     public static void Load_BackUpSaveIndex()
     {
-        if (PlayerPrefs.HasKey("BINARY_BACKUP_INDEX"))
+        if (PlayerPrefs.HasKey("BACKUP_INDEX"))
         {
             BACKUP_INDEX = PlayerPrefs.GetInt("BACKUP_INDEX");
             Debug.Log("PlayerPrefs_Load_BACKUP_INDEX=" + BACKUP_INDEX);
@@ -267,16 +267,16 @@ public static class SaveLoadManager
 
         // A file without the gold tag is not treated as a save, and false sends the caller on to
         // the next candidate.
-        if (false == ES2.Exists(filename + "?tag=" + ResourceManager.instance.gold.GetTag()))
+        if (false == ES2.Exists(filename + "?tag=" + "ResourceManager.gold"))
             return false;
 
-        if (ES2.Exists(filename + "?tag=" + saveVersion.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "SaveLoadManager.saveVersion"))
         {
             try
             {
                 // A save version that is present but unreadable fails the whole file instead of
                 // guessing a format.
-                loadedSaveVersion = reader.Read<ScInt>(saveVersion.key);
+                loadedSaveVersion = reader.Read<ScInt>("SaveLoadManager.saveVersion");
             }
             catch (System.Exception e)
             {
@@ -292,7 +292,7 @@ public static class SaveLoadManager
             throw e;
         }
 
-        if (ES2.Exists(filename + "?tag=" + GameManager.instance.installTime.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "GameManager.installTime"))
         {
             // installTime is stored as DateTime ticks.
             long installTimeLong = reader.Read<long>("GameManager.installTime");
@@ -313,17 +313,17 @@ public static class SaveLoadManager
 
         // Reads not wrapped in an ES2.Exists check are required fields. A missing tag throws, and
         // CheckAndLoadSave catches it as a failed load of this file.
-        ResourceManager.instance.gold = reader.Read<ScLong>(ResourceManager.instance.gold.key);
-        ResourceManager.instance.gem = reader.Read<ScInt>(ResourceManager.instance.gem.key);
-        ResourceManager.instance.accountLevel = reader.Read<ScInt>(ResourceManager.instance.accountLevel.key);
-        ResourceManager.instance.accountLevelExp = reader.Read<ScInt>(ResourceManager.instance.accountLevelExp.key);
-        ResourceManager.instance.FoodInventory = reader.ReadDictionary<ScString, ScInt>(ResourceManager.instance.FoodInventory.key);
-        ResourceManager.instance.MealInventory = reader.ReadDictionary<ScString, ScInt>(ResourceManager.instance.MealInventory.key);
-        ResourceManager.instance.SnackInventory = reader.ReadDictionary<ScString, ScInt>(ResourceManager.instance.SnackInventory.key);
-        ResourceManager.instance.ETCInventory = reader.ReadDictionary<ScString, ScInt>(ResourceManager.instance.ETCInventory.key);
+        ResourceManager.instance.gold = reader.Read<ScLong>("ResourceManager.gold");
+        ResourceManager.instance.gem = reader.Read<ScInt>("ResourceManager.gem");
+        ResourceManager.instance.accountLevel = reader.Read<ScInt>("ResourceManager.accountLevel");
+        ResourceManager.instance.accountLevelExp = reader.Read<ScInt>("ResourceManager.accountLevelExp");
+        ResourceManager.instance.FoodInventory = reader.ReadDictionary<ScString, ScInt>("ResourceManager.FoodInventory");
+        ResourceManager.instance.MealInventory = reader.ReadDictionary<ScString, ScInt>("ResourceManager.MealInventory");
+        ResourceManager.instance.SnackInventory = reader.ReadDictionary<ScString, ScInt>("ResourceManager.SnackInventory");
+        ResourceManager.instance.ETCInventory = reader.ReadDictionary<ScString, ScInt>("ResourceManager.ETCInventory");
         // Start from an empty dictionary, so stacks are built only from what this file holds.
         ResourceManager.instance.ETC_EnvObject_Inventory = new Dictionary<ScString, Inventory_EnvObjectData_Stackable>();
-        Dictionary<ScString, Inventory_EnvObjectData> loadData = reader.ReadDictionary< ScString, Inventory_EnvObjectData> (ResourceManager.instance.ETC_EnvObject_Inventory.key);
+        Dictionary<ScString, Inventory_EnvObjectData> loadData = reader.ReadDictionary< ScString, Inventory_EnvObjectData> ("ResourceManager.ETC_EnvObject_Inventory");
         foreach (var iter in loadData)
         {
             Inventory_EnvObjectData_Stackable stackableData;
@@ -335,104 +335,104 @@ public static class SaveLoadManager
                 stackableData.levelStack.Push(iter.Value.level);
             ResourceManager.instance.ETC_EnvObject_Inventory.Add(iter.Key, stackableData);
         }
-        ResourceManager.instance.animalCardInven = reader.ReadDictionary<AnimalType, ScInt>(ResourceManager.instance.animalCardInven.key);
-        ResourceManager.instance.animalSpecialInviteCardInven = reader.ReadDictionary<AnimalType, ScInt>(ResourceManager.instance.animalSpecialInviteCardInven.key);
-        ResourceManager.instance.RedeemedCouponCode = reader.ReadDictionary<ScString, ScInt>(ResourceManager.instance.RedeemedCouponCode.key);
+        ResourceManager.instance.animalCardInven = reader.ReadDictionary<AnimalType, ScInt>("ResourceManager.animalCardInven");
+        ResourceManager.instance.animalSpecialInviteCardInven = reader.ReadDictionary<AnimalType, ScInt>("ResourceManager.animalSpecialInviteCardInven");
+        ResourceManager.instance.RedeemedCouponCode = reader.ReadDictionary<ScString, ScInt>("ResourceManager.RedeemedCouponCode");
 
         // Tags wrapped in ES2.Exists are optional, since older saves may not have them. When one
         // is absent the current value is kept.
-        if (ES2.Exists(filename + "?tag=" + ResourceManager.instance.CostumePart_Inventory.key))
+        if (ES2.Exists(filename + "?tag=" + "ResourceManager.CostumePart_Inventory"))
         {
-            ResourceManager.instance.CostumePart_Inventory = reader.ReadDictionary<ScString, ScInt>(ResourceManager.instance.CostumePart_Inventory.key);
+            ResourceManager.instance.CostumePart_Inventory = reader.ReadDictionary<ScString, ScInt>("ResourceManager.CostumePart_Inventory");
         }
 
-        if (ES2.Exists(filename + "?tag=" + ResourceManager.instance.gardenName.key))
+        if (ES2.Exists(filename + "?tag=" + "ResourceManager.gardenName"))
         {
-            ResourceManager.instance.gardenName = reader.Read<string>(ResourceManager.instance.gardenName.key);
+            ResourceManager.instance.gardenName = reader.Read<string>("ResourceManager.gardenName");
         }
 
-        if (ES2.Exists(filename + "?tag=" + ResourceManager.instance.ScreenShotItemInven.key))
+        if (ES2.Exists(filename + "?tag=" + "ResourceManager.ScreenShotItemInven"))
         {
-            ResourceManager.instance.ScreenShotItemInven = reader.ReadDictionary<string, bool>(ResourceManager.instance.ScreenShotItemInven.key);
+            ResourceManager.instance.ScreenShotItemInven = reader.ReadDictionary<string, bool>("ResourceManager.ScreenShotItemInven");
         }
 
         // Runs after all inventory dictionaries are assigned, so it sees the loaded contents.
         ResourceManager.instance.UpdateInventory();
 
-        ScheduleManager.instance.currentYear = reader.Read<ScInt>(ScheduleManager.instance.currentYear.key);
-        ScheduleManager.instance.currentMonthIndex = reader.Read<ScInt>(ScheduleManager.instance.currentMonthIndex.key);
-        ScheduleManager.instance.currentMonthGraduationFinished = reader.Read<bool>(ScheduleManager.instance.currentMonthGraduationFinished.key);
-        MainQuestManager.Instance.currentQuestIndex = reader.Read<ScInt>(MainQuestManager.Instance.currentQuestIndex.key);
-        MainQuestManager.Instance.goalCount1 = reader.Read<int>(MainQuestManager.Instance.goalCount1.key);
-        MainQuestManager.Instance.remainTime = reader.Read<int>(MainQuestManager.Instance.remainTime.key);
-        MainQuestManager.Instance.questPhase = reader.Read<MainQuestPhase>(MainQuestManager.Instance.questPhase.key);
-        MainQuestManager.Instance.playedOpenEventDialog = reader.Read<bool>(MainQuestManager.Instance.playedOpenEventDialog.key);
-        MainQuestManager.Instance.playedOpenAfterFunc = reader.Read<bool>(MainQuestManager.Instance.playedOpenAfterFunc.key);
-        MainQuestManager.Instance.playedAchievedAfterFunc = reader.Read<bool>(MainQuestManager.Instance.playedAchievedAfterFunc.key);
-        MainQuestManager.Instance.isFirstOpen = reader.Read<bool>(MainQuestManager.Instance.isFirstOpen.key);
+        ScheduleManager.instance.currentYear = reader.Read<ScInt>("ScheduleManager.currentYear");
+        ScheduleManager.instance.currentMonthIndex = reader.Read<ScInt>("ScheduleManager.currentMonthIndex");
+        ScheduleManager.instance.currentMonthGraduationFinished = reader.Read<bool>("ScheduleManager.currentMonthGraduationFinished");
+        MainQuestManager.Instance.currentQuestIndex = reader.Read<ScInt>("MainQuestManager.currentQuestIndex");
+        MainQuestManager.Instance.goalCount1 = reader.Read<int>("MainQuestManager.goalCount1");
+        MainQuestManager.Instance.remainTime = reader.Read<int>("MainQuestManager.remainTime");
+        MainQuestManager.Instance.questPhase = reader.Read<MainQuestPhase>("MainQuestManager.questPhase");
+        MainQuestManager.Instance.playedOpenEventDialog = reader.Read<bool>("MainQuestManager.playedOpenEventDialog");
+        MainQuestManager.Instance.playedOpenAfterFunc = reader.Read<bool>("MainQuestManager.playedOpenAfterFunc");
+        MainQuestManager.Instance.playedAchievedAfterFunc = reader.Read<bool>("MainQuestManager.playedAchievedAfterFunc");
+        MainQuestManager.Instance.isFirstOpen = reader.Read<bool>("MainQuestManager.isFirstOpen");
 
         // Runs only after every quest field above is set, because it works from those values.
         MainQuestManager.Instance.loadcurrentQuest();
 
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.petTutorialNum.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.petTutorialNum"))
         {
-            TutorialManager.instance.petTutorialNum = reader.Read<int>(TutorialManager.instance.petTutorialNum.key);
+            TutorialManager.instance.petTutorialNum = reader.Read<int>("TutorialManager.petTutorialNum");
         }
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.itemGiveTutorialNum.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.itemGiveTutorialNum"))
         {
-            TutorialManager.instance.itemGiveTutorialNum = reader.Read<int>(TutorialManager.instance.itemGiveTutorialNum.key);
+            TutorialManager.instance.itemGiveTutorialNum = reader.Read<int>("TutorialManager.itemGiveTutorialNum");
         }
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.mainQuest_tutorialNum.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.mainQuest_tutorialNum"))
         {
-            TutorialManager.instance.mainQuest_tutorialNum = reader.Read<int>(TutorialManager.instance.mainQuest_tutorialNum.key);
+            TutorialManager.instance.mainQuest_tutorialNum = reader.Read<int>("TutorialManager.mainQuest_tutorialNum");
         }
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.finished_wholeTutorial.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.finished_wholeTutorial"))
         {
-            TutorialManager.instance.finished_wholeTutorial = reader.Read<bool>(TutorialManager.instance.finished_wholeTutorial.key);
+            TutorialManager.instance.finished_wholeTutorial = reader.Read<bool>("TutorialManager.finished_wholeTutorial");
         }
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.finished_scheduleTutorial.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.finished_scheduleTutorial"))
         {
-            TutorialManager.instance.finished_scheduleTutorial = reader.Read<bool>(TutorialManager.instance.finished_scheduleTutorial.key);
+            TutorialManager.instance.finished_scheduleTutorial = reader.Read<bool>("TutorialManager.finished_scheduleTutorial");
         }
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.MenuOpenDataDictionary.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.MenuOpenDataDictionary"))
         {
-            TutorialManager.instance.MenuOpenDataDictionary = reader.ReadDictionary<string, MenuOpenData>(TutorialManager.instance.MenuOpenDataDictionary.key);
-        }
-
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.tutorialFinishTime.GetTag()))
-        {
-            TutorialManager.instance.costumeOpenQuestStartTime = reader.Read<DateTime>(TutorialManager.instance.tutorialFinishTime.key);
-        }
-        if (ES2.Exists(filename + "?tag=" + TutorialManager.instance.finished_costumeOpenQuest.GetTag()))
-        {
-            TutorialManager.instance.finished_costumeOpenQuest = reader.Read<bool>(TutorialManager.instance.finished_costumeOpenQuest.key);
+            TutorialManager.instance.MenuOpenDataDictionary = reader.ReadDictionary<string, MenuOpenData>("TutorialManager.MenuOpenDataDictionary");
         }
 
-        KitchenManager.instance.kitchenLevel = reader.Read<ScInt>(KitchenManager.instance.kitchenLevel.key);
-        ScheduleUI.instance.tutorialLock = reader.Read<bool>(ScheduleUI.instance.tutorialLock.key);
-
-        if (ES2.Exists(filename + "?tag=" + AchievementManager.instance.ExploreProgress.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.tutorialFinishTime"))
         {
-            AchievementManager.instance.ExploreProgress = reader.ReadDictionary<string, bool>(AchievementManager.instance.ExploreProgress.key);
+            TutorialManager.instance.costumeOpenQuestStartTime = reader.Read<DateTime>("TutorialManager.tutorialFinishTime");
+        }
+        if (ES2.Exists(filename + "?tag=" + "TutorialManager.finished_costumeOpenQuest"))
+        {
+            TutorialManager.instance.finished_costumeOpenQuest = reader.Read<bool>("TutorialManager.finished_costumeOpenQuest");
         }
 
-        if (ES2.Exists(filename + "?tag=" + AchievementManager.instance.achievementRecord.GetTag()))
+        KitchenManager.instance.kitchenLevel = reader.Read<ScInt>("KitchenManager.kitchenLevel");
+        ScheduleUI.instance.tutorialLock = reader.Read<bool>("ScheduleUI.tutorialLock");
+
+        if (ES2.Exists(filename + "?tag=" + "AchievementManager.ExploreProgress"))
         {
-            AchievementManager.instance.achievementRecord = reader.ReadDictionary<QuestGoalType, ScInt>(AchievementManager.instance.achievementRecord.key);
-        }
-        if (ES2.Exists(filename + "?tag=" + AchievementManager.instance.achievementResultDictionary.GetTag()))
-        {
-            AchievementManager.instance.achievementResultDictionary = reader.ReadDictionary<ScString, AchievementState>(AchievementManager.instance.achievementResultDictionary.key);
-        }
-        if (ES2.Exists(filename + "?tag=" + AchievementManager.instance.giftedCostumesetDic.GetTag()))
-        {
-            AchievementManager.instance.giftedCostumesetDic = reader.ReadDictionary<ScString, ScInt>(AchievementManager.instance.giftedCostumesetDic.key);
+            AchievementManager.instance.ExploreProgress = reader.ReadDictionary<string, bool>("AchievementManager.ExploreProgress");
         }
 
-        DanceTimeManager.instance.currentHappyPoint = reader.Read<ScInt>(DanceTimeManager.instance.currentHappyPoint.key);
+        if (ES2.Exists(filename + "?tag=" + "AchievementManager.achievementRecord"))
+        {
+            AchievementManager.instance.achievementRecord = reader.ReadDictionary<QuestGoalType, ScInt>("AchievementManager.achievementRecord");
+        }
+        if (ES2.Exists(filename + "?tag=" + "AchievementManager.achievementResultDictionary"))
+        {
+            AchievementManager.instance.achievementResultDictionary = reader.ReadDictionary<ScString, AchievementState>("AchievementManager.achievementResultDictionary");
+        }
+        if (ES2.Exists(filename + "?tag=" + "AchievementManager.giftedCostumesetDic"))
+        {
+            AchievementManager.instance.giftedCostumesetDic = reader.ReadDictionary<ScString, ScInt>("AchievementManager.giftedCostumesetDic");
+        }
 
-        MusicBoxManager.instance.musicBoxLevel = reader.Read<ScInt>(MusicBoxManager.instance.musicBoxLevel.key);
-        MusicBoxManager.instance.selectedMusic = reader.Read<string>(MusicBoxManager.instance.selectedMusic.key);
+        DanceTimeManager.instance.currentHappyPoint = reader.Read<ScInt>("DanceTimeManager.currentHappyPoint");
+
+        MusicBoxManager.instance.musicBoxLevel = reader.Read<ScInt>("MusicBoxManager.musicBoxLevel");
+        MusicBoxManager.instance.selectedMusic = reader.Read<string>("MusicBoxManager.selectedMusic");
 
         // Reset the cage before spawning, so loaded animals and objects are added to cage 0 on a
         // fresh state. This also means a retry on another file does not duplicate them.
@@ -507,17 +507,17 @@ public static class SaveLoadManager
             TicketManager.instance.adsTicketData[loadTicketKey].nextTicketRegenTime = reader.Read<DateTime>("TicketManager.adsTicketData." + i + ".nextTicketRegenTime");
         }
 
-        SettingMenuUIController.instance.alamOn = reader.Read<bool>(SettingMenuUIController.instance.alamOn.key);
-        SettingMenuUIController.instance.alamOn_morning = reader.Read<bool>(SettingMenuUIController.instance.alamOn_morning.key);
+        SettingMenuUIController.instance.alamOn = reader.Read<bool>("SettingMenuUIController.alamOn");
+        SettingMenuUIController.instance.alamOn_morning = reader.Read<bool>("SettingMenuUIController.alamOn_morning");
 
-        ShopManager.instance.bought_startpackage = reader.Read<bool>(ShopManager.instance.bought_startpackage.key);
+        ShopManager.instance.bought_startpackage = reader.Read<bool>("ShopManager.bought_startpackage");
 
-        if (ES2.Exists(filename + "?tag=" + ShopManager.instance.bought_event_panda.GetTag()))
+        if (ES2.Exists(filename + "?tag=" + "ShopManager.bought_event_panda"))
         {
-            ShopManager.instance.bought_event_panda = reader.Read<bool>(ShopManager.instance.bought_event_panda.key);
+            ShopManager.instance.bought_event_panda = reader.Read<bool>("ShopManager.bought_event_panda");
         }
-        ShopManager.instance.news = reader.Read<string>(ShopManager.instance.news.key);
-        NoticeUIController.instance.bNoMoreNoticeToday = reader.Read<bool>(NoticeUIController.instance.bNoMoreNoticeToday.key);
+        ShopManager.instance.news = reader.Read<string>("ShopManager.news");
+        NoticeUIController.instance.bNoMoreNoticeToday = reader.Read<bool>("NoticeUIController.bNoMoreNoticeToday");
 
         // When the save carries graduation data, the list is cleared and rebuilt from it.
         // Otherwise the data comes from the local store instead.

@@ -201,7 +201,7 @@ public class TeacherManager : MonoBehaviour {
 
                             foreach (AnimalStat animalStat in animalStats)
                             {
-                                if (animalStat.GetCurrentMealCondition() != MealCondition.fullMeal)
+                                if (animalStat.GetCurrentMealCondition() != MealCondition.ate)
                                 {
                                     // Animals busy in a sequence are skipped.
                                     AnimalController selectedAnimalController = animalStat.GetComponent<AnimalController>();

@@ -1,0 +1,206 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Achievement records: a progress count per goal type and a state per achievement. A record
+/// that reaches an achievement's goalCount makes it ready to reward; the player then claims it
+/// in the achievement list.
+/// </summary>
+public class AchievementManager : MonoBehaviour
+{
+    public static AchievementManager instance;
+
+    /// <summary>
+    /// Field keys already explored. Every field key is present, so it is read without ContainsKey.
+    /// </summary>
+    public Dictionary<string, bool> ExploreProgress;
+    public Dictionary<QuestGoalType, ScInt> achievementRecord;
+    public Dictionary<ScString, AchievementState> achievementResultDictionary;
+    public Dictionary<ScString, ScInt> giftedCostumesetDic;
+
+    /// <summary>
+    /// Debug switch: clicking an incomplete slot completes it.
+    /// </summary>
+    public bool checkMode = false;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(this);
+            return;
+        }
+        Reset();
+    }
+
+    void OnEnable()
+    {
+        AnimalStat.AnimalEatAdd += this.AnimalEat;
+        AnimalStat.AnimalPetAdd += this.AnimalPet;
+        AnimalStat.AnimalEatSnackSet += this.AnimalEatSnackSet;
+        AnimalStat.WriteLetterEvent += this.WriteLetter;
+        ScheduleManager.monthChanged += this.MonthChanged;
+        ExplorePopupUIController.Entered_explore += this.EnteredExplore;
+        DanceTimeManager.dancetimeStartEvent += this.DanceTimeStart;
+        DanceTimeManager.getHappypointEvent += this.GetHappyPoint;
+    }
+
+    void OnDisable()
+    {
+        AnimalStat.AnimalEatAdd -= this.AnimalEat;
+        AnimalStat.AnimalPetAdd -= this.AnimalPet;
+        AnimalStat.AnimalEatSnackSet -= this.AnimalEatSnackSet;
+        AnimalStat.WriteLetterEvent -= this.WriteLetter;
+        ScheduleManager.monthChanged -= this.MonthChanged;
+        ExplorePopupUIController.Entered_explore -= this.EnteredExplore;
+        DanceTimeManager.dancetimeStartEvent -= this.DanceTimeStart;
+        DanceTimeManager.getHappypointEvent -= this.GetHappyPoint;
+    }
+
+    /// <summary>
+    /// New game: every goal type at 0, every achievement incomplete, no field explored and no
+    /// costume set gifted.
+    /// </summary>
+    public void Reset()
+    {
+        achievementRecord = new Dictionary<QuestGoalType, ScInt>();
+        achievementResultDictionary = new Dictionary<ScString, AchievementState>();
+        ExploreProgress = new Dictionary<string, bool>();
+        giftedCostumesetDic = new Dictionary<ScString, ScInt>();
+        AddMissingKeys();
+    }
+
+    /// <summary>
+    /// Adds, at their new-game value, the keys a loaded save lacks: goal types, achievements and
+    /// fields added since it was written.
+    /// </summary>
+    public void AddMissingKeys()
+    {
+        foreach (QuestGoalType type in Enum.GetValues(typeof(QuestGoalType)))
+        {
+            if (!achievementRecord.ContainsKey(type))
+                achievementRecord.Add(type, 0);
+        }
+        foreach (KeyValuePair<ScString, AchievementData> achievement in GameDataManager.Instance.gameData.AchievementTable)
+        {
+            if (!achievementResultDictionary.ContainsKey(achievement.Value.id))
+                achievementResultDictionary.Add(achievement.Value.id, AchievementState.incomplete);
+        }
+        foreach (KeyValuePair<string, FieldData> field in GameDataManager.Instance.gameData.fieldDataTable)
+        {
+            if (!ExploreProgress.ContainsKey(field.Key))
+                ExploreProgress.Add(field.Key, false);
+        }
+    }
+
+    public void Check_finishTutorial()
+    {
+        Check_Absolute(QuestGoalType.finishTutorial, 1);
+    }
+
+    public void Check_accountLevel_Absolute(ScInt level)
+    {
+        Check_Absolute(QuestGoalType.accountLevel, level);
+    }
+
+    /// <summary>
+    /// For records that hold a reached value rather than a count: only a higher value is kept.
+    /// </summary>
+    void Check_Absolute(QuestGoalType type, int value)
+    {
+        AddMissingKeys();
+        if (achievementRecord[type] < value)
+        {
+            achievementRecord[type] = value;
+            UpdateAchievementState();
+        }
+    }
+
+    public void UpdateRecord(QuestGoalType type, int add)
+    {
+        AddMissingKeys();
+        achievementRecord[type] = achievementRecord[type] + add;
+        UpdateAchievementState();
+    }
+
+    public void UpdateAchievementRecordToGotReward(AchievementData data)
+    {
+        achievementResultDictionary[data.id] = AchievementState.complete_gotReward;
+        UpdateAchievementState();
+    }
+
+    /// <summary>
+    /// Every incomplete achievement whose record has reached its goal becomes ready to reward.
+    /// </summary>
+    void UpdateAchievementState()
+    {
+        foreach (KeyValuePair<ScString, AchievementData> achievement in GameDataManager.Instance.gameData.AchievementTable)
+        {
+            AchievementData data = achievement.Value;
+            if (achievementResultDictionary[data.id] == AchievementState.incomplete && achievementRecord[data.goalType] >= data.goalCount)
+            {
+                achievementResultDictionary[data.id] = AchievementState.complete_readyReward;
+            }
+        }
+
+        if (AchievementUIController.instance != null)
+        {
+            AchievementUIController.instance.UpdateAlam();
+        }
+    }
+
+    public bool IsRewardReady()
+    {
+        foreach (AchievementState state in achievementResultDictionary.Values)
+        {
+            if (state == AchievementState.complete_readyReward)
+                return true;
+        }
+        return false;
+    }
+
+    void AnimalEat(AnimalStat animalStat, string mealKey)
+    {
+        UpdateRecord(QuestGoalType.eat_animal, 1);
+    }
+
+    void AnimalPet(AnimalStat animalStat)
+    {
+        UpdateRecord(QuestGoalType.pet_animal, 1);
+    }
+
+    void AnimalEatSnackSet(AnimalStat animalStat, string snackSetKey)
+    {
+        UpdateRecord(QuestGoalType.eat_snackset, 1);
+    }
+
+    void WriteLetter()
+    {
+        UpdateRecord(QuestGoalType.write_letter, 1);
+    }
+
+    void MonthChanged(int monthIndex)
+    {
+        UpdateRecord(QuestGoalType.startNewMonth, 1);
+    }
+
+    void EnteredExplore(FieldData fieldData)
+    {
+        UpdateRecord(QuestGoalType.enter_explore, 1);
+    }
+
+    void DanceTimeStart()
+    {
+        UpdateRecord(QuestGoalType.dancetime, 1);
+    }
+
+    void GetHappyPoint(int point)
+    {
+        UpdateRecord(QuestGoalType.getHappyPoint, point);
+    }
+}

@@ -1,0 +1,6 @@
+public enum AchievementState
+{
+    incomplete,
+    complete_readyReward,
+    complete_gotReward
+}

@@ -1,0 +1,6 @@
+public enum AnimalEventType
+{
+    gag,
+    invent,
+    love
+}

@@ -1,0 +1,8 @@
+public enum AnimalSortingType
+{
+    level,
+    weight,
+    dateScore,
+    gagSkill,
+    inventSkill
+}

@@ -1,0 +1,6 @@
+public enum AnimalStatBonusType
+{
+    animalExp,
+    weight,
+    all
+}

@@ -1,0 +1,5 @@
+public enum ContestState
+{
+    none,
+    finished
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// The daily reward window: this week's seven days in DailyRewardSlot tiles, and the badge that
+/// tells a reward is waiting.
+/// </summary>
+public class DailyRewardUIContoller : MonoBehaviour
+{
+    public static DailyRewardUIContoller instance;
+
+    public GameObject dailyRewardUI;
+    public DailyRewardSlot[] daySlots;
+    public GameObject alamGO;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(this);
+        }
+    }
+
+    public void SetAlam(bool on)
+    {
+        alamGO.SetActive(on);
+    }
+
+    public void Open()
+    {
+        dailyRewardUI.SetActive(true);
+        Render();
+    }
+
+    public void Close()
+    {
+        dailyRewardUI.SetActive(false);
+    }
+
+    /// <summary>
+    /// Days before today count as received; later days are disabled. Today is outlined and
+    /// highlighted until its reward is taken.
+    /// </summary>
+    public void Render()
+    {
+        DailyRewardManager manager = DailyRewardManager.instance;
+        int week = manager.currentWeek;
+        int today = manager.currentDay;
+        for (int i = 0; i < daySlots.Length && i < 7; i++)
+        {
+            bool received = i < today || (i == today && manager.recievedDailyReward);
+            daySlots[i].Set(manager.DailyRewardArray[week, i], i + 1, i > today, i == today, received, i == today);
+        }
+    }
+
+    /// <summary>
+    /// The receive button. Today's reward is given once; the tiles redraw when its box closes.
+    /// </summary>
+    public void ReceiveTodayReward()
+    {
+        if (!DailyRewardManager.instance.recievedDailyReward)
+        {
+            DailyRewardManager.instance.GiveTodayReward(Render);
+            Render();
+        }
+    }
+}

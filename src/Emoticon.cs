@@ -1,0 +1,9 @@
+public enum Emoticon
+{
+    exclamation,
+    ellipsis,
+    happy,
+    pet,
+    eat,
+    levelup
+}

@@ -1,0 +1,5 @@
+public enum EnvObjType
+{
+    harvest,
+    landscape
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Draws an animal's expression: the Animator state named after the FaceType, or "default" when
+/// cleared, with the face's particle effect.
+/// </summary>
+public class FaceRenderer : MonoBehaviour
+{
+    public Animator faceAnimator;
+    public ParticleSystem faceParticle;
+
+    /// <summary>
+    /// FaceType has no neutral member, so after clearFace this keeps the last expression set.
+    /// </summary>
+    [HideInInspector]
+    public FaceType currentFace;
+
+    private bool particlePaused = false;
+
+    public void SetFace(FaceType face, bool playParticle)
+    {
+        currentFace = face;
+        faceAnimator.Play(face.ToString(), 0, 0f);
+        if (playParticle && particlePaused == false)
+        {
+            faceParticle.Play();
+        }
+    }
+
+    public void clearFace()
+    {
+        faceAnimator.Play("default", 0, 0f);
+    }
+
+    /// <summary>
+    /// Hides the face particles and keeps new faces from starting them, e.g. for a picture.
+    /// </summary>
+    public void PauseParticleEffect(bool pause)
+    {
+        particlePaused = pause;
+        faceParticle.gameObject.SetActive(!pause);
+    }
+}

@@ -1,0 +1,10 @@
+public enum FaceType
+{
+    laugh,
+    love,
+    sulk,
+    sad,
+    proud,
+    shy,
+    frown
+}

@@ -1,0 +1,5 @@
+public enum GameEdition
+{
+    normal,
+    StartEdition
+}

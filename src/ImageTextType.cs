@@ -1,0 +1,5 @@
+public enum ImageTextType
+{
+    start,
+    finish
+}

@@ -1,0 +1,8 @@
+public enum ItemType
+{
+    food,
+    meal,
+    snack,
+    candy,
+    gift
+}

@@ -1,0 +1,8 @@
+public enum MainQuestPhase
+{
+    ready,
+    open,
+    achievedGoal,
+    wait,
+    close
+}

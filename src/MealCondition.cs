@@ -1,0 +1,6 @@
+public enum MealCondition
+{
+    hungry,
+    ate,
+    wait
+}

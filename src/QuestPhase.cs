@@ -1,0 +1,7 @@
+public enum QuestPhase
+{
+    ready,
+    open,
+    achievedGoal,
+    close
+}

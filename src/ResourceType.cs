@@ -1,0 +1,8 @@
+public enum ResourceType
+{
+    gold,
+    gem,
+    activitiesCandy,
+    userExp,
+    animalExp
+}

@@ -1,0 +1,214 @@
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Grants a reward box and shows what it held. The contents are added to ResourceManager when
+/// StartRenderReward is called, so a save right after includes them. Boxes that arrive while
+/// another is shown wait their turn; Close runs the shown box's closeAfter and shows the next.
+/// </summary>
+public class RewardBoxRenderUIController : MonoBehaviour
+{
+    public static RewardBoxRenderUIController instance;
+
+    public GameObject rewardUI;
+    public GameObject openSceneGO;
+    public Text titleText;
+    public Text contentText;
+
+    // Parallel queues: the box, its contents as shown, and its closeAfter.
+    Queue<RewardBox> boxQueue = new Queue<RewardBox>();
+    Queue<string> contentQueue = new Queue<string>();
+    Queue<System.Action> closeAfterQueue = new Queue<System.Action>();
+    System.Action currentCloseAfter;
+    bool isShowing;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(this);
+        }
+    }
+
+    public void StartRenderReward(RewardBox box, System.Action closeAfter = null)
+    {
+        boxQueue.Enqueue(box);
+        contentQueue.Enqueue(GiveReward(box));
+        closeAfterQueue.Enqueue(closeAfter);
+        if (!isShowing)
+        {
+            ShowNext();
+        }
+    }
+
+    /// <summary>
+    /// The close button of the reward window.
+    /// </summary>
+    public void Close()
+    {
+        rewardUI.SetActive(false);
+        openSceneGO.SetActive(false);
+        isShowing = false;
+
+        System.Action closeAfter = currentCloseAfter;
+        currentCloseAfter = null;
+        if (closeAfter != null)
+        {
+            closeAfter();
+        }
+        if (!isShowing)
+        {
+            ShowNext();
+        }
+    }
+
+    void ShowNext()
+    {
+        if (boxQueue.Count == 0)
+        {
+            return;
+        }
+        RewardBox box = boxQueue.Dequeue();
+        contentText.text = contentQueue.Dequeue();
+        currentCloseAfter = closeAfterQueue.Dequeue();
+
+        titleText.text = string.IsNullOrEmpty(box.key) ? string.Empty : TextHelper.GetText(box.key);
+        openSceneGO.SetActive(box.playOpenScene);
+        rewardUI.SetActive(true);
+        isShowing = true;
+    }
+
+    /// <summary>
+    /// Adds every field of the box through ResourceManager and returns one line per thing given.
+    /// A random card key ("none" when unused) draws from randomRewardBoxTable. A costume set
+    /// gives each of its parts in the first colour.
+    /// </summary>
+    string GiveReward(RewardBox box)
+    {
+        StringBuilder content = new StringBuilder();
+        ResourceManager resource = ResourceManager.instance;
+
+        if (box.gem > 0)
+        {
+            resource.AddGem(box.gem);
+            AddLine(content, ResourceType.gem.ToString(), box.gem);
+        }
+        if (box.gold > 0)
+        {
+            resource.addMoney(box.gold);
+            AddLine(content, ResourceType.gold.ToString(), box.gold);
+        }
+        if (box.candy > 0)
+        {
+            resource.AddETC_Item(ResourceManager.etc_item_type.activitiesCandy, box.candy);
+            AddLine(content, ResourceManager.etc_item_type.activitiesCandy.ToString(), box.candy);
+        }
+        if (box.sandglass > 0)
+        {
+            resource.AddETC_Item(ResourceManager.etc_item_type.sandglass, box.sandglass);
+            AddLine(content, ResourceManager.etc_item_type.sandglass.ToString(), box.sandglass);
+        }
+
+        Dictionary<AnimalType, ScInt> cards = new Dictionary<AnimalType, ScInt>(box.card);
+        AddRandomCards(cards, box.randomCard);
+        foreach (var item in cards)
+        {
+            if (item.Value > 0)
+            {
+                resource.Add_Card(item.Key, item.Value);
+                AddLine(content, item.Key.ToString(), item.Value);
+            }
+        }
+
+        Dictionary<AnimalType, ScInt> inviteCards = new Dictionary<AnimalType, ScInt>(box.specialInvitecard);
+        AddRandomCards(inviteCards, box.randomSpecialinviteCard);
+        foreach (var item in inviteCards)
+        {
+            if (item.Value > 0)
+            {
+                resource.Add_SpecialInviteCard(item.Key, item.Value);
+                AddLine(content, item.Key.ToString(), item.Value);
+            }
+        }
+
+        foreach (var item in box.snack)
+        {
+            if (item.Value > 0)
+            {
+                resource.AddSnack(item.Key, item.Value);
+                AddLine(content, item.Key, item.Value);
+            }
+        }
+        foreach (var item in box.envObject)
+        {
+            if (item.Value > 0)
+            {
+                resource.Add_new_ETC_EnvObject(item.Key, item.Value);
+                AddLine(content, item.Key, item.Value);
+            }
+        }
+        foreach (var item in box.costumeParts)
+        {
+            if (item.Value > 0)
+            {
+                resource.Add_CostumePart(item.Key, item.Value);
+                content.AppendLine(CostumeHelper.GetCostumePartName(item.Key) + " x" + item.Value.ToString());
+            }
+        }
+        foreach (var item in box.costumeSets)
+        {
+            if (item.Value > 0 && GameDataManager.Instance.gameData.costumeSetTable.ContainsKey(item.Key))
+            {
+                foreach (string partName in GameDataManager.Instance.gameData.costumeSetTable[item.Key].includedParts)
+                {
+                    resource.Add_CostumePart(CostumeHelper.PartsNameToCostumeInventoryKey(partName, 0), item.Value);
+                }
+                AddLine(content, item.Key, item.Value);
+            }
+        }
+
+        // Last, so a level-up message follows the rest of the reward.
+        if (box.accountExp > 0)
+        {
+            resource.AddAccountExp(box.accountExp);
+            AddLine(content, ResourceType.userExp.ToString(), box.accountExp);
+        }
+
+        return content.ToString();
+    }
+
+    void AddRandomCards(Dictionary<AnimalType, ScInt> cards, string randomKey)
+    {
+        if (randomKey == null || randomKey == "none")
+        {
+            return;
+        }
+        if (!GameDataManager.Instance.gameData.randomRewardBoxTable.ContainsKey(randomKey))
+        {
+            Debug.LogError("randomRewardBoxTable에 다음키가 없습니다 ." + randomKey);
+            return;
+        }
+        foreach (var item in RandomHelper.GetRandomCardResult(GameDataManager.Instance.gameData.randomRewardBoxTable[randomKey]))
+        {
+            if (cards.ContainsKey(item.Key))
+            {
+                cards[item.Key] = (int)cards[item.Key] + (int)item.Value;
+            }
+            else
+            {
+                cards.Add(item.Key, item.Value);
+            }
+        }
+    }
+
+    void AddLine(StringBuilder content, string key, int amount)
+    {
+        content.AppendLine(TextHelper.GetText(key) + " x" + amount.ToString());
+    }
+}

@@ -1,0 +1,11 @@
+public enum RewardedAdType
+{
+    weight,
+    gag,
+    love,
+    invent,
+    add_exploreTicket,
+    food,
+    freeCard,
+    freeCostume
+}

@@ -1,0 +1,53 @@
+using System;
+
+/// <summary>
+/// A long kept in a struct (gold). Converts to and from long without a cast; to text only with
+/// an explicit (string) cast.
+/// </summary>
+[Serializable]
+public struct ScLong : IEquatable<ScLong>
+{
+    public long value;
+
+    public ScLong(long value)
+    {
+        this.value = value;
+    }
+
+    public static implicit operator ScLong(long value)
+    {
+        return new ScLong(value);
+    }
+
+    public static implicit operator long(ScLong sc)
+    {
+        return sc.value;
+    }
+
+    public static explicit operator string(ScLong sc)
+    {
+        return sc.value.ToString();
+    }
+
+    public bool Equals(ScLong other)
+    {
+        return value == other.value;
+    }
+
+    public override bool Equals(object obj)
+    {
+        if (obj is ScLong)
+            return value == ((ScLong)obj).value;
+        return false;
+    }
+
+    public override int GetHashCode()
+    {
+        return value.GetHashCode();
+    }
+
+    public override string ToString()
+    {
+        return value.ToString();
+    }
+}

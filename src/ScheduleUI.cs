@@ -1,0 +1,94 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The schedule panel: this month's contests and the move-next-month ticket. While the tutorial
+/// runs the move-next-month button stays locked, except when a quest step unlocks it for one move.
+/// </summary>
+public class ScheduleUI : MonoBehaviour
+{
+    public static ScheduleUI instance;
+
+    public GameObject scheduleWindow;
+    public Text monthText;
+    public Transform contestSlotParent;
+    public GameObject contestSlotPrefab;
+    public TicketUI moveNextMonthTicketUI;
+    public GameObject moveNextMonthLockGO;
+
+    public bool tutorialLock = true;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(this);
+        }
+    }
+
+    public void Reset()
+    {
+        SetTutorialLock(true);
+    }
+
+    public void SetTutorialLock(bool locked)
+    {
+        tutorialLock = locked;
+        moveNextMonthLockGO.SetActive(IsMoveNextMonthLocked());
+    }
+
+    /// <summary>
+    /// The tutorial lock counts only until the whole tutorial is finished.
+    /// </summary>
+    bool IsMoveNextMonthLocked()
+    {
+        return tutorialLock && !TutorialManager.instance.finished_wholeTutorial;
+    }
+
+    public void Open()
+    {
+        scheduleWindow.SetActive(true);
+
+        int monthIndex = ScheduleManager.instance.currentMonthIndex;
+        monthText.text = (monthIndex + 1).ToString();
+
+        TransformHelper.RemoveAllChild(contestSlotParent);
+        foreach (ContestType type in ScheduleManager.instance.monthlyScheduleData[monthIndex].contestArray)
+        {
+            GameObject slot = (GameObject)Instantiate(contestSlotPrefab);
+            slot.transform.SetParent(contestSlotParent);
+            slot.transform.localScale = Vector3.one;
+            slot.transform.localPosition = Vector3.zero;
+            slot.GetComponent<ContestScheduleSlot>().Set(type);
+        }
+
+        moveNextMonthTicketUI.Set_scheduleTicket("moveNextMonth", MoveNextMonth);
+        moveNextMonthLockGO.SetActive(IsMoveNextMonthLocked());
+    }
+
+    /// <summary>
+    /// Called by the ticket button when a ticket is usable. In the tutorial one move locks the
+    /// button again.
+    /// </summary>
+    void MoveNextMonth()
+    {
+        if (IsMoveNextMonthLocked())
+        {
+            LockConditionUIController.instance.OpenLockMode(TextHelper.GetText("moveNextMonthLocked"));
+            return;
+        }
+        if (!TicketManager.instance.scheduleTicketData["moveNextMonth"].UseTicket())
+            return;
+
+        if (!TutorialManager.instance.finished_wholeTutorial)
+        {
+            SetTutorialLock(true);
+        }
+        scheduleWindow.SetActive(false);
+        ScheduleManager.instance.MoveToNextMonth();
+    }
+}

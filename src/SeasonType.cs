@@ -1,0 +1,7 @@
+public enum SeasonType
+{
+    spring,
+    summer,
+    autumn,
+    winter
+}

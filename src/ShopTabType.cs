@@ -1,0 +1,6 @@
+public enum ShopTabType
+{
+    diapertoDay,
+    cardCollection,
+    resourceBuy
+}

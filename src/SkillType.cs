@@ -1,0 +1,6 @@
+public enum SkillType
+{
+    gag,
+    invent,
+    love
+}

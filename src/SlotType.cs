@@ -1,0 +1,6 @@
+public enum SlotType
+{
+    AnimalSlot,
+    HarvestSlot,
+    LandScapeSlot
+}

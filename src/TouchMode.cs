@@ -1,0 +1,6 @@
+public enum TouchMode
+{
+    normal,
+    pet,
+    edit
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public static class TransformHelper
+{
+    /// <summary>
+    /// Destroys every child of parent; parent itself stays. Destroy takes effect at the end of the
+    /// frame, as Unity's does.
+    /// </summary>
+    public static void RemoveAllChild(Transform parent)
+    {
+        for (int i = parent.childCount - 1; i >= 0; --i)
+        {
+            Object.Destroy(parent.GetChild(i).gameObject);
+        }
+    }
+}

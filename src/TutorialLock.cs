@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+/// <summary>
+/// Locks a menu button while TutorialManager.MenuOpenDataDictionary[menuKey] is locked. It applies
+/// itself when enabled, and TutorialManager.UpdateTutorialLocks re-applies every enabled lock.
+/// </summary>
+public class TutorialLock : MonoBehaviour
+{
+    public static List<TutorialLock> activeLocks = new List<TutorialLock>();
+
+    public string menuKey;
+    public Button button;
+    /// <summary>
+    /// Shown while locked.
+    /// </summary>
+    public GameObject lockGO;
+    /// <summary>
+    /// Shown once unlocked until the menu's first-open hint is finished.
+    /// </summary>
+    public GameObject newAlamGO;
+
+    void OnEnable()
+    {
+        activeLocks.Add(this);
+        Apply();
+    }
+
+    /// <summary>
+    /// Applies again for a lock whose menuKey was set after it was enabled.
+    /// </summary>
+    void Start()
+    {
+        Apply();
+    }
+
+    void OnDisable()
+    {
+        activeLocks.Remove(this);
+    }
+
+    public void Apply()
+    {
+        if (TutorialManager.instance == null || string.IsNullOrEmpty(menuKey))
+            return;
+
+        // A key missing from the dictionary counts as unlocked.
+        bool locked = false;
+        bool firstOpen = false;
+        MenuOpenData menuOpenData;
+        if (TutorialManager.instance.MenuOpenDataDictionary.TryGetValue(menuKey, out menuOpenData))
+        {
+            locked = menuOpenData.isLocked;
+            firstOpen = menuOpenData.isFirstOpen;
+        }
+
+        if (button != null)
+            button.interactable = !locked;
+        if (lockGO != null)
+            lockGO.SetActive(locked);
+        if (newAlamGO != null)
+            newAlamGO.SetActive(!locked && firstOpen);
+    }
+}

@@ -1,0 +1,8 @@
+public enum UI_hideMode
+{
+    none,
+    hideAll,
+    showDanceTimeUI,
+    showResource,
+    showScreenShotUI
+}

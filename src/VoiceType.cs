@@ -1,0 +1,8 @@
+public enum VoiceType
+{
+    cute,
+    cheerful,
+    girly,
+    heavy,
+    relaxed
+}

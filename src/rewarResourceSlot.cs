@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One resource row of a reward view: its icon and amount.
+/// </summary>
+public class rewarResourceSlot : MonoBehaviour
+{
+    public Image icon;
+    public Text amount;
+
+    public void Set(Sprite iconSprite, int amount)
+    {
+        icon.sprite = iconSprite;
+        // The same "x" form as the item rows of RewardViewSlot.
+        this.amount.text = "x" + amount.ToString();
+    }
+}

@@ -1,0 +1,101 @@
+// Stand-in for Unity's Animator, audio and particle components: they keep their state and follow
+// game time, and show and play nothing.
+namespace UnityEngine
+{
+	public struct AnimatorStateInfo
+	{
+		internal string stateName;
+		public float normalizedTime;
+
+		public bool IsName(string name)
+		{
+			return stateName == name;
+		}
+	}
+
+	// There are no animation clips headless, so every state lasts one second: normalizedTime is the
+	// normalizedTime given to Play plus the game time since that Play, in seconds. Before any Play the
+	// state has no name and its time counts from the Animator's creation.
+	public class Animator : Behaviour
+	{
+		private string stateName = "";
+		private float playTime = Time.time;
+		private float startNormalizedTime;
+
+		public void Play(string stateName)
+		{
+			Play(stateName, -1, 0f);
+		}
+
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			this.stateName = stateName;
+			playTime = Time.time;
+			startNormalizedTime = normalizedTime;
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			AnimatorStateInfo info = new AnimatorStateInfo();
+			info.stateName = stateName;
+			info.normalizedTime = startNormalizedTime + Time.time - playTime;
+			return info;
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		// Blank clips are silent and last 0 seconds unless a length is given.
+		public float length { get; set; }
+	}
+
+	// Playing lasts from Play until Stop or until clip.length seconds of game time have passed; a
+	// clip of length 0 plays for the frame it started in. A disabled source or one on an inactive
+	// object is not playing.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		private bool playing;
+		private float playTime;
+
+		public bool isPlaying
+		{
+			get
+			{
+				if (!playing || clip == null || !isActiveAndEnabled)
+					return false;
+				return Time.time - playTime <= clip.length;
+			}
+		}
+
+		public void Play()
+		{
+			playing = true;
+			playTime = Time.time;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+
+		// Nothing dies headless: the count of every particle emitted.
+		public int particleCount { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = true;
+		}
+
+		public void Emit(int count)
+		{
+			particleCount += count;
+		}
+	}
+}

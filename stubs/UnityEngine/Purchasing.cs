@@ -1,0 +1,69 @@
+// Stand-in for Unity IAP's codeless button (UnityEngine.Purchasing): a store that declines every
+// purchase. A tap (Purchase, which the Button on the same object calls) always raises
+// onPurchaseFailed. Only a test's call of CompletePurchaseForTest raises onPurchaseComplete.
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine.Purchasing
+{
+	public enum PurchaseFailureReason
+	{
+		PurchasingUnavailable,
+		Unknown
+	}
+
+	public class ProductDefinition
+	{
+		public string id;
+
+		public ProductDefinition(string id)
+		{
+			this.id = id;
+		}
+	}
+
+	public class Product
+	{
+		public ProductDefinition definition;
+
+		public Product(string id)
+		{
+			definition = new ProductDefinition(id);
+		}
+	}
+
+	public class IAPButton : MonoBehaviour
+	{
+		public string productId;
+		public UnityEvent<Product> onPurchaseComplete = new UnityEvent<Product>();
+		public UnityEvent<Product, PurchaseFailureReason> onPurchaseFailed = new UnityEvent<Product, PurchaseFailureReason>();
+
+		// As the real button does, a Button on the same object gets the purchase as its click.
+		// Start runs once the component is first enabled on an active object.
+		void Start()
+		{
+			Button button = GetComponent<Button>();
+			if (button != null)
+				button.onClick.AddListener(Purchase);
+		}
+
+		public void Purchase()
+		{
+			Debug.LogWarningFormat("IAPButton: purchase of {0} declined, the store is not available", productId);
+			onPurchaseFailed.Invoke(new Product(productId), PurchaseFailureReason.PurchasingUnavailable);
+		}
+
+		// For tests only: the one way a purchase completes. It asks for the Product itself, which a
+		// typed command cannot give (the player converts only text, numbers and enums), so no start
+		// code, setting or command reaches it.
+		public void CompletePurchaseForTest(Product product)
+		{
+			if (product == null || product.definition.id != productId)
+			{
+				Debug.LogError("IAPButton.CompletePurchaseForTest: not this button's product");
+				return;
+			}
+			onPurchaseComplete.Invoke(product);
+		}
+	}
+}

@@ -1,0 +1,68 @@
+// Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms): a sign-in
+// service that is never there. Every sign-in fails, answered at once (inside the Authenticate call),
+// so nobody is ever signed in and the achievements and leaderboard boards show nothing.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+		void Authenticate(Action<bool, string> callback);
+	}
+}
+
+namespace UnityEngine
+{
+	using UnityEngine.SocialPlatforms;
+
+	public static class Social
+	{
+		public const string SignInFailure = "sign-in service not available";
+
+		private class LocalUser : ILocalUser
+		{
+			public bool authenticated
+			{
+				get { return false; }
+			}
+
+			public void Authenticate(Action<bool> callback)
+			{
+				Debug.LogWarning("Social.localUser.Authenticate: " + SignInFailure);
+				if (callback != null)
+					callback(false);
+			}
+
+			public void Authenticate(Action<bool, string> callback)
+			{
+				Debug.LogWarning("Social.localUser.Authenticate: " + SignInFailure);
+				if (callback != null)
+					callback(false, SignInFailure);
+			}
+
+			public override string ToString()
+			{
+				return "LocalUser (not signed in)";
+			}
+		}
+
+		private static readonly ILocalUser user = new LocalUser();
+
+		public static ILocalUser localUser
+		{
+			get { return user; }
+		}
+
+		public static void ShowAchievementsUI()
+		{
+			Debug.Log("Social.ShowAchievementsUI: no user is signed in, nothing to show");
+		}
+
+		public static void ShowLeaderboardUI()
+		{
+			Debug.Log("Social.ShowLeaderboardUI: no user is signed in, nothing to show");
+		}
+	}
+}

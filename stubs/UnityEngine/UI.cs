@@ -1,0 +1,106 @@
+// Stand-in for Unity's UI module (UnityEngine.UI): the components hold their state and raise their
+// events; nothing is drawn and no pointer reaches them.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Graphic : MonoBehaviour
+	{
+		public Color color = Color.white;
+
+		// Sizes come from the art, and headless art has no size: nothing changes.
+		public virtual void SetNativeSize()
+		{
+		}
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite;
+		private float m_FillAmount = 1f;
+
+		public float fillAmount
+		{
+			get { return m_FillAmount; }
+			set { m_FillAmount = Mathf.Clamp01(value); }
+		}
+	}
+
+	public class Text : Graphic
+	{
+		public string text = "";
+	}
+
+	public class Selectable : MonoBehaviour
+	{
+		public bool interactable = true;
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class Toggle : Selectable
+	{
+		public class ToggleEvent : UnityEvent<bool>
+		{
+		}
+
+		private bool m_IsOn;
+		public ToggleEvent onValueChanged = new ToggleEvent();
+
+		// Listeners hear only a real change.
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (m_IsOn == value)
+					return;
+				m_IsOn = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		public class SliderEvent : UnityEvent<float>
+		{
+		}
+
+		private float m_Value;
+		public float minValue = 0f;
+		public float maxValue = 1f;
+		public SliderEvent onValueChanged = new SliderEvent();
+
+		// Kept between minValue and maxValue; listeners hear only a real change.
+		public float value
+		{
+			get { return m_Value; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (m_Value == v)
+					return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
+		}
+	}
+
+	public class InputField : Selectable
+	{
+		public string text = "";
+	}
+
+	public class CanvasScaler : MonoBehaviour
+	{
+		public Vector2 referenceResolution = new Vector2(1280, 720);
+	}
+}
