@@ -1,11 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
+using UnityStandardAssets.ImageEffects;
 
 /// <summary>
-/// Builds the main scene in code, as its scene file would hold it.
+/// Builds the main scene in code, as its scene file would hold it: the managers, the two gardens,
+/// the camera, the UI controllers, the sprite and sound lists, and the prefabs they instantiate
+/// (an animal per AnimalType under "CH/&lt;type&gt;", "CH/animalCommonPrefab", the env objects and
+/// the UI slots).
 /// </summary>
 public class MainScene
 {
+    static string[] ENV_OBJECTS = { "musicBox" };
+    static string[] BGM = { "BGM_garden01", "BGM_garden02", "BGM_garden03", "Funk_It", "BGM_loveContest", "BGM_result", "BGM_activieties" };
+    static string[] SOUNDS = { "fx_UI_btn_002", "fx_UI_btn_006", "fx_animalJump", "fx_gagContest_smash", "fx_gallery", "fx_loveContest_question", "fx_result", "fx_loveContest_answer", "Embient_foreset" };
+
+    static GameObject root;
+    static Transform container;
+    static List<GameObject> prefabs;
+    static ScriptableObjectSpriteList sprites;
+    static ScriptableObjectSoundList sounds;
+
     public static void Build()
     {
+        // The contest manager is a root object of its own: it survives the load of a contest scene.
+        new GameObject("ContestManager").AddComponent<ContestManager>();
+
+        root = new GameObject("Main");
+        root.SetActive(false);
+        container = root.transform;
+        prefabs = new List<GameObject>();
+        sprites = SpriteList();
+        sounds = ScriptableObject.CreateInstance<ScriptableObjectSoundList>();
+        sounds.soundList = new List<AudioClip>();
+        foreach (string name in BGM)
+            sounds.soundList.Add(new AudioClip { name = name, length = 60f });
+        foreach (string name in SOUNDS)
+            sounds.soundList.Add(new AudioClip { name = name });
+
+        // Managers, the game data first. The game manager's Start runs first: the new game or the
+        // loaded one is set up before the other managers start.
+        Add<GameDataManager>("GameDataManager");
+        Add<GameManager>("GameManager");
+        Add<TutorialManager>("TutorialManager");
+        Add<ResourceManager>("ResourceManager");
+        Add<ScheduleManager>("ScheduleManager");
+        Add<TimeChecker>("TimeChecker");
+        Add<TicketManager>("TicketManager");
+        Add<MainQuestManager>("MainQuestManager");
+        Add<GraduationDataManager>("GraduationDataManager");
+        Add<KitchenManager>("KitchenManager");
+        Add<MusicBoxManager>("MusicBoxManager");
+        Add<ShopManager>("ShopManager");
+        Add<AchievementManager>("AchievementManager");
+        Add<TeacherManager>("TeacherManager");
+        Add<AnimalName>("AnimalName");
+        Add<DailyRewardManager>("DailyRewardManager");
+        Add<EventDialogManager>("EventDialogManager");
+        Add<InputManager>("InputManager");
+        Add<PopupManager>("PopupManager");
+        Add<AdminCommand>("AdminCommand");
+        Add<BG_FX_Manager>("BG_FX_Manager");
+
+        // The sound lists are set with the other lists; each animal voice gets one clip.
+        SoundManager sound = Add<SoundManager>("SoundManager");
+        foreach (FieldInfo field in typeof(SoundManager).GetFields())
+            if (field.FieldType == typeof(AudioClip[]))
+                field.SetValue(sound, new AudioClip[] { new AudioClip { name = field.Name } });
+
+        GameObject danceTime = Child(root.transform, "DanceTimeManager");
+        danceTime.AddComponent<Bitbox>();
+        DanceTimeManager danceTimeManager = danceTime.AddComponent<DanceTimeManager>();
+        danceTimeManager.lightcookieTexture = new Texture[] { new Texture(), new Texture() };
+        danceTimeManager.nightColor = new Color(0.2f, 0.2f, 0.4f, 1f);
+        danceTimeManager.startPosition = Child(danceTime.transform, "StartPosition").transform;
+        for (int i = 0; i < 3; i++)
+            Child(danceTimeManager.startPosition, "Start" + i).transform.localPosition = new Vector3(2f * i - 2f, 3f, 0);
+        danceTimeManager.danceLight = Child(danceTime.transform, "DanceLight");
+        Add<Light>(danceTimeManager.danceLight.transform, "Light");
+        danceTimeManager.fireflyPrefab = NewPrefab("FireFly");
+        danceTimeManager.fireflyPrefab.AddComponent<FireFlyController>();
+        danceTimeManager.DropUIGO = Prefab<DropUI>("DropUI").gameObject;
+
+        // The gardens, cageOffset_X apart.
+        CageManager cageManager = Add<CageManager>("CageManager");
+        List<GameObject> envObjects = new List<GameObject>();
+        foreach (string key in ENV_OBJECTS)
+        {
+            GameObject envObject = NewPrefab(key);
+            envObject.AddComponent<EnvObject>();
+            if (key == "musicBox")
+                envObject.AddComponent<MusicBox>();
+            envObjects.Add(envObject);
+        }
+        ScriptableObjectGameObjectList envObjectList = GameObjectList(envObjects);
+        cageManager.CageArray = new Cage[2];
+        for (int i = 0; i < cageManager.CageArray.Length; i++)
+        {
+            Cage cage = Add<Cage>("Cage" + i);
+            cage.transform.position = new Vector3(10f * i, 0, 0);
+            cage.envObjectParent = Child(cage.transform, "EnvObjects");
+            cage.GreetingPosition = new Transform[] { Child(cage.transform, "GreetingPosition").transform };
+            cage.envObjectPrefabList = envObjectList;
+            cageManager.CageArray[i] = cage;
+        }
+
+        GameObject camera = Child(root.transform, "Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraController>().desatuation_Lerp = camera.AddComponent<Desatuation_Lerp>();
+
+        // UI controllers and the slots they instantiate, under the main UI's canvas group.
+        GameObject ui = Child(root.transform, "UI");
+        Add<ScreenEffectManager>("ScreenEffectManager").mainUICanvasGroup = ui.AddComponent<CanvasGroup>();
+        container = ui.transform;
+        ResourceUIController resourceUI = Add<ResourceUIController>("ResourceUI");
+        resourceUI.expSlider = Add<CounterSliderUI>(resourceUI.transform, "ExpSlider");
+        MainQuestSlotUI questSlot = Add<MainQuestSlotUI>("MainQuestSlot");
+        questSlot.emoticonUI = Add<EmoticonUI>(questSlot.transform, "Emoticon");
+        Add<MainQuestPopUpUIController>("MainQuestPopUp");
+        Add<DialogUIcontroller>("Dialog");
+        ScheduleUI scheduleUI = Add<ScheduleUI>("ScheduleUI");
+        scheduleUI.moveNextMonthTicketUI = Add<TicketUI>(scheduleUI.transform, "MoveNextMonthTicket");
+        scheduleUI.contestSlotPrefab = Prefab<ContestScheduleSlot>("ContestScheduleSlot").gameObject;
+        MonthScheduleUI monthSchedule = Prefab<MonthScheduleUI>("MonthSchedule");
+        monthSchedule.contestPrefab = Prefab<ContestScheduleSlotSmall>("ContestScheduleSlotSmall").gameObject;
+        Add<ScheduleYearUIController>("ScheduleYearUI").monthSchedulePrefab = monthSchedule.gameObject;
+        Add<SettingMenuUIController>("SettingMenu");
+        Add<NoticeUIController>("NoticeUI");
+        Add<CenterTextUIcontroller>("CenterText");
+        Add<CentralSystemMessageUIcontroller>("CentralSystemMessage");
+        Add<msgPopupUIController>("MsgPopup");
+        Add<LockConditionUIController>("LockCondition");
+        Add<SubMenuUIController>("SubMenu");
+        Add<RewardBoxRenderUIController>("RewardBoxRender");
+        Add<SelectAnimalUIController>("SelectAnimal").animalSlotPrefab = Prefab<AnimalThumnailSlotUI>("AnimalThumnailSlot").gameObject;
+        Add<ExploreAndContestSelectUIController>("ExploreAndContestSelect");
+        ExploreSelectUIController exploreSelect = Add<ExploreSelectUIController>("ExploreSelect");
+        ExploreSlot exploreSlot = Prefab<ExploreSlot>("ExploreSlot");
+        exploreSlot.AnimalThumnailSlotPrefab = Prefab<AnimalBookThumnailSlot>("AnimalBookThumnailSlot").gameObject;
+        exploreSlot.AnimalThumnailSlotParent = Child(exploreSlot.transform, "AnimalThumnailSlots").transform;
+        exploreSelect.ExploreSlotPrefab = exploreSlot.gameObject;
+        exploreSelect.ExploreSlotParent = Child(exploreSelect.transform, "ExploreSlots").transform;
+        for (int i = 0; i < 3; i++)
+        {
+            Child(exploreSlot.AnimalThumnailSlotParent, "Holder" + i);
+            Child(exploreSelect.ExploreSlotParent, "Cell" + i);
+        }
+        exploreSelect.GraduatedAnimalPrefab = Prefab<ExploreLockAnimalSlot>("ExploreLockAnimalSlot").gameObject;
+        Add<ExplorePopupUIController>("ExplorePopup").exploreAnimalSlotPrefab = Prefab<ExploreAnimalSlot>("ExploreAnimalSlot").gameObject;
+        Add<PetUIController>("PetUI");
+        Add<PlatformMenuUIController>("PlatformMenu");
+        Add<CageInfoPopupUIController>("CageInfoPopup");
+        EnvObjectListUI envObjectEntry = Prefab<EnvObjectListUI>("EnvObjectList");
+        envObjectEntry.SimpleAnimalSlotPrefab = Prefab<SimpleAnimalThumnail>("SimpleAnimalThumnail").gameObject;
+        Add<EnvObjectBookUIController>("EnvObjectBook").envObjectListPrefab = envObjectEntry.gameObject;
+        Add<AnimalInfoUIController>("AnimalInfo");
+        Add<AnimalBookUIController>("AnimalBook");
+        GraduationBookUIController graduationBook = Add<GraduationBookUIController>("GraduationBook");
+        GraduationAnimalSlot graduationAnimal = Prefab<GraduationAnimalSlot>("GraduationAnimalSlot");
+        graduationAnimal.achivementBadgePrefab = Prefab<AchievementBadgeUI>("AchievementBadge").gameObject;
+        graduationBook.graduationAnimalSlotPrefab = graduationAnimal.gameObject;
+        GraduationAchievementDescSlot achievementDesc = Prefab<GraduationAchievementDescSlot>("GraduationAchievementDescSlot");
+        achievementDesc.achivementBadgePrefab = graduationAnimal.achivementBadgePrefab;
+        graduationBook.achievementDescSlotPrefab = achievementDesc.gameObject;
+        Add<KitchenUIController>("KitchenUI").itemSlotPrefab = Prefab<KitchenItemSlotUI>("KitchenItemSlot").gameObject;
+        Add<MusicBoxUIController>("MusicBoxUI").musicListSlotPrefab = Prefab<MusicListSlot>("MusicListSlot").gameObject;
+        ScreenShotUIController screenShot = Add<ScreenShotUIController>("ScreenShotUI");
+        screenShot.itemSlotPrefab = Prefab<ScreenShotItemSlotUI>("ScreenShotItemSlot").gameObject;
+        screenShot.decoSlotPrefab = Prefab<ScreenShotDecoSlot>("ScreenShotDecoSlot").gameObject;
+        purchaseSlotUI purchaseSlot = Prefab<purchaseSlotUI>("PurchaseSlot");
+        purchaseSlot.animalSlotPrefab = exploreSlot.AnimalThumnailSlotPrefab;
+        Add<ShopUIController>("ShopUI").purchaseSlotPrefab = purchaseSlot.gameObject;
+        Add<CostumeShopUIController>("CostumeShopUI").purchaseSlotPrefab = purchaseSlot.gameObject;
+        DailyRewardUIContoller dailyReward = Add<DailyRewardUIContoller>("DailyRewardUI");
+        dailyReward.daySlots = new DailyRewardSlot[7];
+        for (int i = 0; i < dailyReward.daySlots.Length; i++)
+            dailyReward.daySlots[i] = Add<DailyRewardSlot>(dailyReward.transform, "Day" + (i + 1));
+        Add<AchievementUIController>("AchievementUI").achievementSlotPrefab = Prefab<achievementSlotUI>("AchievementSlot").gameObject;
+        Add<ItemSelectDropUIController>("ItemSelectDrop");
+
+        foreach (AnimalType type in Enum.GetValues(typeof(AnimalType)))
+            Resources.Register("CH/" + type, AnimalPrefab(type.ToString()));
+        Resources.Register("CH/animalCommonPrefab", AnimalCommonPrefab());
+
+        foreach (GameObject prefab in prefabs)
+        {
+            Lists(prefab);
+            SceneFill.Fill(prefab);
+        }
+        Lists(root);
+        SceneFill.Fill(root);
+        root.SetActive(true);
+    }
+
+    static GameObject Child(Transform parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent);
+        return go;
+    }
+
+    static T Add<T>(Transform parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    static T Add<T>(string name) where T : Component
+    {
+        return Add<T>(container, name);
+    }
+
+    static GameObject NewPrefab(string name)
+    {
+        GameObject prefab = Host.NewPrefab(name);
+        prefabs.Add(prefab);
+        return prefab;
+    }
+
+    /// <summary>
+    /// A UI slot prefab with its component.
+    /// </summary>
+    static T Prefab<T>(string name) where T : Component
+    {
+        GameObject prefab = NewPrefab(name);
+        prefab.AddComponent<RectTransform>();
+        return prefab.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// One blank sprite for each name of the enums the code looks sprites up by.
+    /// </summary>
+    static ScriptableObjectSpriteList SpriteList()
+    {
+        ScriptableObjectSpriteList list = ScriptableObject.CreateInstance<ScriptableObjectSpriteList>();
+        list.spriteList = new List<Sprite>();
+        foreach (Type type in new Type[] { typeof(AnimalType), typeof(ResourceType), typeof(Emoticon), typeof(RewardSpriteType) })
+            foreach (string name in Enum.GetNames(type))
+                list.spriteList.Add(new Sprite { name = name });
+        foreach (string season in Enum.GetNames(typeof(SeasonType)))
+            list.spriteList.Add(new Sprite { name = "seasonSticker_" + season });
+        return list;
+    }
+
+    static ScriptableObjectGameObjectList GameObjectList(List<GameObject> objects)
+    {
+        ScriptableObjectGameObjectList list = ScriptableObject.CreateInstance<ScriptableObjectGameObjectList>();
+        typeof(ScriptableObjectGameObjectList).GetField("GameObjectList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, objects);
+        return list;
+    }
+
+    /// <summary>
+    /// Every serialized field left unset under go gets what the scene file would hold: the
+    /// scene's sprite and sound lists, or an empty array or list.
+    /// </summary>
+    static void Lists(GameObject go)
+    {
+        foreach (MonoBehaviour component in go.GetComponentsInChildren<MonoBehaviour>(true))
+            for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false) || field.IsDefined(typeof(NonSerializedAttribute), false) || field.GetValue(component) != null)
+                        continue;
+                    Type fieldType = field.FieldType;
+                    if (fieldType == typeof(ScriptableObjectSpriteList))
+                        field.SetValue(component, sprites);
+                    else if (fieldType == typeof(ScriptableObjectSoundList))
+                        field.SetValue(component, sounds);
+                    else if (fieldType.IsArray && fieldType.GetArrayRank() == 1)
+                        field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
+                    else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>))
+                        field.SetValue(component, Activator.CreateInstance(fieldType));
+                }
+    }
+
+    /// <summary>
+    /// The animal model: its stat and behaviour components on the root, the face, and the
+    /// petting collider (layer "animal") with its PetObject below.
+    /// </summary>
+    static GameObject AnimalPrefab(string name)
+    {
+        GameObject prefab = NewPrefab(name);
+        prefab.AddComponent<AnimalMovement>();
+        AnimalFXrender fx = prefab.AddComponent<AnimalFXrender>();
+        prefab.AddComponent<AnimalEventMaker>();
+        prefab.AddComponent<AnimalController>();
+        prefab.AddComponent<AnimalStat>();
+        fx.faceRenderer = Add<FaceRenderer>(prefab.transform, "Face");
+        GameObject body = Child(prefab.transform, "Body");
+        body.layer = LayerMask.NameToLayer("animal");
+        body.AddComponent<BoxCollider>();
+        Add<PetObject>(body.transform, "PetObject");
+        return prefab;
+    }
+
+    /// <summary>
+    /// The UI every animal carries, with the buff effects it shows.
+    /// </summary>
+    static GameObject AnimalCommonPrefab()
+    {
+        GameObject prefab = NewPrefab("animalCommonPrefab");
+        AnimalCommonObjectHolder holder = prefab.AddComponent<AnimalCommonObjectHolder>();
+        holder.emoticonUI = Add<EmoticonUI>(prefab.transform, "Emoticon");
+        holder.petTutorial = Add<PetTutorial>(prefab.transform, "PetTutorial");
+        holder.talkBalloonUI = Add<TalkBalloonUI>(prefab.transform, "TalkBalloon");
+        holder.namePlateUI = Add<NamePlateUI>(prefab.transform, "NamePlate");
+        holder.worldRewardUI = Add<WorldRewardUI>(prefab.transform, "WorldReward");
+        holder.fxList = GameObjectList(new List<GameObject> { NewPrefab("HappyBuf"), NewPrefab("UnHappyBuf") });
+        return prefab;
     }
 }

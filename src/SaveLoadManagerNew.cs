@@ -79,12 +79,7 @@ public static class SaveLoadManagerNew
             envObjectData.num = iter.Value.levelStack.Count;
             envObjectData.level = iter.Value.levelStack.Count > 0 ? iter.Value.levelStack.Peek() : (ScInt)1;
             saveData.ETC_EnvObject_Inventory.Add(iter.Key, envObjectData);
-
-            // A stack is written top first and read back by pushing in that order, so the reversed
-            // copy made here reads back as the stack it came from.
-            Inventory_EnvObjectData_Stackable stackableData;
-            stackableData.levelStack = new Stack<ScInt>(iter.Value.levelStack);
-            saveData.ETC_EnvObject_Inventory_Stackable.Add(iter.Key, stackableData);
+            saveData.ETC_EnvObject_Inventory_Stackable.Add(iter.Key, iter.Value);
         }
 
         saveData.currentYear = ScheduleManager.instance.currentYear;

@@ -16,7 +16,7 @@
 //   int/long as digits, a wrapper as its value's text. Dictionary<ScString, ScInt> {"apple": 3};
 //   Dictionary<AnimalType, AnimalBaseStat> {"cat": {...}}; Dictionary<ScInt, QuestData> {"1": {...}}.
 // - DateTime: ISO 8601 text ("2020-01-31T10:00:00"); arrays and lists: JSON arrays; T[,] an
-//   array of rows [[a, b], [c, d]].
+//   array of rows [[a, b], [c, d]]; Stack<T> an array from the bottom up.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +33,7 @@ internal static class ES2Json
 		ContractResolver = new Resolver(),
 		ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
 		DateParseHandling = DateParseHandling.None,
-		Converters = { new StringEnumConverter(), new WrapperConverter(), new DictionaryConverter() }
+		Converters = { new StringEnumConverter(), new WrapperConverter(), new DictionaryConverter(), new StackConverter() }
 	});
 
 	static readonly Type[] plainTypes = { typeof(string), typeof(int), typeof(long), typeof(float), typeof(double), typeof(bool) };
@@ -137,6 +137,30 @@ internal static class ES2Json
 			foreach (JProperty property in JObject.Load(reader).Properties())
 				dictionary[FromPlain(kv[0], property.Name)] = property.Value.ToObject(kv[1], serializer);
 			return dictionary;
+		}
+	}
+
+	class StackConverter : JsonConverter
+	{
+		public override bool CanConvert(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Stack<>); }
+
+		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+		{
+			List<object> items = new List<object>();
+			foreach (object item in (IEnumerable)value)
+				items.Insert(0, item);
+			serializer.Serialize(writer, items);
+		}
+
+		public override object ReadJson(JsonReader reader, Type t, object existing, JsonSerializer serializer)
+		{
+			if (reader.TokenType == JsonToken.Null)
+				return null;
+			object stack = Activator.CreateInstance(t);
+			MethodInfo push = t.GetMethod("Push");
+			foreach (JToken item in JArray.Load(reader))
+				push.Invoke(stack, new[] { item.ToObject(t.GetGenericArguments()[0], serializer) });
+			return stack;
 		}
 	}
 

@@ -91,10 +91,11 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		// Forgets every object (including DontDestroyOnLoad ones and prefabs, without messages), time, coroutines,
+		// Forgets every object (including DontDestroyOnLoad ones and prefabs; OnDisable only), time, coroutines,
 		// invokes, registered scenes and resources, logged errors and the loaded PlayerPrefs.
 		public static void Reset()
 		{
+			foreach (Component c in components.ToArray()) if (!c.m_gameObject.InPrefab) Disable(c);
 			foreach (GameObject go in objects) go.m_destroyed = true;
 			foreach (Component c in components) c.m_destroyed = true;
 			objects.Clear();
