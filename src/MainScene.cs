@@ -192,6 +192,15 @@ public class MainScene
         }
         Lists(root);
         SceneFill.Fill(root);
+        // The windows and popups of the UI controllers start closed, as the scene file holds them.
+        foreach (MonoBehaviour controller in ui.GetComponentsInChildren<MonoBehaviour>(true))
+            if (controller.GetType().Name.ToLower().Contains("uicont"))
+                foreach (FieldInfo field in controller.GetType().GetFields())
+                {
+                    GameObject window = field.FieldType == typeof(GameObject) ? (GameObject)field.GetValue(controller) : null;
+                    if (window != null && window.transform.parent == controller.transform)
+                        window.SetActive(false);
+                }
         root.SetActive(true);
     }
 
