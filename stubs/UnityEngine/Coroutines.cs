@@ -33,6 +33,7 @@ namespace UnityEngine
 		public float progress { get; internal set; }
 		public bool allowSceneActivation = true;
 		public int priority;
+		internal bool activating;
 	}
 
 	public class WWW : IDisposable

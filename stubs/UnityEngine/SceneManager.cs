@@ -26,7 +26,8 @@ namespace UnityEngine.SceneManagement
 			pending.Add(new KeyValuePair<string, AsyncOperation>(sceneName, null));
 		}
 
-		// progress rises to 0.9 over a few frames and holds there while allowSceneActivation is false.
+		// progress rises to 0.9 over a few frames and holds there while allowSceneActivation is false;
+		// once it is allowed, the scene activates a frame later.
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -50,6 +51,8 @@ namespace UnityEngine.SceneManagement
 				{
 					op.progress = Math.Min(0.9f, op.progress + 0.3f);
 					if (op.progress < 0.9f || !op.allowSceneActivation) continue;
+					// The scene activates at the end of the frame after the one that allowed it.
+					if (!op.activating) { op.activating = true; continue; }
 				}
 				pending.Remove(p);
 				Load(p.Key);
