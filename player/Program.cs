@@ -33,10 +33,11 @@ public static class Program
     public static void Start()
     {
         string dataPath = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-        if (string.IsNullOrEmpty(dataPath))
-            dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".garden-game");
-        Directory.CreateDirectory(dataPath);
-        Application.persistentDataPath = dataPath;
+        if (!string.IsNullOrEmpty(dataPath))
+        {
+            Directory.CreateDirectory(dataPath);
+            Application.persistentDataPath = dataPath;
+        }
 
         SceneManager.Register("splash", SplashScene.Build);
         SceneManager.Register("main", MainScene.Build);
@@ -69,8 +70,7 @@ public static class Program
             Type type = FindType(typeName);
             if (type == null)
                 return "Error: no type " + typeName;
-            string result = Invoke(type, index, hash >= 0, path.Skip(1).ToArray(), parts.Skip(1).ToArray());
-            return result;
+            return Invoke(type, index, hash >= 0, path.Skip(1).ToArray(), parts.Skip(1).ToArray());
         }
         catch (Exception e)
         {
@@ -98,12 +98,8 @@ public static class Program
             foreach (string name in new[] { "instance", "Instance", "Current" })
             {
                 FieldInfo field = type.GetField(name, BindingFlags.Public | BindingFlags.Static);
-                object value = field != null ? field.GetValue(null) : null;
-                if (value == null)
-                {
-                    PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Static);
-                    value = property != null ? property.GetValue(null) : null;
-                }
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Static);
+                object value = field != null ? field.GetValue(null) : property != null ? property.GetValue(null) : null;
                 if (value != null && type.IsInstanceOfType(value) && !(value is UnityEngine.Object && (UnityEngine.Object)value == null))
                     return value;
             }
@@ -171,6 +167,7 @@ public static class Program
         return null;
     }
 
+    // Text as a string, an enum, a number or bool, or a type with an implicit conversion from one of those.
     static object Convert(string text, Type type)
     {
         if (type == typeof(string))
@@ -179,8 +176,8 @@ public static class Program
             return Enum.Parse(type, text, true);
         if (type.IsPrimitive)
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        MethodInfo implicitFrom = type.GetMethods(BindingFlags.Public | BindingFlags.Static)
-            .FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType.IsPrimitive || m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType == typeof(string));
+        MethodInfo implicitFrom = type.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type
+            && (m.GetParameters()[0].ParameterType.IsPrimitive || m.GetParameters()[0].ParameterType == typeof(string)));
         if (implicitFrom != null)
             return implicitFrom.Invoke(null, new[] { Convert(text, implicitFrom.GetParameters()[0].ParameterType) });
         throw new ArgumentException("cannot convert '" + text + "' to " + type.Name);

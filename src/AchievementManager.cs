@@ -38,30 +38,6 @@ public class AchievementManager : MonoBehaviour
         Reset();
     }
 
-    void OnEnable()
-    {
-        AnimalStat.AnimalEatAdd += this.AnimalEat;
-        AnimalStat.AnimalPetAdd += this.AnimalPet;
-        AnimalStat.AnimalEatSnackSet += this.AnimalEatSnackSet;
-        AnimalStat.WriteLetterEvent += this.WriteLetter;
-        ScheduleManager.monthChanged += this.MonthChanged;
-        ExplorePopupUIController.Entered_explore += this.EnteredExplore;
-        DanceTimeManager.dancetimeStartEvent += this.DanceTimeStart;
-        DanceTimeManager.getHappypointEvent += this.GetHappyPoint;
-    }
-
-    void OnDisable()
-    {
-        AnimalStat.AnimalEatAdd -= this.AnimalEat;
-        AnimalStat.AnimalPetAdd -= this.AnimalPet;
-        AnimalStat.AnimalEatSnackSet -= this.AnimalEatSnackSet;
-        AnimalStat.WriteLetterEvent -= this.WriteLetter;
-        ScheduleManager.monthChanged -= this.MonthChanged;
-        ExplorePopupUIController.Entered_explore -= this.EnteredExplore;
-        DanceTimeManager.dancetimeStartEvent -= this.DanceTimeStart;
-        DanceTimeManager.getHappypointEvent -= this.GetHappyPoint;
-    }
-
     /// <summary>
     /// New game: every goal type at 0, every achievement incomplete, no field explored and no
     /// costume set gifted.
@@ -76,8 +52,8 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds, at their new-game value, the keys a loaded save lacks: goal types, achievements and
-    /// fields added since it was written.
+    /// Adds, at their new-game value, the keys a loaded save lacks: goal types, achievements,
+    /// fields and costume sets added since it was written.
     /// </summary>
     public void AddMissingKeys()
     {
@@ -95,6 +71,11 @@ public class AchievementManager : MonoBehaviour
         {
             if (!ExploreProgress.ContainsKey(field.Key))
                 ExploreProgress.Add(field.Key, false);
+        }
+        foreach (string costumeSetName in GameDataManager.Instance.gameData.costumeSetTable.Keys)
+        {
+            if (!giftedCostumesetDic.ContainsKey(costumeSetName))
+                giftedCostumesetDic.Add(costumeSetName, 0);
         }
     }
 
@@ -162,45 +143,5 @@ public class AchievementManager : MonoBehaviour
                 return true;
         }
         return false;
-    }
-
-    void AnimalEat(AnimalStat animalStat, string mealKey)
-    {
-        UpdateRecord(QuestGoalType.eat_animal, 1);
-    }
-
-    void AnimalPet(AnimalStat animalStat)
-    {
-        UpdateRecord(QuestGoalType.pet_animal, 1);
-    }
-
-    void AnimalEatSnackSet(AnimalStat animalStat, string snackSetKey)
-    {
-        UpdateRecord(QuestGoalType.eat_snackset, 1);
-    }
-
-    void WriteLetter()
-    {
-        UpdateRecord(QuestGoalType.write_letter, 1);
-    }
-
-    void MonthChanged(int monthIndex)
-    {
-        UpdateRecord(QuestGoalType.startNewMonth, 1);
-    }
-
-    void EnteredExplore(FieldData fieldData)
-    {
-        UpdateRecord(QuestGoalType.enter_explore, 1);
-    }
-
-    void DanceTimeStart()
-    {
-        UpdateRecord(QuestGoalType.dancetime, 1);
-    }
-
-    void GetHappyPoint(int point)
-    {
-        UpdateRecord(QuestGoalType.getHappyPoint, point);
     }
 }

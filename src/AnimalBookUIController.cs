@@ -26,7 +26,6 @@ public class AnimalBookUIController : MonoBehaviour
         {
             Destroy(this);
         }
-        animalInfoPopup.SetActive(false);
     }
 
     public void Open_AnimalInfoPopup(AnimalType animalType)

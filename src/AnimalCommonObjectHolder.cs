@@ -5,7 +5,6 @@ using System.Collections;
 /// <summary>
 /// The UI and effects every animal carries (root of "CH/animalCommonPrefab", a child of the
 /// animal): emoticon bubble, pet tutorial, talk balloon, name plate, floating texts and FX.
-/// Parts left unset in the prefab are found among its children.
 /// </summary>
 public class AnimalCommonObjectHolder : MonoBehaviour
 {
@@ -43,17 +42,6 @@ public class AnimalCommonObjectHolder : MonoBehaviour
 
     void Awake()
     {
-        if (emoticonUI == null)
-            emoticonUI = GetComponentInChildren<EmoticonUI>();
-        if (petTutorial == null)
-            petTutorial = GetComponentInChildren<PetTutorial>();
-        if (talkBalloonUI == null)
-            talkBalloonUI = GetComponentInChildren<TalkBalloonUI>();
-        if (namePlateUI == null)
-            namePlateUI = GetComponentInChildren<NamePlateUI>();
-        if (worldRewardUI == null)
-            worldRewardUI = GetComponentInChildren<WorldRewardUI>();
-
         TouchTutorial.SetActive(false);
         floatingUI_top.SetActive(false);
         floatingUI_bottom.SetActive(false);

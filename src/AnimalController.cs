@@ -85,10 +85,6 @@ public class AnimalController : MonoBehaviour
     public IEnumerator InvitedAnimalGoodByeSequence()
     {
         OnGoingSequence = true;
-        if (animalFXrender.animalCommonObjectHolder != null)
-        {
-            animalFXrender.animalCommonObjectHolder.emoticonUI.open(Emoticon.happy);
-        }
         yield return new WaitForSeconds(animalMovement.ToPop());
 
         Cage cage = GetComponentInParent<Cage>();

@@ -9,7 +9,6 @@ public class AnimalEventMaker : MonoBehaviour
     public enum AnimalEventState
     {
         none,
-        onEvent,
     }
 
     public static float gagSucessRatio = 0.3f;

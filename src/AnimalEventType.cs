@@ -1,6 +1,3 @@
 public enum AnimalEventType
 {
-    gag,
-    invent,
-    love
 }

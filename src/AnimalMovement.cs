@@ -134,11 +134,6 @@ public class AnimalMovement : MonoBehaviour
             TurnTo(offset);
         }
         Vector3 start = transform.localPosition;
-        if (!(speed > 0f))
-        {
-            transform.localPosition = start + offset;
-            return 0f;
-        }
         float duration = Vector3.Distance(Vector3.zero, offset) / speed;
         StartAction(MoveLocal(start, start + offset, duration));
         return duration;
@@ -158,17 +153,11 @@ public class AnimalMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the world position to target at speed units per second; run by the caller. A speed
-    /// that is not positive places the animal at once.
+    /// Moves the world position to target at speed units per second; run by the caller.
     /// </summary>
     public IEnumerator SmoothMove(Vector3 target, float speed)
     {
         Vector3 start = transform.position;
-        if (!(speed > 0f))
-        {
-            transform.position = target;
-            yield break;
-        }
         float duration = Vector3.Distance(start, target) / speed;
         float elapsed = 0f;
         while (elapsed < duration)

@@ -1,7 +1,3 @@
 public enum AnimalStatType
 {
-    weight,
-    love,
-    gag,
-    invent
 }

@@ -22,20 +22,9 @@ public class CageInfoPopupUIController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Closes through the window's Popup when it has one, so the backdrop is restored.
-    /// </summary>
     public void Close()
     {
-        Popup popup = cageInfoPopup.GetComponent<Popup>();
-        if (popup != null)
-        {
-            popup.Close();
-        }
-        else
-        {
-            cageInfoPopup.SetActive(false);
-        }
+        cageInfoPopup.SetActive(false);
     }
 
     public void SetBuyEnvObjSlotAlam(bool on)

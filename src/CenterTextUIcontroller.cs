@@ -30,7 +30,7 @@ public class CenterTextUIcontroller : MonoBehaviour
     }
 
     /// <summary>
-    /// currentMonthIndex is zero-based, so index 0 shows month 1, as SeasonSticker does.
+    /// currentMonthIndex is zero-based, so index 0 shows month 1.
     /// </summary>
     public void OpenSeasonText()
     {

@@ -46,16 +46,21 @@ public class CentralSystemMessageUIcontroller : MonoBehaviour
     /// </summary>
     public void Open(string msg, bool autoClose)
     {
-        Show(msg, autoClose);
+        StopAutoClose();
+        messageText.text = msg;
+        messageUI.SetActive(true);
+        isShowing = true;
+
+        if (autoClose)
+        {
+            autoCloseCoroutine = WaitAndClose();
+            StartCoroutine(autoCloseCoroutine);
+        }
     }
 
     public void close()
     {
-        if (autoCloseCoroutine != null)
-        {
-            StopCoroutine(autoCloseCoroutine);
-            autoCloseCoroutine = null;
-        }
+        StopAutoClose();
         messageUI.SetActive(false);
         isShowing = false;
 
@@ -67,25 +72,16 @@ public class CentralSystemMessageUIcontroller : MonoBehaviour
         if (messageQueue.Count > 0)
         {
             var message = messageQueue.Dequeue();
-            Show(message.Key, message.Value);
+            Open(message.Key, message.Value);
         }
     }
 
-    void Show(string msg, bool autoClose)
+    void StopAutoClose()
     {
         if (autoCloseCoroutine != null)
         {
             StopCoroutine(autoCloseCoroutine);
             autoCloseCoroutine = null;
-        }
-        messageText.text = msg;
-        messageUI.SetActive(true);
-        isShowing = true;
-
-        if (autoClose)
-        {
-            autoCloseCoroutine = WaitAndClose();
-            StartCoroutine(autoCloseCoroutine);
         }
     }
 

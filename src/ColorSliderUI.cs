@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Coloured gauge of a condition slot. AnimalConditionInfoSlot hands it to its caller; nothing
-/// in the code sets it yet.
+/// Coloured gauge of a condition slot.
 /// </summary>
 public class ColorSliderUI : MonoBehaviour
 {

@@ -65,10 +65,6 @@ public class ContestManager : MonoBehaviour
     public void Reset()
     {
         LoadContestResultData();
-        contestAnimalDatas = null;
-        winBoss = false;
-        autoMode = false;
-        hasTeacher = false;
     }
 
     /// <summary>
@@ -182,11 +178,7 @@ public class ContestManager : MonoBehaviour
     /// </summary>
     public GameObject SpawnNPCAnimal(int npcIndex, Vector3 pos)
     {
-        NPCAnimalData npc = contestNpcDatas.FirstOrDefault(row => row.classLevel == npcIndex);
-        if (npc == null)
-        {
-            npc = contestNpcDatas[Mathf.Min(npcIndex, contestNpcDatas.Count - 1)];
-        }
+        NPCAnimalData npc = contestNpcDatas.FirstOrDefault(row => row.classLevel == npcIndex) ?? contestNpcDatas[contestNpcDatas.Count - 1];
 
         GameObject animalObj = SpawnAnimal(npc.animalType, pos);
         AnimalStat stat = animalObj.GetComponent<AnimalStat>();

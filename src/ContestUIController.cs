@@ -27,9 +27,6 @@ public class ContestUIController : MonoBehaviour
         {
             Destroy(this);
         }
-        countDownUI.SetActive(false);
-        teacherTalk.SetActive(false);
-        CloseImageText();
     }
 
     public void OpenCounDownUI()

@@ -15,14 +15,7 @@ public class CounterSliderUI : MonoBehaviour
     /// </summary>
     public void setSliderCount(int current, int max)
     {
-        if (max > 0)
-        {
-            fillImage.fillAmount = Mathf.Clamp01((float)current / max);
-        }
-        else
-        {
-            fillImage.fillAmount = 0;
-        }
+        fillImage.fillAmount = max > 0 ? Mathf.Clamp01((float)current / max) : 0;
         countText.text = current + "/" + max;
     }
 }

@@ -47,12 +47,11 @@ public class DailyRewardUIContoller : MonoBehaviour
     public void Render()
     {
         DailyRewardManager manager = DailyRewardManager.instance;
-        int week = manager.currentWeek;
         int today = manager.currentDay;
-        for (int i = 0; i < daySlots.Length && i < 7; i++)
+        for (int i = 0; i < daySlots.Length; i++)
         {
             bool received = i < today || (i == today && manager.recievedDailyReward);
-            daySlots[i].Set(manager.DailyRewardArray[week, i], i + 1, i > today, i == today, received, i == today);
+            daySlots[i].Set(manager.DailyRewardArray[manager.currentWeek, i], i + 1, i > today, i == today, received, i == today);
         }
     }
 

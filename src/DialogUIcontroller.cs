@@ -45,7 +45,7 @@ public class DialogUIcontroller : MonoBehaviour
         dialogBox.SetActive(true);
 
         KeyStringPair npcName;
-        if (GameDataManager.Instance.gameData.NPCNameDictionary != null && GameDataManager.Instance.gameData.NPCNameDictionary.TryGetValue(speakerKey, out npcName))
+        if (GameDataManager.Instance.gameData.NPCNameDictionary.TryGetValue(speakerKey, out npcName))
         {
             speakerName.text = npcName.GetString();
         }

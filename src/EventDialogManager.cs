@@ -11,13 +11,7 @@ public class EventDialogManager : MonoBehaviour
 {
     public static EventDialogManager instance;
 
-    class DialogEvent
-    {
-        public int eventId;
-        public System.Action onEnd;
-    }
-
-    Queue<DialogEvent> waitingEvents = new Queue<DialogEvent>();
+    Queue<System.Action> waitingEvents = new Queue<System.Action>();
     List<EventDialogData> currentLines;
     System.Action currentOnEnd;
     int lineIndex;
@@ -41,35 +35,20 @@ public class EventDialogManager : MonoBehaviour
 
     public void StartEvent(int eventId, System.Action onEnd)
     {
-        DialogEvent dialogEvent = new DialogEvent();
-        dialogEvent.eventId = eventId;
-        dialogEvent.onEnd = onEnd;
-        waitingEvents.Enqueue(dialogEvent);
-
-        if (!isPlaying)
+        if (isPlaying)
         {
-            PlayNextEvent();
+            waitingEvents.Enqueue(() => StartEvent(eventId, onEnd));
+            return;
         }
-    }
 
-    void PlayNextEvent()
-    {
-        DialogEvent dialogEvent = waitingEvents.Dequeue();
-        currentLines = new List<EventDialogData>();
-        foreach (EventDialogData line in GameDataManager.Instance.gameData.EventDialogList)
-        {
-            if (line.eventId == dialogEvent.eventId)
-            {
-                currentLines.Add(line);
-            }
-        }
-        currentOnEnd = dialogEvent.onEnd;
+        currentLines = GameDataManager.Instance.gameData.EventDialogList.FindAll(line => line.eventId == eventId);
+        currentOnEnd = onEnd;
         lineIndex = 0;
 
         // An event with no lines ends at once.
         if (currentLines.Count == 0)
         {
-            Debug.LogWarning("EventDialogList has no line for eventId: " + dialogEvent.eventId);
+            Debug.LogWarning("EventDialogList has no line for eventId: " + eventId);
             EndEvent();
             return;
         }
@@ -122,7 +101,7 @@ public class EventDialogManager : MonoBehaviour
         // The end action may have started an event of its own, which then already plays.
         if (!isPlaying && waitingEvents.Count > 0)
         {
-            PlayNextEvent();
+            waitingEvents.Dequeue()();
         }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Kitchen level. Meals and snacks of a higher kitchenLevel stay locked in the kitchen. The next
@@ -31,41 +30,16 @@ public class KitchenManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The highest kitchenLevel of any meal or snack.
-    /// </summary>
-    public int GetMaxKitchenLevel()
-    {
-        int maxLevel = 0;
-        foreach (KeyValuePair<string, MealData> meal in GameDataManager.Instance.gameData.mealTable)
-        {
-            maxLevel = Mathf.Max(maxLevel, meal.Value.kitchenLevel);
-        }
-        foreach (KeyValuePair<string, SnackData> snack in GameDataManager.Instance.gameData.snackTable)
-        {
-            maxLevel = Mathf.Max(maxLevel, snack.Value.kitchenLevel);
-        }
-        return maxLevel;
-    }
-
-    public int GetNeedUserLevel()
-    {
-        return (kitchenLevel + 1) * USERLEVEL_PER_KITCHENLEVEL;
-    }
-
-    /// <summary>
     /// True when the account level already allows the next kitchen level.
     /// </summary>
     public bool IsLevelUpEnable_userLevel()
     {
-        return kitchenLevel < GetMaxKitchenLevel() && ResourceManager.instance.accountLevel >= GetNeedUserLevel();
+        return ResourceManager.instance.accountLevel >= (kitchenLevel + 1) * USERLEVEL_PER_KITCHENLEVEL;
     }
 
-    public bool LevelUp()
+    public void LevelUp()
     {
-        if (!IsLevelUpEnable_userLevel())
-            return false;
-
-        kitchenLevel++;
-        return true;
+        if (IsLevelUpEnable_userLevel())
+            kitchenLevel++;
     }
 }

@@ -109,9 +109,7 @@ public class KitchenUIController : MonoBehaviour
 
     public void OnClick_LevelUp()
     {
-        if (KitchenManager.instance.LevelUp())
-        {
-            Render();
-        }
+        KitchenManager.instance.LevelUp();
+        Render();
     }
 }

@@ -2,14 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The player's point gauge in the love contest: points so far out of the shared goal.
+/// The player's point gauge in the love contest: points so far out of the goal.
 /// </summary>
 public class LoveContesPointGuageUIController : MonoBehaviour
 {
     public static LoveContesPointGuageUIController instance;
 
     public Image guageImage;
-    public Text pointText;
 
     float goalPoint = 1;
 
@@ -26,7 +25,7 @@ public class LoveContesPointGuageUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the goal and empties the gauge. Calling it again with the same goal changes nothing.
+    /// Sets the goal and empties the gauge.
     /// </summary>
     public void Init(float goalPoint)
     {
@@ -37,6 +36,5 @@ public class LoveContesPointGuageUIController : MonoBehaviour
     public void UpdateUI(float currentPoint)
     {
         guageImage.fillAmount = goalPoint > 0 ? Mathf.Clamp01(currentPoint / goalPoint) : 0;
-        pointText.text = currentPoint.ToString("N0") + "/" + goalPoint.ToString("N0");
     }
 }

@@ -62,10 +62,7 @@ public class LoveContestBtnUIController : MonoBehaviour
     {
         foreach (RhythmBtn btn in answerBtns)
         {
-            if (btn.gameObject.activeInHierarchy)
-            {
-                btn.SetInteractable(interactable);
-            }
+            btn.SetInteractable(interactable);
         }
     }
 
@@ -73,10 +70,7 @@ public class LoveContestBtnUIController : MonoBehaviour
     {
         foreach (RhythmBtn btn in answerBtns)
         {
-            if (btn.gameObject.activeInHierarchy)
-            {
-                btn.SetTouchTimeEffect(interval);
-            }
+            btn.SetTouchTimeEffect(interval);
         }
     }
 }

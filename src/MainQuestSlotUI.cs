@@ -62,13 +62,11 @@ public class MainQuestSlotUI : MonoBehaviour
 	public void SetWait()
 	{
 		SetPhase(true, true);
-		CloseEmoticons();
 	}
 
 	public void SetClose()
 	{
 		SetPhase(false, false);
-		CloseEmoticons();
 	}
 
 	void SetPhase(bool showSlot, bool showTime)
@@ -76,10 +74,6 @@ public class MainQuestSlotUI : MonoBehaviour
 		slotGO.SetActive(showSlot);
 		waiting = showTime;
 		timeText.gameObject.SetActive(showTime);
-	}
-
-	void CloseEmoticons()
-	{
 		emoticonUI.close(Emoticon.exclamation);
 		emoticonUI.close(Emoticon.ellipsis);
 		emoticonUI.close(Emoticon.happy);

@@ -123,7 +123,10 @@ public class MainScene
         Add<DialogUIcontroller>("Dialog");
         ScheduleUI scheduleUI = Add<ScheduleUI>("ScheduleUI");
         scheduleUI.moveNextMonthTicketUI = Add<TicketUI>(scheduleUI.transform, "MoveNextMonthTicket");
-        scheduleUI.contestSlotPrefab = Prefab<ContestScheduleSlot>("ContestScheduleSlot").gameObject;
+        ContestScheduleSlot contestSlot = Prefab<ContestScheduleSlot>("ContestScheduleSlot");
+        contestSlot.tutorialLock = Add<TutorialLock>(contestSlot.transform, "TutorialLock");
+        contestSlot.tutorialLock.enabled = false;
+        scheduleUI.contestSlotPrefab = contestSlot.gameObject;
         MonthScheduleUI monthSchedule = Prefab<MonthScheduleUI>("MonthSchedule");
         monthSchedule.contestPrefab = Prefab<ContestScheduleSlotSmall>("ContestScheduleSlotSmall").gameObject;
         Add<ScheduleYearUIController>("ScheduleYearUI").monthSchedulePrefab = monthSchedule.gameObject;

@@ -22,7 +22,6 @@ public class MoveNextUIController : MonoBehaviour
         {
             Destroy(this);
         }
-        moveNextUI.SetActive(false);
     }
 
     public void Open()

@@ -28,20 +28,15 @@ public class NoticeUIController : MonoBehaviour
 
     void OnEnable()
     {
-        TimeChecker.am6Event += ClearNoMoreNoticeToday;
+        TimeChecker.am6Event += Reset;
     }
 
     void OnDisable()
     {
-        TimeChecker.am6Event -= ClearNoMoreNoticeToday;
+        TimeChecker.am6Event -= Reset;
     }
 
     public void Reset()
-    {
-        bNoMoreNoticeToday = false;
-    }
-
-    void ClearNoMoreNoticeToday()
     {
         bNoMoreNoticeToday = false;
     }

@@ -1,7 +1,5 @@
 public enum QuestPhase
 {
     ready,
-    open,
-    achievedGoal,
-    close
+    open
 }

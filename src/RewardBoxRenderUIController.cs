@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Grants a reward box and shows what it held. The contents are added to ResourceManager when
-/// StartRenderReward is called, so a save right after includes them. Boxes that arrive while
-/// another is shown wait their turn; Close runs the shown box's closeAfter and shows the next.
+/// StartRenderReward is called, so a save right after includes them. A box that arrives while
+/// another is shown is added to the open window; Close runs every closeAfter.
 /// </summary>
 public class RewardBoxRenderUIController : MonoBehaviour
 {
@@ -17,12 +17,7 @@ public class RewardBoxRenderUIController : MonoBehaviour
     public Text titleText;
     public Text contentText;
 
-    // Parallel queues: the box, its contents as shown, and its closeAfter.
-    Queue<RewardBox> boxQueue = new Queue<RewardBox>();
-    Queue<string> contentQueue = new Queue<string>();
-    Queue<System.Action> closeAfterQueue = new Queue<System.Action>();
-    System.Action currentCloseAfter;
-    bool isShowing;
+    System.Action closeAfterFunc;
 
     void Awake()
     {
@@ -38,13 +33,19 @@ public class RewardBoxRenderUIController : MonoBehaviour
 
     public void StartRenderReward(RewardBox box, System.Action closeAfter = null)
     {
-        boxQueue.Enqueue(box);
-        contentQueue.Enqueue(GiveReward(box));
-        closeAfterQueue.Enqueue(closeAfter);
-        if (!isShowing)
+        string content = GiveReward(box);
+        if (!rewardUI.activeSelf)
         {
-            ShowNext();
+            titleText.text = string.IsNullOrEmpty(box.key) ? string.Empty : TextHelper.GetText(box.key);
+            contentText.text = string.Empty;
+            rewardUI.SetActive(true);
         }
+        contentText.text += content;
+        if (box.playOpenScene)
+        {
+            openSceneGO.SetActive(true);
+        }
+        closeAfterFunc += closeAfter;
     }
 
     /// <summary>
@@ -54,34 +55,13 @@ public class RewardBoxRenderUIController : MonoBehaviour
     {
         rewardUI.SetActive(false);
         openSceneGO.SetActive(false);
-        isShowing = false;
 
-        System.Action closeAfter = currentCloseAfter;
-        currentCloseAfter = null;
+        System.Action closeAfter = closeAfterFunc;
+        closeAfterFunc = null;
         if (closeAfter != null)
         {
             closeAfter();
         }
-        if (!isShowing)
-        {
-            ShowNext();
-        }
-    }
-
-    void ShowNext()
-    {
-        if (boxQueue.Count == 0)
-        {
-            return;
-        }
-        RewardBox box = boxQueue.Dequeue();
-        contentText.text = contentQueue.Dequeue();
-        currentCloseAfter = closeAfterQueue.Dequeue();
-
-        titleText.text = string.IsNullOrEmpty(box.key) ? string.Empty : TextHelper.GetText(box.key);
-        openSceneGO.SetActive(box.playOpenScene);
-        rewardUI.SetActive(true);
-        isShowing = true;
     }
 
     /// <summary>

@@ -306,6 +306,7 @@ public static class SaveLoadManagerNew
         AchievementManager.instance.achievementRecord = saveData.achievementRecord;
         AchievementManager.instance.achievementResultDictionary = saveData.achievementResultDictionary;
         AchievementManager.instance.giftedCostumesetDic = saveData.giftedCostumesetDic;
+        AchievementManager.instance.AddMissingKeys();
 
         DanceTimeManager.instance.currentHappyPoint = saveData.currentHappyPoint;
         MusicBoxManager.instance.musicBoxLevel = saveData.musicBoxLevel;

@@ -5,7 +5,7 @@ using System;
 /// float), and compares and hashes by its value.
 /// </summary>
 [Serializable]
-public struct ScFloat : IEquatable<ScFloat>
+public struct ScFloat
 {
     public float value;
 
@@ -22,11 +22,6 @@ public struct ScFloat : IEquatable<ScFloat>
     public static implicit operator float(ScFloat sc)
     {
         return sc.value;
-    }
-
-    public bool Equals(ScFloat other)
-    {
-        return value.Equals(other.value);
     }
 
     public override bool Equals(object obj)

@@ -5,7 +5,7 @@ using System;
 /// its value, so a key made from the same int finds the same dictionary entry.
 /// </summary>
 [Serializable]
-public struct ScInt : IEquatable<ScInt>
+public struct ScInt
 {
     public int value;
 
@@ -46,21 +46,6 @@ public struct ScInt : IEquatable<ScInt>
     public static ScInt operator +(ScInt a, ScInt b)
     {
         return new ScInt(a.value + b.value);
-    }
-
-    public static ScInt operator ++(ScInt sc)
-    {
-        return new ScInt(sc.value + 1);
-    }
-
-    public static ScInt operator --(ScInt sc)
-    {
-        return new ScInt(sc.value - 1);
-    }
-
-    public bool Equals(ScInt other)
-    {
-        return value == other.value;
     }
 
     public override bool Equals(object obj)

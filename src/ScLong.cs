@@ -5,7 +5,7 @@ using System;
 /// an explicit (string) cast.
 /// </summary>
 [Serializable]
-public struct ScLong : IEquatable<ScLong>
+public struct ScLong
 {
     public long value;
 
@@ -27,11 +27,6 @@ public struct ScLong : IEquatable<ScLong>
     public static explicit operator string(ScLong sc)
     {
         return sc.value.ToString();
-    }
-
-    public bool Equals(ScLong other)
-    {
-        return value == other.value;
     }
 
     public override bool Equals(object obj)

@@ -5,7 +5,7 @@ using System;
 /// hashes by its text, so a dictionary keyed by ScString can be looked up with a plain string.
 /// </summary>
 [Serializable]
-public struct ScString : IEquatable<ScString>
+public struct ScString
 {
     public string value;
 
@@ -22,21 +22,6 @@ public struct ScString : IEquatable<ScString>
     public static implicit operator string(ScString sc)
     {
         return sc.value;
-    }
-
-    public static bool operator ==(ScString a, ScString b)
-    {
-        return a.value == b.value;
-    }
-
-    public static bool operator !=(ScString a, ScString b)
-    {
-        return a.value != b.value;
-    }
-
-    public bool Equals(ScString other)
-    {
-        return value == other.value;
     }
 
     public override bool Equals(object obj)

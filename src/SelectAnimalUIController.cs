@@ -40,7 +40,6 @@ public class SelectAnimalUIController : MonoBehaviour
         {
             Destroy(this);
         }
-        selectAnimalUI.SetActive(false);
     }
 
     public void OpenContestMode(int selectNum, Action onSelected, AnimalSortingType sortingType, bool flag, ContestType contestType, int contestLevel)

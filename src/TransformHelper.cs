@@ -3,8 +3,7 @@ using UnityEngine;
 public static class TransformHelper
 {
     /// <summary>
-    /// Destroys every child of parent; parent itself stays. Destroy takes effect at the end of the
-    /// frame, as Unity's does.
+    /// Destroys every child of parent; parent itself stays.
     /// </summary>
     public static void RemoveAllChild(Transform parent)
     {

@@ -16,10 +16,6 @@ public class TutorialLock : MonoBehaviour
     /// Shown while locked.
     /// </summary>
     public GameObject lockGO;
-    /// <summary>
-    /// Shown once unlocked until the menu's first-open hint is finished.
-    /// </summary>
-    public GameObject newAlamGO;
 
     void OnEnable()
     {
@@ -46,20 +42,12 @@ public class TutorialLock : MonoBehaviour
             return;
 
         // A key missing from the dictionary counts as unlocked.
-        bool locked = false;
-        bool firstOpen = false;
         MenuOpenData menuOpenData;
-        if (TutorialManager.instance.MenuOpenDataDictionary.TryGetValue(menuKey, out menuOpenData))
-        {
-            locked = menuOpenData.isLocked;
-            firstOpen = menuOpenData.isFirstOpen;
-        }
+        bool locked = TutorialManager.instance.MenuOpenDataDictionary.TryGetValue(menuKey, out menuOpenData) && menuOpenData.isLocked;
 
         if (button != null)
             button.interactable = !locked;
         if (lockGO != null)
             lockGO.SetActive(locked);
-        if (newAlamGO != null)
-            newAlamGO.SetActive(!locked && firstOpen);
     }
 }

@@ -21,7 +21,7 @@ public class TutorialManager : MonoBehaviour
         "exploreSlot", "contestSlot_weight", "contestSlot_love", "contestSlot_gag", "contestSlot_invent",
         "activitiesSlot", "graduationSlot",
         "editGardenName", "musicBox", "yearScheduleAlam", "envObj_levelup",
-        "submenu_gift", "submenu_letter", "submenu_inven" };
+        "submenu_snack", "submenu_gift", "submenu_letter", "submenu_inven" };
 
     /// <summary>
     /// The pet hint shows until the player has petted this many times.
@@ -79,12 +79,7 @@ public class TutorialManager : MonoBehaviour
     {
         MenuOpenDataDictionary = new Dictionary<string, MenuOpenData>();
         foreach (string key in MENU_KEYS)
-        {
-            MenuOpenData menuOpenData = new MenuOpenData();
-            menuOpenData.isLocked = true;
-            menuOpenData.isFirstOpen = true;
-            MenuOpenDataDictionary.Add(key, menuOpenData);
-        }
+            MenuOpenDataDictionary.Add(key, new MenuOpenData());
     }
 
     /// <summary>

@@ -21,7 +21,6 @@ public class TutorialTextUIcontroller : MonoBehaviour
         {
             Destroy(this);
         }
-        tutorialTextUI.SetActive(false);
     }
 
     public void Open(string text)

@@ -12,7 +12,6 @@ public class rewarResourceSlot : MonoBehaviour
     public void Set(Sprite iconSprite, int amount)
     {
         icon.sprite = iconSprite;
-        // The same "x" form as the item rows of RewardViewSlot.
         this.amount.text = "x" + amount.ToString();
     }
 }

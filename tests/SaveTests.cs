@@ -223,8 +223,8 @@ public class SaveTests
         string dataPath = NewDataFolder();
         File.WriteAllText(Path.Combine(dataPath, "save.gd"), "garbage");
         Host.Reset();
-        Assert.NotNull(Platform.instance);
         Application.persistentDataPath = dataPath;
+        Assert.NotNull(Platform.instance);
         PlayerPrefs.SetInt(PersistantPrefKeys.SESSION_SEQ_ID_PREF_KEY, sessions);
         PlayerPrefs.Save();
 

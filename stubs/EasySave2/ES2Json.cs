@@ -40,29 +40,21 @@ internal static class ES2Json
 	static readonly Dictionary<Type, MethodInfo[]> wrappers = new Dictionary<Type, MethodInfo[]>();
 
 	// The implicit conversions {from plain, to plain} of a value wrapper, or null for other types.
-	// Where several plain types convert, the one of a field named "value" wins.
 	public static MethodInfo[] Wrapper(Type t)
 	{
-		lock (wrappers) {
-			MethodInfo[] ops;
-			if (wrappers.TryGetValue(t, out ops))
-				return ops;
-			if (t.IsValueType && !t.IsPrimitive && !t.IsEnum) {
-				FieldInfo field = t.GetField("value", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-				MethodInfo[] methods = t.GetMethods(BindingFlags.Public | BindingFlags.Static);
-				foreach (MethodInfo from in methods) {
-					if (from.Name != "op_Implicit" || from.ReturnType != t || Array.IndexOf(plainTypes, from.GetParameters()[0].ParameterType) < 0)
-						continue;
-					Type plain = from.GetParameters()[0].ParameterType;
-					foreach (MethodInfo to in methods)
-						if (to.Name == "op_Implicit" && to.ReturnType == plain && to.GetParameters()[0].ParameterType == t
-							&& (ops == null || (field != null && field.FieldType == plain)))
-							ops = new MethodInfo[] { from, to };
-				}
-			}
-			wrappers[t] = ops;
+		MethodInfo[] ops;
+		if (wrappers.TryGetValue(t, out ops))
 			return ops;
+		if (t.IsValueType && !t.IsPrimitive && !t.IsEnum) {
+			MethodInfo[] methods = t.GetMethods(BindingFlags.Public | BindingFlags.Static);
+			foreach (MethodInfo from in methods)
+				foreach (MethodInfo to in methods)
+					if (ops == null && from.Name == "op_Implicit" && to.Name == "op_Implicit" && from.ReturnType == t && to.GetParameters()[0].ParameterType == t
+						&& to.ReturnType == from.GetParameters()[0].ParameterType && Array.IndexOf(plainTypes, to.ReturnType) >= 0)
+						ops = new MethodInfo[] { from, to };
 		}
+		wrappers[t] = ops;
+		return ops;
 	}
 
 	// A string, number or bool (from JSON, a sheet cell or a dictionary key) as type t.

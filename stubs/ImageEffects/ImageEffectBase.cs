@@ -1,12 +1,11 @@
-// Stands in for Standard Assets' ImageEffectBase: the base of a camera image effect, holding the
-// material made from its shader. Nothing renders, so the shader is never compiled.
+// Stands in for Standard Assets' ImageEffectBase: the base of a camera image effect, holding its
+// material. Nothing renders, so there is no shader.
 using UnityEngine;
 
 namespace UnityStandardAssets.ImageEffects
 {
 	public class ImageEffectBase : MonoBehaviour
 	{
-		public Shader shader;
 		private Material m_Material;
 
 		protected Material material
@@ -14,7 +13,7 @@ namespace UnityStandardAssets.ImageEffects
 			get
 			{
 				if (m_Material == null)
-					m_Material = new Material(shader);
+					m_Material = new Material();
 				return m_Material;
 			}
 		}

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Animator, audio and particle components: they keep their state and follow
-// game time, and show and play nothing.
+// Stand-in for Unity's Animator, audio and particle components: the Animator and AudioSource keep
+// their state and follow game time; nothing is shown or played.
 namespace UnityEngine
 {
 	public struct AnimatorStateInfo
@@ -83,19 +83,12 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-
-		// Nothing dies headless: the count of every particle emitted.
-		public int particleCount { get; private set; }
-
 		public void Play()
 		{
-			isPlaying = true;
 		}
 
 		public void Emit(int count)
 		{
-			particleCount += count;
 		}
 	}
 }

@@ -19,18 +19,16 @@ namespace UnityEngine
 	{
 		static string dataPath;
 
-		// PERSISTENT_DATA_PATH if set, else ~/.local/share/garden-game; the host may set it.
+		// ~/.garden-game unless the host sets another folder.
 		public static string persistentDataPath
 		{
 			get
 			{
 				if (dataPath == null)
 				{
-					string env = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-					dataPath = !string.IsNullOrEmpty(env) ? env
-						: Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "garden-game");
+					dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".garden-game");
+					Directory.CreateDirectory(dataPath);
 				}
-				Directory.CreateDirectory(dataPath);
 				return dataPath;
 			}
 			set { dataPath = value; }
@@ -46,38 +44,24 @@ namespace UnityEngine
 	// Kept in PlayerPrefs.json in persistentDataPath, read when first used, written on Save() and at quit.
 	public static class PlayerPrefs
 	{
-		class Store
-		{
-			public Dictionary<string, int> ints = new Dictionary<string, int>();
-			public Dictionary<string, float> floats = new Dictionary<string, float>();
-			public Dictionary<string, string> strings = new Dictionary<string, string>();
-		}
-		static Store store;
+		static Dictionary<string, int> ints;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
-		static Store Data
+		static Dictionary<string, int> Data
 		{
 			get
 			{
-				if (store == null)
-					store = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(FilePath)) ?? new Store() : new Store();
-				return store;
+				if (ints == null)
+					ints = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, int>>(File.ReadAllText(FilePath)) : new Dictionary<string, int>();
+				return ints;
 			}
 		}
-		internal static void Forget() { store = null; }
+		internal static void Forget() { ints = null; }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { DeleteKey(key); Data.ints[key] = value; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetFloat(string key, float value) { DeleteKey(key); Data.floats[key] = value; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetString(string key, string value) { DeleteKey(key); Data.strings[key] = value; }
-		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
-		public static void DeleteAll() { store = new Store(); }
+		public static int GetInt(string key, int defaultValue) { int v; return Data.TryGetValue(key, out v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Data[key] = value; }
+		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data, Formatting.Indented)); }
 	}
 
@@ -91,7 +75,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	// Game time: advances only by Host.Frame, 1/30 s a frame.
@@ -99,17 +82,14 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return Host.FrameTime; } }
 		public static float time { get { return (float)Host.time; } }
-		public static int frameCount { get { return Host.frameCount; } }
 	}
 
 	// Log lines go to standard output; errors and warnings say so. Errors are also kept in Host.Errors.
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message)
 		{
@@ -118,6 +98,5 @@ namespace UnityEngine
 		}
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogException(Exception exception) { LogError(exception); }
 	}
 }

@@ -11,17 +11,23 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 
-		public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName, null); }
-		public void SendMessageUpwards(string methodName, object value) { m_gameObject.SendMessageUpwards(methodName, value); }
+		// Calls the method on every MonoBehaviour of this object and its parents (active ones).
+		public void SendMessageUpwards(string methodName)
+		{
+			bool received = false;
+			for (Transform t = transform; (object)t != null; t = t.m_parent)
+			{
+				if (!t.m_gameObject.activeInHierarchy) continue;
+				foreach (Component c in t.m_gameObject.components.ToArray())
+					if (c is MonoBehaviour && Host.Call(c, methodName)) received = true;
+			}
+			if (!received) Debug.LogError(string.Format("SendMessage {0} has no receiver!", methodName));
+		}
 	}
 }

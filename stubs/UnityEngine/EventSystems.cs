@@ -35,7 +35,6 @@ namespace UnityEngine.EventSystems
 
 	public struct RaycastResult
 	{
-		public GameObject gameObject;
 	}
 
 	public class EventSystem : MonoBehaviour

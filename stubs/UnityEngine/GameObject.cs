@@ -14,11 +14,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
-		{
-			foreach (Type t in components)
-				if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
-		}
 		internal GameObject(string name, bool rect)
 		{
 			m_name = name;
@@ -49,7 +44,7 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			if (typeof(Transform).IsAssignableFrom(type))
 			{
@@ -76,10 +71,9 @@ namespace UnityEngine
 				if (c is T && !c.m_destroyed) list.Add((T)(object)c);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
+			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -106,19 +100,6 @@ namespace UnityEngine
 				if (found != null) return found;
 			}
 			return default(T);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			bool received = false;
-			object[] args = value == null ? new object[0] : new object[] { value };
-			for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-			{
-				if (!t.m_gameObject.activeInHierarchy) continue;
-				foreach (Component c in t.m_gameObject.components.ToArray())
-					if (c is MonoBehaviour && Host.Call(c, methodName, args, out value)) received = true;
-			}
-			if (!received) Debug.LogError(string.Format("SendMessage {0} has no receiver!", methodName));
 		}
 
 		public static GameObject Find(string name)

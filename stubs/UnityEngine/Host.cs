@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		public const float FrameTime = 1f / 30f;
+		internal const float FrameTime = 1f / 30f;
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Component> components = new List<Component>();
@@ -20,7 +20,6 @@ namespace UnityEngine
 		static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		internal static int frameCount;
 		internal static double time;
-		static readonly object[] none = new object[0];
 
 		// Logged errors and exceptions, for tests.
 		public static List<string> Errors = new List<string>();
@@ -58,12 +57,10 @@ namespace UnityEngine
 			{
 				if (!c.m_on || c.m_started || c.m_destroyed || !(c is MonoBehaviour)) continue;
 				c.m_started = true;
-				object result;
-				Call(c, "Start", none, out result);
-				if (result is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)result, null);
+				Call(c, "Start");
 			}
 			foreach (Component c in all)
-				if (c.m_on && c.m_started && !c.m_destroyed && c is MonoBehaviour) Send(c, "Update");
+				if (c.m_on && c.m_started && !c.m_destroyed && c is MonoBehaviour) Call(c, "Update");
 
 			foreach (Coroutine co in coroutines.ToArray())
 				if (!co.done && Ready(co)) Step(co);
@@ -73,8 +70,7 @@ namespace UnityEngine
 			{
 				if (frameCount <= i.frame || time + 1e-6 < i.due) continue;
 				invokes.Remove(i);
-				object result;
-				if (!i.owner.m_destroyed && !Call(i.owner, i.method, none, out result))
+				if (!i.owner.m_destroyed && !Call(i.owner, i.method))
 					Debug.LogError(string.Format("Trying to Invoke method: {0}.{1} couldn't be called.", i.owner.GetType().Name, i.method));
 			}
 
@@ -84,10 +80,11 @@ namespace UnityEngine
 			SceneManager.LoadPending();
 		}
 
-		// OnApplicationQuit to every object, then PlayerPrefs saved.
+		// OnApplicationQuit to every awake MonoBehaviour of an active object, then PlayerPrefs saved.
 		public static void Quit()
 		{
-			SendToAll("OnApplicationQuit");
+			foreach (Component c in Components)
+				if (c is MonoBehaviour && c.m_awoken && c.m_gameObject.activeInHierarchy) Call(c, "OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
 
@@ -111,16 +108,6 @@ namespace UnityEngine
 			Errors.Clear();
 		}
 
-		// Sends a message to every awake MonoBehaviour of an active object.
-		public static void SendToAll(string message, params object[] args)
-		{
-			foreach (Component c in Components)
-			{
-				object result;
-				if (c is MonoBehaviour && c.m_awoken && c.m_gameObject.activeInHierarchy) Call(c, message, args ?? none, out result);
-			}
-		}
-
 		// Brings the components of go and its children to their state: Awake on first activation, OnEnable/OnDisable.
 		internal static void Refresh(GameObject go)
 		{
@@ -138,7 +125,7 @@ namespace UnityEngine
 			{
 				if (!go.activeInHierarchy) return;
 				c.m_awoken = true;
-				Send(c, "Awake");
+				Call(c, "Awake");
 				if (c.m_destroyed) return;
 			}
 			bool live = go.activeInHierarchy;
@@ -147,54 +134,39 @@ namespace UnityEngine
 			if (on != c.m_on)
 			{
 				c.m_on = on;
-				Send(c, on ? "OnEnable" : "OnDisable");
+				Call(c, on ? "OnEnable" : "OnDisable");
 			}
 			if (!live && c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null);
 		}
 
 		internal static void Awaken(ScriptableObject so)
 		{
-			Send(so, "Awake");
-			Send(so, "OnEnable");
+			Call(so, "Awake");
+			Call(so, "OnEnable");
 		}
 
-		internal static void Send(Object target, string message)
+		// Calls the named parameterless instance method (any access, inherited too); false when there is none.
+		// An exception is logged and the frame goes on.
+		internal static bool Call(Object target, string name)
 		{
-			object result;
-			Call(target, message, none, out result);
-		}
-
-		// Calls the named instance method (any access, inherited too) taking args, or else taking none.
-		// False when there is none. An exception is logged and the frame goes on.
-		internal static bool Call(Object target, string name, object[] args, out object result)
-		{
-			result = null;
-			MethodInfo m = FindMethod(target.GetType(), name, args.Length);
-			if (m == null && args.Length > 0) { m = FindMethod(target.GetType(), name, 0); args = none; }
+			MethodInfo m = FindMethod(target.GetType(), name);
 			if (m == null) return false;
-			try { result = m.Invoke(target, args); }
-			catch (TargetInvocationException e) { LogException(e.InnerException ?? e); }
-			catch (ArgumentException e) { LogException(e); }
+			try { m.Invoke(target, null); }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 			return true;
 		}
 
-		internal static MethodInfo FindMethod(Type type, string name, int argCount)
+		internal static MethodInfo FindMethod(Type type, string name)
 		{
 			Dictionary<string, MethodInfo> cache;
 			if (!methods.TryGetValue(type, out cache)) methods[type] = cache = new Dictionary<string, MethodInfo>();
-			string key = argCount == 0 ? name : name + "/" + argCount;
 			MethodInfo found;
-			if (cache.TryGetValue(key, out found)) return found;
+			if (cache.TryGetValue(name, out found)) return found;
 			for (Type t = type; found == null && t != null && t != typeof(Object); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length == argCount && !m.ContainsGenericParameters) { found = m; break; }
-			cache[key] = found;
+					if (m.Name == name && m.GetParameters().Length == 0) { found = m; break; }
+			cache[name] = found;
 			return found;
-		}
-
-		internal static void LogException(Exception e)
-		{
-			Debug.LogException(e);
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -222,7 +194,7 @@ namespace UnityEngine
 				if (!co.routine.MoveNext()) { co.done = true; return; }
 				current = co.routine.Current;
 			}
-			catch (Exception e) { co.done = true; LogException(e); return; }
+			catch (Exception e) { co.done = true; Debug.LogError(e); return; }
 			co.yieldFrame = frameCount;
 			co.wait = current;
 			WaitForSeconds w = current as WaitForSeconds;
@@ -298,7 +270,7 @@ namespace UnityEngine
 			}
 			else
 			{
-				if (obj is ScriptableObject) { Send(obj, "OnDisable"); Send(obj, "OnDestroy"); }
+				if (obj is ScriptableObject) { Call(obj, "OnDisable"); Call(obj, "OnDestroy"); }
 				obj.m_destroyed = true;
 			}
 		}
@@ -306,14 +278,14 @@ namespace UnityEngine
 		static void Disable(Component c)
 		{
 			if (c.m_destroyed) return;
-			if (c.m_on) { c.m_on = false; Send(c, "OnDisable"); }
+			if (c.m_on) { c.m_on = false; Call(c, "OnDisable"); }
 			if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null);
 		}
 
 		static void Finish(Component c)
 		{
 			if (c.m_destroyed) return;
-			if (c.m_awoken) Send(c, "OnDestroy");
+			if (c.m_awoken) Call(c, "OnDestroy");
 			c.m_destroyed = true;
 			components.Remove(c);
 			invokes.RemoveAll(i => i.owner == (object)c);

@@ -27,7 +27,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Host.FindMethod(GetType(), methodName, 0);
+			MethodInfo m = Host.FindMethod(GetType(), methodName);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Debug.LogError(string.Format("Coroutine '{0}' couldn't be started!", methodName));
@@ -37,25 +37,17 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(IEnumerator routine) { if (routine != null) Host.StopCoroutines(this, routine, null); }
 		public void StopCoroutine(string methodName) { if (methodName != null) Host.StopCoroutines(this, null, methodName); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { Host.StopCoroutines(this, null, null); }
 
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation(this, methodName, time)); }
-		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking() { return Host.invokes.Exists(i => i.owner == (object)this); }
-		public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => i.owner == (object)this && i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(Type type)
+		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.m_name = "";
+			T so = (T)Activator.CreateInstance(typeof(T), true);
 			Host.Awaken(so);
 			return so;
 		}

@@ -2,20 +2,10 @@
 // `using` lines compile from another assembly.
 namespace UnityEngine.Audio
 {
-	public class AudioMixer : Object
-	{
-	}
+	public static class NamespaceMarker { }
 }
 
 namespace UnityEngine.Assertions
 {
-	public static class Assert
-	{
-		// As in a player build, a failed assertion is logged, not thrown.
-		public static void IsTrue(bool condition)
-		{
-			if (!condition)
-				Debug.LogError("Assertion failed: value was False");
-		}
-	}
+	public static class NamespaceMarker { }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 		}
 		public static bool operator ==(Object a, Object b) { return Same(a, b); }
 		public static bool operator !=(Object a, Object b) { return !Same(a, b); }
-		public static implicit operator bool(Object o) { return !Same(o, null); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && m_destroyed); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return string.Format("{0} ({1})", name, GetType().FullName); }
@@ -51,10 +50,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Make(original, null, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Make(original, parent, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Make(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone.Make(original, parent, true, position, rotation); }
-		public static Object Instantiate(Object original) { return Clone.Make(original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone.Make(original, parent, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Make(original, null, true, position, rotation); }
 	}
 
 	// Instantiate: copies a GameObject's whole hierarchy (or a component's object, or a plain Object). Field values

@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP's codeless button (UnityEngine.Purchasing): a store that declines every
 // purchase. A tap (Purchase, which the Button on the same object calls) always raises
-// onPurchaseFailed. Only a test's call of CompletePurchaseForTest raises onPurchaseComplete.
+// onPurchaseFailed; onPurchaseComplete is never raised.
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -8,8 +8,7 @@ namespace UnityEngine.Purchasing
 {
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		Unknown
+		PurchasingUnavailable
 	}
 
 	public class ProductDefinition
@@ -39,7 +38,6 @@ namespace UnityEngine.Purchasing
 		public UnityEvent<Product, PurchaseFailureReason> onPurchaseFailed = new UnityEvent<Product, PurchaseFailureReason>();
 
 		// As the real button does, a Button on the same object gets the purchase as its click.
-		// Start runs once the component is first enabled on an active object.
 		void Start()
 		{
 			Button button = GetComponent<Button>();
@@ -51,19 +49,6 @@ namespace UnityEngine.Purchasing
 		{
 			Debug.LogWarningFormat("IAPButton: purchase of {0} declined, the store is not available", productId);
 			onPurchaseFailed.Invoke(new Product(productId), PurchaseFailureReason.PurchasingUnavailable);
-		}
-
-		// For tests only: the one way a purchase completes. It asks for the Product itself, which a
-		// typed command cannot give (the player converts only text, numbers and enums), so no start
-		// code, setting or command reaches it.
-		public void CompletePurchaseForTest(Product product)
-		{
-			if (product == null || product.definition.id != productId)
-			{
-				Debug.LogError("IAPButton.CompletePurchaseForTest: not this button's product");
-				return;
-			}
-			onPurchaseComplete.Invoke(product);
 		}
 	}
 }

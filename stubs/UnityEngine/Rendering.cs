@@ -7,20 +7,11 @@ namespace UnityEngine
 	public enum TransparencySortMode
 	{
 		Default,
-		Perspective,
 		Orthographic
 	}
 
 	public struct Ray
 	{
-		public Vector3 origin;
-		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
 	}
 
 	public struct RaycastHit
@@ -36,25 +27,16 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public Rect rect = new Rect(0, 0, 1, 1);
+		public Rect rect = new Rect { width = 1, height = 1 };
 		public TransparencySortMode transparencySortMode;
 
-		// The Camera on the active object tagged "MainCamera", else the first enabled Camera.
+		// The Camera on the active object tagged "MainCamera".
 		public static Camera main
 		{
 			get
 			{
 				GameObject tagged = GameObject.FindGameObjectWithTag("MainCamera");
-				Camera camera = tagged != null ? tagged.GetComponent<Camera>() : null;
-				if (camera != null)
-					return camera;
-				foreach (Component c in Host.Components)
-				{
-					camera = c as Camera;
-					if (camera != null && camera.isActiveAndEnabled)
-						return camera;
-				}
-				return null;
+				return tagged != null ? tagged.GetComponent<Camera>() : null;
 			}
 		}
 
@@ -63,10 +45,10 @@ namespace UnityEngine
 			get { return (float)Screen.width * rect.width / (Screen.height * rect.height); }
 		}
 
-		// A ray from the camera's position; nothing is there to hit.
+		// Nothing is there to hit.
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(transform.position, new Vector3(0, 0, 1));
+			return new Ray();
 		}
 	}
 
@@ -114,26 +96,12 @@ namespace UnityEngine
 	{
 	}
 
-	public class Shader : Object
-	{
-	}
-
 	public class Material : Object
 	{
-		private Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		private Dictionary<string, float> floats = new Dictionary<string, float>();
+		private Dictionary<string, object> properties = new Dictionary<string, object>();
 
-		public Shader shader;
-
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
-		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { Texture value; textures.TryGetValue(name, out value); return value; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float value; floats.TryGetValue(name, out value); return value; }
+		public void SetTexture(string name, Texture value) { properties[name] = value; }
+		public void SetFloat(string name, float value) { properties[name] = value; }
 	}
 
 	public static class Graphics

@@ -68,7 +68,7 @@ namespace UnityEngine.SceneManagement
 			active = sceneName;
 			Debug.Log("Scene loaded: " + sceneName);
 			try { builders[sceneName](); }
-			catch (Exception e) { Host.LogException(e); }
+			catch (Exception e) { Debug.LogError(e); }
 		}
 
 		internal static void Clear()

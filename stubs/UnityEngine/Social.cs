@@ -8,7 +8,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		void Authenticate(Action<bool> callback);
 		void Authenticate(Action<bool, string> callback);
 	}
 }
@@ -19,8 +18,6 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		public const string SignInFailure = "sign-in service not available";
-
 		private class LocalUser : ILocalUser
 		{
 			public bool authenticated
@@ -28,23 +25,12 @@ namespace UnityEngine
 				get { return false; }
 			}
 
-			public void Authenticate(Action<bool> callback)
-			{
-				Debug.LogWarning("Social.localUser.Authenticate: " + SignInFailure);
-				if (callback != null)
-					callback(false);
-			}
-
 			public void Authenticate(Action<bool, string> callback)
 			{
-				Debug.LogWarning("Social.localUser.Authenticate: " + SignInFailure);
+				const string failure = "sign-in service not available";
+				Debug.LogWarning("Social.localUser.Authenticate: " + failure);
 				if (callback != null)
-					callback(false, SignInFailure);
-			}
-
-			public override string ToString()
-			{
-				return "LocalUser (not signed in)";
+					callback(false, failure);
 			}
 		}
 

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Transform and RectTransform. Plain model: position = parent.position + localPosition
 // (parents' rotation and scale are not applied to positions).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,14 +30,12 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
 
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public Transform root { get { Transform t = this; while ((object)t.m_parent != null) t = t.m_parent; return t; } }
+		public Transform parent { get { return m_parent; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays)
+		internal void SetParent(Transform p, bool worldPositionStays)
 		{
 			for (Transform t = p; (object)t != null; t = t.m_parent)
 				if (t == this) { Debug.LogError("SetParent: a transform can't be parented under itself."); return; }
@@ -51,22 +48,14 @@ namespace UnityEngine
 			Host.Refresh(m_gameObject);
 		}
 
-		// Direct child by name, or a path of names separated by '/'.
+		// The direct child of that name.
 		public Transform Find(string n)
 		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform found = null;
-				foreach (Transform c in t.children)
-					if (c.m_gameObject.m_name == part) { found = c; break; }
-				if ((object)found == null) return null;
-				t = found;
-			}
-			return t;
+			foreach (Transform c in children)
+				if (c.m_gameObject.m_name == n) return c;
+			return null;
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
@@ -99,18 +88,17 @@ namespace UnityEngine
 	{
 		public enum Axis { Horizontal, Vertical }
 
-		public Vector2 sizeDelta;
+		private Vector2 size;
 
 		public Vector2 anchoredPosition
 		{
 			get { return new Vector2(localPosition.x, localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
-		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
-			if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
+			if (axis == Axis.Horizontal) this.size.x = size; else this.size.y = size;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 
 		// Sizes come from the art, and headless art has no size: nothing changes.
-		public virtual void SetNativeSize()
+		public void SetNativeSize()
 		{
 		}
 	}
@@ -38,54 +38,26 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
-		public class ButtonClickedEvent : UnityEvent
-		{
-		}
-
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		public UnityEvent onClick = new UnityEvent();
 	}
 
 	public class Toggle : Selectable
 	{
-		public class ToggleEvent : UnityEvent<bool>
-		{
-		}
-
-		private bool m_IsOn;
-		public ToggleEvent onValueChanged = new ToggleEvent();
-
-		// Listeners hear only a real change.
-		public bool isOn
-		{
-			get { return m_IsOn; }
-			set
-			{
-				if (m_IsOn == value)
-					return;
-				m_IsOn = value;
-				onValueChanged.Invoke(value);
-			}
-		}
+		public bool isOn;
 	}
 
 	public class Slider : Selectable
 	{
-		public class SliderEvent : UnityEvent<float>
-		{
-		}
-
 		private float m_Value;
-		public float minValue = 0f;
-		public float maxValue = 1f;
-		public SliderEvent onValueChanged = new SliderEvent();
+		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
-		// Kept between minValue and maxValue; listeners hear only a real change.
+		// Kept between 0 and 1; listeners hear only a real change.
 		public float value
 		{
 			get { return m_Value; }
 			set
 			{
-				float v = Mathf.Clamp(value, minValue, maxValue);
+				float v = Mathf.Clamp01(value);
 				if (m_Value == v)
 					return;
 				m_Value = v;
