@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using MiniExcelLibs;
+using UnityEngine;
+using Xunit;
+
+public class TextSheetTests
+{
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TheSettingsMenuReloadsTheTextSheetsFromAWorkbook(bool withTextSheet)
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "garden-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        Host.Reset();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        Program.Start();
+        Host.Run(5);
+        string oldText = TextHelper.GetText("platform_splash_google_login_fail");
+
+        var sheets = new Dictionary<string, object>
+        {
+            { "NPCName", new[] { new { key = "gardenKeeper", English = "Keeper" } } },
+            { "RandomText", new[] { new { key = "loadingTips", English = "A new tip" } } },
+            { "SequencialText", new[] { new { key = "story", English = "Once" } } },
+        };
+        if (withTextSheet)
+            sheets.Add("Text", new[] { new { key = "platform_splash_google_login_fail", English = "Sheet text" } });
+        string workbook = Path.Combine(dataPath, "text.xlsx");
+        MiniExcel.SaveAs(workbook, sheets);
+
+        Assert.Null(Program.Execute("GameDataManager.ReadStringSheetFromWeb " + workbook));
+        Host.Run(0.1f);
+
+        string message = SettingMenuUIController.instance.stringSheetMessageText.text;
+        Assert.Equal("A new tip", TextHelper.GetRandomText("loadingTips"));
+        if (withTextSheet)
+        {
+            Assert.Equal("StringSheet Parse Finished", message);
+            Assert.Equal("Sheet text", TextHelper.GetText("platform_splash_google_login_fail"));
+        }
+        else
+        {
+            Assert.StartsWith("Error:", message);
+            Assert.Equal(oldText, TextHelper.GetText("platform_splash_google_login_fail"));
+        }
+    }
+}
