@@ -4,7 +4,8 @@ using System.Collections;
 
 /// <summary>
 /// The UI and effects every animal carries (root of "CH/animalCommonPrefab", a child of the
-/// animal): emoticon bubble, pet tutorial, talk balloon, name plate, floating texts and FX.
+/// animal): emoticon bubble, pet tutorial, talk balloon, name plate, selection circle, floating
+/// texts and FX.
 /// </summary>
 public class AnimalCommonObjectHolder : MonoBehaviour
 {
@@ -20,6 +21,7 @@ public class AnimalCommonObjectHolder : MonoBehaviour
     public NamePlateUI namePlateUI;
     public WorldRewardUI worldRewardUI;
     public GameObject TouchTutorial;
+    public SelectedCircleUI selectedCircleUI;
 
     [Header("FX")]
     public Transform fxTopPosition;

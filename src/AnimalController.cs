@@ -19,6 +19,7 @@ public class AnimalController : MonoBehaviour
     /// A feeding teacher stops this far beside the animal.
     /// </summary>
     static float MEAL_DISTANCE = 1.0f;
+    static int LETTER_MAX_LENGTH = 100;
 
     private AnimalStat animalStat;
     private AnimalMovement animalMovement;
@@ -30,16 +31,31 @@ public class AnimalController : MonoBehaviour
         animalStat = GetComponent<AnimalStat>();
         animalMovement = GetComponent<AnimalMovement>();
         animalFXrender = GetComponent<AnimalFXrender>();
+        GetComponentInChildren<ClickTransfer>().Set(OnTouch);
     }
 
     /// <summary>
-    /// Sent by DragDrapItem when something is released on the animal: it hops and gains the simple
-    /// touch experience.
+    /// Sent by DragDrapItem when an item is released on the animal, and by a tap on it. The
+    /// animal takes the item selected in the item-select drop UI, or a letter while its letter
+    /// tab is open. With nothing selected it hops, gains the simple touch experience and opens
+    /// its info popup. Only in normal touch mode.
     /// </summary>
     void OnTouch()
     {
-        if (enabled == false || OnGoingSequence == true)
+        if (enabled == false || OnGoingSequence == true || InputManager.touchMode != TouchMode.normal)
             return;
+
+        ItemSelectDropUIController itemSelectDropUI = ItemSelectDropUIController.instance;
+        if (itemSelectDropUI.letterMode)
+        {
+            GiveLetter();
+            return;
+        }
+        if (itemSelectDropUI.selectedItemKey != null)
+        {
+            GiveItem(itemSelectDropUI.selectedItemKey, itemSelectDropUI.selectedItemType);
+            return;
+        }
 
         animalMovement.ToPop();
         int exp = animalStat.GetSimpleTouchExp();
@@ -48,6 +64,106 @@ public class AnimalController : MonoBehaviour
 
         if (AnimalSimpleTouchEvent != null)
             AnimalSimpleTouchEvent(animalStat);
+
+        AnimalInfoUIController.instance.Open(animalStat);
+    }
+
+    /// <summary>
+    /// Each item is taken from the inventory only when the animal can have it now; a refusal
+    /// shows in the animal's talk balloon. A meal applies its bonus as a teacher's meal does, a
+    /// finished snack set pays the set experience, a candy raises the main skill (more with
+    /// teachers of that skill in the garden), and a card gift gives its experience.
+    /// </summary>
+    void GiveItem(string itemKey, ItemType itemType)
+    {
+        ResourceManager resource = ResourceManager.instance;
+        string refusal = null;
+        if (itemType == ItemType.meal)
+        {
+            if (animalStat.GetCurrentMealCondition() == MealCondition.ate)
+                refusal = "cantGiveMeal_ate";
+            else if (!resource.MinusMeal(itemKey, 1))
+                refusal = "cantGiveMeal_noMeal";
+            else
+            {
+                animalStat.eat(itemKey);
+                animalStat.EatMealByTeacher(itemKey);
+            }
+        }
+        else if (itemType == ItemType.snack)
+        {
+            int snackSetEatNum = animalStat.data.animalRecord.snackSetEatNum;
+            if (!animalStat.IsEatSnackEnable())
+                refusal = "cantGiveSnack_wait";
+            else if (!resource.MinusSnack(itemKey, 1))
+                refusal = "cantGiveItem_noItem";
+            else
+            {
+                animalStat.eatSnack(itemKey);
+                if (animalStat.data.animalRecord.snackSetEatNum > snackSetEatNum)
+                {
+                    GiveExp(animalStat.GetEatSnackSetAnimalExp());
+                    resource.AddAccountExp(animalStat.GetEatSnackSetUserExp());
+                }
+            }
+        }
+        else if (itemType == ItemType.candy)
+        {
+            if (!resource.MinusETC_Item(ResourceManager.etc_item_type.activitiesCandy, 1))
+                refusal = "cantGiveItem_noItem";
+            else
+            {
+                float teacherBonus = TeacherManager.instance.GetCurrentCageTeacerCandyBonusFactor(animalStat.GetMainSkillType(), GetComponentInParent<Cage>());
+                animalStat.GiveMainSkillBonus(animalStat.GetCandyStatScore() * (1f + teacherBonus));
+                if (EatActivitiesCandyEvent != null)
+                    EatActivitiesCandyEvent(animalStat);
+            }
+        }
+        else if (itemType == ItemType.gift)
+        {
+            if (!animalStat.IsGiftEnable())
+                refusal = "cantGiveGift";
+            else if (!resource.Minus_Card((AnimalType)Enum.Parse(typeof(AnimalType), itemKey), 1))
+                refusal = "cantGiveItem_noItem";
+            else
+                GiveExp(animalStat.GetCardEXP());
+        }
+
+        if (refusal != null)
+        {
+            animalFXrender.animalCommonObjectHolder.talkBalloonUI.Open(TextHelper.GetText(refusal));
+            return;
+        }
+        animalMovement.ToPop();
+        ItemSelectDropUIController.instance.UpdateSlots();
+    }
+
+    void GiveExp(int exp)
+    {
+        animalStat.AddAnimalExp(exp);
+        animalFXrender.RenderAnimalExpPoint(exp);
+        animalStat.renderAnimalExpAtUI(ResourceType.animalExp, exp);
+    }
+
+    /// <summary>
+    /// One letter a day: the player writes it in the input popup.
+    /// </summary>
+    void GiveLetter()
+    {
+        if (!animalStat.IsGiveLetterEnable())
+        {
+            animalFXrender.animalCommonObjectHolder.talkBalloonUI.Open(TextHelper.GetText("cantGiveLetter_today"));
+            return;
+        }
+        msgPopupUIController.instance.OpenInputFieldPopup(TextHelper.GetText("letter_write", animalStat.data.animalName), string.Empty,
+            LETTER_MAX_LENGTH, WriteLetterConfirm, null);
+    }
+
+    void WriteLetterConfirm()
+    {
+        animalStat.data.getLetterToday = true;
+        animalStat.GetLetter(msgPopupUIController.instance.inputField.text);
+        animalMovement.ToPop();
     }
 
     /// <summary>

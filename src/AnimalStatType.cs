@@ -1,3 +1,7 @@
 public enum AnimalStatType
 {
+    weight,
+    love,
+    gag,
+    invent
 }

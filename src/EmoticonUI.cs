@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// <summary>
 /// Emoticon bubble over an animal or a quest portrait. Several icons may be open at once; the
 /// bubble shows the one opened last that is still open, so opening an icon replaces the one
-/// showing. A sprite bubble (contest answers) shows apart from it for a few seconds.
+/// showing. A sprite bubble (contest answers) shows apart from it for a few seconds. Over an
+/// animal, a tap on the level-up icon levels the animal up.
 /// </summary>
 public class EmoticonUI : MonoBehaviour
 {
@@ -49,6 +50,23 @@ public class EmoticonUI : MonoBehaviour
         if (openedEmoticons.Remove(emoticon))
         {
             UpdateBubble();
+        }
+    }
+
+    /// <summary>
+    /// The tap on the bubble. A level-up pays the account its level-up experience.
+    /// </summary>
+    public void OnClick()
+    {
+        AnimalStat animalStat = GetComponentInParent<AnimalStat>();
+        if (animalStat == null || !openedEmoticons.Contains(Emoticon.levelup))
+            return;
+
+        close(Emoticon.levelup);
+        int userExp = animalStat.GetLevelUpSuccessUserEXP();
+        if (animalStat.LevelUp())
+        {
+            ResourceManager.instance.AddAccountExp(userExp);
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
 /// <summary>
@@ -113,6 +114,9 @@ public class MainScene
 
         // UI controllers and the slots they instantiate, under the main UI's canvas group.
         GameObject ui = Child(root.transform, "UI");
+        ui.AddComponent<Canvas>();
+        ui.AddComponent<CanvasScaler>();
+        danceTimeManager.danceTimeTouchUI = Child(ui.transform, "DanceTimeTouchUI");
         Add<ScreenEffectManager>("ScreenEffectManager").mainUICanvasGroup = ui.AddComponent<CanvasGroup>();
         container = ui.transform;
         ResourceUIController resourceUI = Add<ResourceUIController>("ResourceUI");
@@ -159,7 +163,13 @@ public class MainScene
         EnvObjectListUI envObjectEntry = Prefab<EnvObjectListUI>("EnvObjectList");
         envObjectEntry.SimpleAnimalSlotPrefab = Prefab<SimpleAnimalThumnail>("SimpleAnimalThumnail").gameObject;
         Add<EnvObjectBookUIController>("EnvObjectBook").envObjectListPrefab = envObjectEntry.gameObject;
-        Add<AnimalInfoUIController>("AnimalInfo");
+        AnimalInfoUIController animalInfo = Add<AnimalInfoUIController>("AnimalInfo");
+        animalInfo.statSlotPrefab = Prefab<animalStatSlot>("AnimalStatSlot").gameObject;
+        MoodSlotUI moodSlot = Prefab<MoodSlotUI>("MoodSlot");
+        moodSlot.heartGrayImageUI = Add<GrayImageUI>(moodSlot.transform, "Heart");
+        animalInfo.moodSlotPrefab = moodSlot.gameObject;
+        animalInfo.envConditionSlot = Add<AnimalConditionInfoSlot>(animalInfo.transform, "EnvCondition");
+        animalInfo.envConditionSlot.sliderUI = Add<ColorSliderUI>(animalInfo.envConditionSlot.transform, "Gauge");
         Add<AnimalBookUIController>("AnimalBook");
         GraduationBookUIController graduationBook = Add<GraduationBookUIController>("GraduationBook");
         GraduationAnimalSlot graduationAnimal = Prefab<GraduationAnimalSlot>("GraduationAnimalSlot");
@@ -182,7 +192,15 @@ public class MainScene
         for (int i = 0; i < dailyReward.daySlots.Length; i++)
             dailyReward.daySlots[i] = Add<DailyRewardSlot>(dailyReward.transform, "Day" + (i + 1));
         Add<AchievementUIController>("AchievementUI").achievementSlotPrefab = Prefab<achievementSlotUI>("AchievementSlot").gameObject;
-        Add<ItemSelectDropUIController>("ItemSelectDrop");
+        // The item slot is a toggle; its draggable copy of the item image is dropped on an animal.
+        ItemSlotUI itemSlot = Prefab<ItemSlotUI>("ItemSlot");
+        itemSlot.gameObject.AddComponent<Toggle>();
+        itemSlot.itemImage = Add<Image>(itemSlot.transform, "ItemImage");
+        itemSlot.itemImage.gameObject.AddComponent<GrayImageUI>();
+        itemSlot.dragableItemImage = Add<Image>(itemSlot.transform, "DragableItemImage");
+        itemSlot.dragableItemImage.gameObject.AddComponent<RectTransform>();
+        itemSlot.dragableItemImage.gameObject.AddComponent<DragDrapItem>();
+        Add<ItemSelectDropUIController>("ItemSelectDrop").itemSlotPrefab = itemSlot.gameObject;
 
         foreach (AnimalType type in Enum.GetValues(typeof(AnimalType)))
             Resources.Register("CH/" + type, AnimalPrefab(type.ToString()));
@@ -205,6 +223,12 @@ public class MainScene
                         window.SetActive(false);
                 }
         root.SetActive(true);
+
+        // The meals and snacks have a sprite each, named after the item.
+        GameData gameData = GameDataManager.Instance.gameData;
+        foreach (IEnumerable<string> keys in new IEnumerable<string>[] { gameData.mealTable.Keys, gameData.snackTable.Keys })
+            foreach (string key in keys)
+                sprites.spriteList.Add(new Sprite { name = key });
     }
 
     static GameObject Child(Transform parent, string name)
@@ -248,11 +272,14 @@ public class MainScene
     {
         ScriptableObjectSpriteList list = ScriptableObject.CreateInstance<ScriptableObjectSpriteList>();
         list.spriteList = new List<Sprite>();
-        foreach (Type type in new Type[] { typeof(AnimalType), typeof(ResourceType), typeof(Emoticon), typeof(RewardSpriteType) })
+        foreach (Type type in new Type[] { typeof(AnimalType), typeof(ResourceType), typeof(Emoticon), typeof(RewardSpriteType),
+            typeof(AnimalStatBonusType), typeof(MoodSlotUI.MoodType), typeof(ResourceManager.etc_item_type) })
             foreach (string name in Enum.GetNames(type))
                 list.spriteList.Add(new Sprite { name = name });
         foreach (string season in Enum.GetNames(typeof(SeasonType)))
             list.spriteList.Add(new Sprite { name = "seasonSticker_" + season });
+        foreach (string stat in Enum.GetNames(typeof(AnimalStatType)))
+            list.spriteList.Add(new Sprite { name = "stat_" + stat });
         return list;
     }
 
@@ -303,6 +330,7 @@ public class MainScene
         GameObject body = Child(prefab.transform, "Body");
         body.layer = LayerMask.NameToLayer("animal");
         body.AddComponent<BoxCollider>();
+        body.AddComponent<ClickTransfer>();
         Add<PetObject>(body.transform, "PetObject");
         return prefab;
     }
@@ -319,6 +347,7 @@ public class MainScene
         holder.talkBalloonUI = Add<TalkBalloonUI>(prefab.transform, "TalkBalloon");
         holder.namePlateUI = Add<NamePlateUI>(prefab.transform, "NamePlate");
         holder.worldRewardUI = Add<WorldRewardUI>(prefab.transform, "WorldReward");
+        holder.selectedCircleUI = Add<SelectedCircleUI>(prefab.transform, "SelectedCircle");
         holder.fxList = GameObjectList(new List<GameObject> { NewPrefab("HappyBuf"), NewPrefab("UnHappyBuf") });
         return prefab;
     }

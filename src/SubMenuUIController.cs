@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The sub menu of the main UI. Any popup that opens closes it.
+/// The sub menu of the main UI: its meal, snack, gift and letter tabs open the item-select drop
+/// UI once the tutorial has unlocked them. Any popup that opens closes it.
 /// </summary>
 public class SubMenuUIController : MonoBehaviour
 {
@@ -29,5 +30,39 @@ public class SubMenuUIController : MonoBehaviour
     public void Close()
     {
         subMenuUI.SetActive(false);
+    }
+
+    public void OnClick_Meal()
+    {
+        if (!IsLocked("submenu_meal"))
+            ItemSelectDropUIController.instance.Open(ItemType.meal);
+    }
+
+    public void OnClick_Snack()
+    {
+        if (!IsLocked("submenu_snack"))
+            ItemSelectDropUIController.instance.Open(ItemType.snack);
+    }
+
+    public void OnClick_Gift()
+    {
+        if (!IsLocked("submenu_gift"))
+            ItemSelectDropUIController.instance.Open(ItemType.gift);
+    }
+
+    public void OnClick_Letter()
+    {
+        if (!IsLocked("submenu_letter"))
+            ItemSelectDropUIController.instance.OpenLetter();
+    }
+
+    bool IsLocked(string menuKey)
+    {
+        if (TutorialManager.instance.MenuOpenDataDictionary[menuKey].isLocked)
+        {
+            LockConditionUIController.instance.OpenLockMode(TextHelper.GetText("lockedMenu"));
+            return true;
+        }
+        return false;
     }
 }

@@ -92,16 +92,10 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the dictionary to every enabled TutorialLock. While the meal menu is open and no
-    /// item has been given yet, the item-giving step waits for a meal.
+    /// Applies the dictionary to every enabled TutorialLock.
     /// </summary>
     public void UpdateTutorialLocks()
     {
-        if (!finished_wholeTutorial && itemGiveTutorialNum == 0 && !MenuOpenDataDictionary["submenu_meal"].isLocked)
-        {
-            itemGiveStep = 2;
-        }
-
         foreach (TutorialLock tutorialLock in TutorialLock.activeLocks.ToArray())
         {
             tutorialLock.Apply();

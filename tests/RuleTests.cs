@@ -28,7 +28,7 @@ public class RuleTests
     }
 
     // The main scene of a new game, with the prologue played through: the first fox is in the garden.
-    static void StartNewGame()
+    internal static void StartNewGame()
     {
         Host.Reset();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", NewDataFolder());

@@ -43,7 +43,21 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
-		public bool isOn;
+		private bool m_IsOn;
+		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+
+		// Listeners hear only a real change.
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (m_IsOn == value)
+					return;
+				m_IsOn = value;
+				onValueChanged.Invoke(value);
+			}
+		}
 	}
 
 	public class Slider : Selectable
@@ -68,7 +82,7 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
-		public string text = "";
+		public string text { get; set; } = "";
 	}
 
 	public class CanvasScaler : MonoBehaviour
