@@ -3,9 +3,10 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Achievement records: a progress count per goal type and a state per achievement. A record
-/// that reaches an achievement's goalCount makes it ready to reward; the player then claims it
-/// in the achievement list.
+/// Achievement records: a progress count per goal type and a state per achievement. Feeding,
+/// petting and finished snack sets are counted as the animals raise them. A record that reaches
+/// an achievement's goalCount makes it ready to reward; the player then claims it in the
+/// achievement list.
 /// </summary>
 public class AchievementManager : MonoBehaviour
 {
@@ -36,6 +37,35 @@ public class AchievementManager : MonoBehaviour
             return;
         }
         Reset();
+    }
+
+    void OnEnable()
+    {
+        AnimalStat.AnimalEatAdd += Check_eatAnimal;
+        AnimalStat.AnimalPetAdd += Check_petAnimal;
+        AnimalStat.AnimalEatSnackSet += Check_eatSnackSet;
+    }
+
+    void OnDisable()
+    {
+        AnimalStat.AnimalEatAdd -= Check_eatAnimal;
+        AnimalStat.AnimalPetAdd -= Check_petAnimal;
+        AnimalStat.AnimalEatSnackSet -= Check_eatSnackSet;
+    }
+
+    void Check_eatAnimal(AnimalStat stat, string mealKey)
+    {
+        UpdateRecord(QuestGoalType.eat_animal, 1);
+    }
+
+    void Check_petAnimal(AnimalStat stat)
+    {
+        UpdateRecord(QuestGoalType.pet_animal, 1);
+    }
+
+    void Check_eatSnackSet(AnimalStat stat, string snackSet)
+    {
+        UpdateRecord(QuestGoalType.eat_snackset, 1);
     }
 
     /// <summary>
@@ -94,7 +124,6 @@ public class AchievementManager : MonoBehaviour
     /// </summary>
     void Check_Absolute(QuestGoalType type, int value)
     {
-        AddMissingKeys();
         if (achievementRecord[type] < value)
         {
             achievementRecord[type] = value;
@@ -104,7 +133,6 @@ public class AchievementManager : MonoBehaviour
 
     public void UpdateRecord(QuestGoalType type, int add)
     {
-        AddMissingKeys();
         achievementRecord[type] = achievementRecord[type] + add;
         UpdateAchievementState();
     }

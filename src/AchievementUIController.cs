@@ -33,6 +33,8 @@ public class AchievementUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("achievement"))
+            return;
         achievementWindow.SetActive(true);
         RenderAchievementUI();
     }
@@ -42,7 +44,6 @@ public class AchievementUIController : MonoBehaviour
     /// </summary>
     public void RenderAchievementUI()
     {
-        AchievementManager.instance.AddMissingKeys();
         TransformHelper.RemoveAllChild(slotParent);
 
         foreach (KeyValuePair<ScString, AchievementData> achievement in GameDataManager.Instance.gameData.AchievementTable)

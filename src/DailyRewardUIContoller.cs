@@ -31,6 +31,8 @@ public class DailyRewardUIContoller : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("dailyRewardMenu"))
+            return;
         dailyRewardUI.SetActive(true);
         Render();
     }

@@ -30,6 +30,8 @@ public class EnvObjectBookUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("envObjectBookMenu"))
+            return;
         envObjectBookUI.SetActive(true);
         TransformHelper.RemoveAllChild(envObjectListParent);
         foreach (KeyValuePair<string, EnvObjData> envObj in GameDataManager.Instance.gameData.envObjectTable)

@@ -36,6 +36,8 @@ public class GraduationBookUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("graduationBookMenu"))
+            return;
         graduationBookWindow.SetActive(true);
 
         TransformHelper.RemoveAllChild(graduationAnimalSlotParent);

@@ -31,6 +31,8 @@ public class KitchenUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("kitchenMenu"))
+            return;
         kitchenWindow.SetActive(true);
         Render();
     }

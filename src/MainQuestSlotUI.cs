@@ -27,11 +27,6 @@ public class MainQuestSlotUI : MonoBehaviour
 		}
 	}
 
-	void Start()
-	{
-		
-	}
-
 	void Update()
 	{
 		// The wait time ticks once a second in MainQuestManager, so the text follows it here.

@@ -15,6 +15,10 @@ public class MainScene
 {
     static string[] ENV_OBJECTS = { "musicBox" };
     static string[] BGM = { "BGM_garden01", "BGM_garden02", "BGM_garden03", "Funk_It", "BGM_loveContest", "BGM_result", "BGM_activieties" };
+    static string[] MENU_BUTTONS = { "kitchenMenu", "achievement", "scheduleMenu", "animalBookMenu", "envObjectBookMenu", "editmode",
+        "InventoryMenu", "GardenManageMenu", "graduationBookMenu", "screenshotMenu", "shopMenu", "guideBookMenu", "dailyRewardMenu",
+        "editGardenName", "musicBox", "envObj_levelup", "exploreSlot", "activitiesSlot", "graduationSlot",
+        "submenu_meal", "submenu_snack", "submenu_gift", "submenu_letter", "submenu_inven" };
     static string[] SOUNDS = { "fx_UI_btn_002", "fx_UI_btn_006", "fx_animalJump", "fx_gagContest_smash", "fx_gallery", "fx_loveContest_question", "fx_result", "fx_loveContest_answer", "Embient_foreset" };
 
     static GameObject root;
@@ -178,7 +182,9 @@ public class MainScene
         GraduationAchievementDescSlot achievementDesc = Prefab<GraduationAchievementDescSlot>("GraduationAchievementDescSlot");
         achievementDesc.achivementBadgePrefab = graduationAnimal.achivementBadgePrefab;
         graduationBook.achievementDescSlotPrefab = achievementDesc.gameObject;
-        Add<KitchenUIController>("KitchenUI").itemSlotPrefab = Prefab<KitchenItemSlotUI>("KitchenItemSlot").gameObject;
+        KitchenUIController kitchen = Add<KitchenUIController>("KitchenUI");
+        kitchen.itemSlotPrefab = Prefab<KitchenItemSlotUI>("KitchenItemSlot").gameObject;
+        kitchen.kitchenWindow = Add<Popup>(kitchen.transform, "KitchenWindow").gameObject;
         Add<MusicBoxUIController>("MusicBoxUI").musicListSlotPrefab = Prefab<MusicListSlot>("MusicListSlot").gameObject;
         ScreenShotUIController screenShot = Add<ScreenShotUIController>("ScreenShotUI");
         screenShot.itemSlotPrefab = Prefab<ScreenShotItemSlotUI>("ScreenShotItemSlot").gameObject;
@@ -191,7 +197,11 @@ public class MainScene
         dailyReward.daySlots = new DailyRewardSlot[7];
         for (int i = 0; i < dailyReward.daySlots.Length; i++)
             dailyReward.daySlots[i] = Add<DailyRewardSlot>(dailyReward.transform, "Day" + (i + 1));
-        Add<AchievementUIController>("AchievementUI").achievementSlotPrefab = Prefab<achievementSlotUI>("AchievementSlot").gameObject;
+        AchievementUIController achievement = Add<AchievementUIController>("AchievementUI");
+        achievementSlotUI achievementSlot = Prefab<achievementSlotUI>("AchievementSlot");
+        achievementSlot.rewardBtnImage = Add<GrayImageUI>(achievementSlot.transform, "RewardBtn");
+        achievement.achievementSlotPrefab = achievementSlot.gameObject;
+        achievement.achievementWindow = Add<Popup>(achievement.transform, "AchievementWindow").gameObject;
         // The item slot is a toggle; its draggable copy of the item image is dropped on an animal.
         ItemSlotUI itemSlot = Prefab<ItemSlotUI>("ItemSlot");
         itemSlot.gameObject.AddComponent<Toggle>();
@@ -201,6 +211,15 @@ public class MainScene
         itemSlot.dragableItemImage.gameObject.AddComponent<RectTransform>();
         itemSlot.dragableItemImage.gameObject.AddComponent<DragDrapItem>();
         Add<ItemSelectDropUIController>("ItemSelectDrop").itemSlotPrefab = itemSlot.gameObject;
+
+        // The menu buttons, each locked until a tutorial quest opens its menu.
+        Transform menu = Child(ui.transform, "Menu").transform;
+        foreach (string key in MENU_BUTTONS)
+        {
+            TutorialLock tutorialLock = Add<TutorialLock>(menu, key);
+            tutorialLock.menuKey = key;
+            tutorialLock.button = tutorialLock.gameObject.AddComponent<Button>();
+        }
 
         foreach (AnimalType type in Enum.GetValues(typeof(AnimalType)))
             Resources.Register("CH/" + type, AnimalPrefab(type.ToString()));
@@ -273,7 +292,7 @@ public class MainScene
         ScriptableObjectSpriteList list = ScriptableObject.CreateInstance<ScriptableObjectSpriteList>();
         list.spriteList = new List<Sprite>();
         foreach (Type type in new Type[] { typeof(AnimalType), typeof(ResourceType), typeof(Emoticon), typeof(RewardSpriteType),
-            typeof(AnimalStatBonusType), typeof(MoodSlotUI.MoodType), typeof(ResourceManager.etc_item_type) })
+            typeof(AnimalStatBonusType), typeof(MoodSlotUI.MoodType), typeof(ResourceManager.etc_item_type), typeof(QuestGoalType) })
             foreach (string name in Enum.GetNames(type))
                 list.spriteList.Add(new Sprite { name = name });
         foreach (string season in Enum.GetNames(typeof(SeasonType)))

@@ -30,6 +30,8 @@ public class MusicBoxUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("musicBox"))
+            return;
         musicBoxUI.SetActive(true);
         selectedItemName = MusicBoxManager.instance.selectedMusic;
 

@@ -51,6 +51,8 @@ public class ScheduleUI : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("scheduleMenu"))
+            return;
         scheduleWindow.SetActive(true);
 
         int monthIndex = ScheduleManager.instance.currentMonthIndex;

@@ -31,6 +31,8 @@ public class ScreenShotUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("screenshotMenu"))
+            return;
         screenShotUI.SetActive(true);
 
         TransformHelper.RemoveAllChild(itemSlotParent);

@@ -34,6 +34,8 @@ public class ShopUIController : MonoBehaviour
 
     public void Open()
     {
+        if (TutorialManager.instance.IsLocked("shopMenu"))
+            return;
         shopUI.SetActive(true);
         RenderPannel();
     }

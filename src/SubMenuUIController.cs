@@ -34,35 +34,25 @@ public class SubMenuUIController : MonoBehaviour
 
     public void OnClick_Meal()
     {
-        if (!IsLocked("submenu_meal"))
+        if (!TutorialManager.instance.IsLocked("submenu_meal"))
             ItemSelectDropUIController.instance.Open(ItemType.meal);
     }
 
     public void OnClick_Snack()
     {
-        if (!IsLocked("submenu_snack"))
+        if (!TutorialManager.instance.IsLocked("submenu_snack"))
             ItemSelectDropUIController.instance.Open(ItemType.snack);
     }
 
     public void OnClick_Gift()
     {
-        if (!IsLocked("submenu_gift"))
+        if (!TutorialManager.instance.IsLocked("submenu_gift"))
             ItemSelectDropUIController.instance.Open(ItemType.gift);
     }
 
     public void OnClick_Letter()
     {
-        if (!IsLocked("submenu_letter"))
+        if (!TutorialManager.instance.IsLocked("submenu_letter"))
             ItemSelectDropUIController.instance.OpenLetter();
-    }
-
-    bool IsLocked(string menuKey)
-    {
-        if (TutorialManager.instance.MenuOpenDataDictionary[menuKey].isLocked)
-        {
-            LockConditionUIController.instance.OpenLockMode(TextHelper.GetText("lockedMenu"));
-            return true;
-        }
-        return false;
     }
 }

@@ -1,15 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 /// <summary>
 /// Locks a menu button while TutorialManager.MenuOpenDataDictionary[menuKey] is locked. It applies
-/// itself when enabled, and TutorialManager.UpdateTutorialLocks re-applies every enabled lock.
+/// itself when enabled, and TutorialManager.UpdateTutorialLocks re-applies every lock in the scene.
 /// </summary>
 public class TutorialLock : MonoBehaviour
 {
-    public static List<TutorialLock> activeLocks = new List<TutorialLock>();
-
     public string menuKey;
     public Button button;
     /// <summary>
@@ -19,7 +16,6 @@ public class TutorialLock : MonoBehaviour
 
     void OnEnable()
     {
-        activeLocks.Add(this);
         Apply();
     }
 
@@ -29,11 +25,6 @@ public class TutorialLock : MonoBehaviour
     void Start()
     {
         Apply();
-    }
-
-    void OnDisable()
-    {
-        activeLocks.Remove(this);
     }
 
     public void Apply()

@@ -83,23 +83,35 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the tutorial from the first main quest with every menu locked.
+    /// Starts the tutorial over with every menu locked.
     /// </summary>
     public void StartTutorial()
     {
         Reset();
-        MainQuestManager.Instance.Reset(1);
     }
 
     /// <summary>
-    /// Applies the dictionary to every enabled TutorialLock.
+    /// Applies the dictionary to every TutorialLock in the scene.
     /// </summary>
     public void UpdateTutorialLocks()
     {
-        foreach (TutorialLock tutorialLock in TutorialLock.activeLocks.ToArray())
+        foreach (TutorialLock tutorialLock in FindObjectsOfType<TutorialLock>())
         {
             tutorialLock.Apply();
         }
+    }
+
+    /// <summary>
+    /// A menu opened while the tutorial still locks it shows the lock bubble instead.
+    /// </summary>
+    public bool IsLocked(string menuKey)
+    {
+        if (MenuOpenDataDictionary[menuKey].isLocked)
+        {
+            LockConditionUIController.instance.OpenLockMode(TextHelper.GetText("lockedMenu"));
+            return true;
+        }
+        return false;
     }
 
     public bool IsPetTutorialEnable()

@@ -92,7 +92,7 @@ public class RuleTests
     [Theory]
     [InlineData(CheckType.win_contest, "love", "2", "Win the gold love contest")]
     [InlineData(CheckType.graduate02Tier, "2", "20", "Graduate two tier 2 animals of level 20")]
-    [InlineData(CheckType.kitchenLevel, "4", null, "checkCondition_kitchenLevel")]
+    [InlineData(CheckType.kitchenLevel, "4", null, "Needs kitchen level 4")]
     [InlineData(CheckType.CageSlotNum, "AnimalSlot", "3", "")]
     public void ConditionTextIsBuiltFromTheTextTable(CheckType type, string value1, string value2, string expected)
     {
@@ -270,7 +270,7 @@ public class RuleTests
         Assert.False(LockConditionUIController.instance.lockUI.activeSelf);
         Assert.Equal("800", msgPopupUIController.instance.resourceAmountText.text);
         Assert.Null(Program.Execute("msgPopupUIController.OnClickYes"));
-        Assert.Equal("NotEnough_gem", msgPopupUIController.instance.msgText.text);
+        Assert.Equal("Not enough gems.", msgPopupUIController.instance.msgText.text);
         Assert.Equal(799, (int)ResourceManager.instance.gem);
         Assert.False(CageManager.instance.CageArray[1].isActiveCage);
         Assert.Null(Program.Execute("msgPopupUIController.OnClickOK"));

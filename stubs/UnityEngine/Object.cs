@@ -47,6 +47,16 @@ namespace UnityEngine
 			t.m_gameObject.m_dontDestroy = true;
 		}
 
+		// The components of type T on active objects of the scene.
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in Host.Components)
+				if (c is T && c.gameObject.activeInHierarchy)
+					found.Add((T)(Object)c);
+			return found.ToArray();
+		}
+
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Make(original, null, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Make(original, parent, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Make(original, null, true, position, rotation); }
