@@ -10,4 +10,10 @@ public class AnimalQuest
     public float remainTime;
 
     public static event Action<AnimalStat> AnimalQeustSusscessEvent;
+
+    public static void RaiseSuccess(AnimalStat animalStat)
+    {
+        if (AnimalQeustSusscessEvent != null)
+            AnimalQeustSusscessEvent(animalStat);
+    }
 }

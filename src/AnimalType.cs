@@ -6,5 +6,6 @@ public enum AnimalType
 {
     fox,
     rabbit,
-    bear
+    bear,
+    owl
 }

@@ -150,7 +150,9 @@ public class MainScene
         Add<ExploreAndContestSelectUIController>("ExploreAndContestSelect");
         ExploreSelectUIController exploreSelect = Add<ExploreSelectUIController>("ExploreSelect");
         ExploreSlot exploreSlot = Prefab<ExploreSlot>("ExploreSlot");
-        exploreSlot.AnimalThumnailSlotPrefab = Prefab<AnimalBookThumnailSlot>("AnimalBookThumnailSlot").gameObject;
+        AnimalBookThumnailSlot animalBookSlot = Prefab<AnimalBookThumnailSlot>("AnimalBookThumnailSlot");
+        animalBookSlot.counterSliderUI = Add<CounterSliderUI>(animalBookSlot.transform, "CardCounter");
+        exploreSlot.AnimalThumnailSlotPrefab = animalBookSlot.gameObject;
         exploreSlot.AnimalThumnailSlotParent = Child(exploreSlot.transform, "AnimalThumnailSlots").transform;
         exploreSelect.ExploreSlotPrefab = exploreSlot.gameObject;
         exploreSelect.ExploreSlotParent = Child(exploreSelect.transform, "ExploreSlots").transform;
@@ -174,7 +176,7 @@ public class MainScene
         animalInfo.moodSlotPrefab = moodSlot.gameObject;
         animalInfo.envConditionSlot = Add<AnimalConditionInfoSlot>(animalInfo.transform, "EnvCondition");
         animalInfo.envConditionSlot.sliderUI = Add<ColorSliderUI>(animalInfo.envConditionSlot.transform, "Gauge");
-        Add<AnimalBookUIController>("AnimalBook");
+        Add<AnimalBookUIController>("AnimalBook").animalThumnailSlotPrefab = animalBookSlot.gameObject;
         GraduationBookUIController graduationBook = Add<GraduationBookUIController>("GraduationBook");
         GraduationAnimalSlot graduationAnimal = Prefab<GraduationAnimalSlot>("GraduationAnimalSlot");
         graduationAnimal.achivementBadgePrefab = Prefab<AchievementBadgeUI>("AchievementBadge").gameObject;
@@ -221,8 +223,10 @@ public class MainScene
             tutorialLock.button = tutorialLock.gameObject.AddComponent<Button>();
         }
 
+        AnimalQuestSlotUI animalQuestSlot = Prefab<AnimalQuestSlotUI>("AnimalQuestSlot");
+        animalQuestSlot.emoticonUI = Add<EmoticonUI>(animalQuestSlot.transform, "Emoticon");
         foreach (AnimalType type in Enum.GetValues(typeof(AnimalType)))
-            Resources.Register("CH/" + type, AnimalPrefab(type.ToString()));
+            Resources.Register("CH/" + type, AnimalPrefab(type.ToString(), animalQuestSlot.gameObject));
         Resources.Register("CH/animalCommonPrefab", AnimalCommonPrefab());
 
         foreach (GameObject prefab in prefabs)
@@ -334,15 +338,16 @@ public class MainScene
     }
 
     /// <summary>
-    /// The animal model: its stat and behaviour components on the root, the face, and the
-    /// petting collider (layer "animal") with its PetObject below.
+    /// The animal model: its stat and behaviour components on the root (the event maker with the
+    /// slot its quests show in), the face, and the petting collider (layer "animal") with its
+    /// PetObject below.
     /// </summary>
-    static GameObject AnimalPrefab(string name)
+    static GameObject AnimalPrefab(string name, GameObject animalQuestSlot)
     {
         GameObject prefab = NewPrefab(name);
         prefab.AddComponent<AnimalMovement>();
         AnimalFXrender fx = prefab.AddComponent<AnimalFXrender>();
-        prefab.AddComponent<AnimalEventMaker>();
+        prefab.AddComponent<AnimalEventMaker>().animalQuestSlotPrefab = animalQuestSlot;
         prefab.AddComponent<AnimalController>();
         prefab.AddComponent<AnimalStat>();
         fx.faceRenderer = Add<FaceRenderer>(prefab.transform, "Face");

@@ -179,6 +179,11 @@ public class TeacherManager : MonoBehaviour {
 				}
 			}
 		}
+
+		// On return the player is told what the teachers fed while away, and when the meals ran out.
+		if (bOpenPopupUI) {
+			msgPopupUIController.instance.open(TextHelper.GetText(bMealComplete ? "teacherMeal_complete" : "teacherMeal_noMeal", elapsedMealTimes.ToString()));
+		}
 	}
 
     /// <summary>

@@ -6,7 +6,7 @@ using Xunit;
 // commands a user's taps give.
 public class ProgressionTests
 {
-    static void Tap(params string[] commands)
+    internal static void Tap(params string[] commands)
     {
         foreach (string command in commands)
         {
