@@ -37,11 +37,18 @@ public class EnvObject : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A tap harvests; in edit mode it opens the object's info.
+    /// </summary>
     void OnMouseDown()
     {
         if (InputManager.touchMode == TouchMode.normal)
         {
             Harvest();
+        }
+        else if (InputManager.touchMode == TouchMode.edit)
+        {
+            CageInfoPopupUIController.instance.OpenEnvObjectInfo(this);
         }
     }
 

@@ -44,6 +44,16 @@ public class InputManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The edit-mode button turns decorating on and off.
+    /// </summary>
+    public void OnClick_EditMode()
+    {
+        if (TutorialManager.instance.IsLocked("editmode"))
+            return;
+        setMode(touchMode == TouchMode.edit ? TouchMode.normal : TouchMode.edit);
+    }
+
     public void ResetElaspedTimefromkeyInput()
     {
         elaspedTimefromkeyInput = 0;

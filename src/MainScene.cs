@@ -13,7 +13,7 @@ using UnityStandardAssets.ImageEffects;
 /// </summary>
 public class MainScene
 {
-    static string[] ENV_OBJECTS = { "musicBox" };
+    static string[] ENV_OBJECTS = { "musicBox", "strawberry_tree", "flower_bed" };
     static string[] BGM = { "BGM_garden01", "BGM_garden02", "BGM_garden03", "Funk_It", "BGM_loveContest", "BGM_result", "BGM_activieties" };
     static string[] MENU_BUTTONS = { "kitchenMenu", "achievement", "scheduleMenu", "animalBookMenu", "envObjectBookMenu", "editmode",
         "InventoryMenu", "GardenManageMenu", "graduationBookMenu", "screenshotMenu", "shopMenu", "guideBookMenu", "dailyRewardMenu",
@@ -94,6 +94,7 @@ public class MainScene
         foreach (string key in ENV_OBJECTS)
         {
             GameObject envObject = NewPrefab(key);
+            envObject.AddComponent<BoxCollider>();
             envObject.AddComponent<EnvObject>();
             if (key == "musicBox")
                 envObject.AddComponent<MusicBox>();
@@ -146,7 +147,8 @@ public class MainScene
         Add<LockConditionUIController>("LockCondition");
         Add<SubMenuUIController>("SubMenu");
         Add<RewardBoxRenderUIController>("RewardBoxRender");
-        Add<SelectAnimalUIController>("SelectAnimal").animalSlotPrefab = Prefab<AnimalThumnailSlotUI>("AnimalThumnailSlot").gameObject;
+        GameObject animalSlot = Prefab<AnimalThumnailSlotUI>("AnimalThumnailSlot").gameObject;
+        Add<SelectAnimalUIController>("SelectAnimal").animalSlotPrefab = animalSlot;
         Add<ExploreAndContestSelectUIController>("ExploreAndContestSelect");
         ExploreSelectUIController exploreSelect = Add<ExploreSelectUIController>("ExploreSelect");
         ExploreSlot exploreSlot = Prefab<ExploreSlot>("ExploreSlot");
@@ -165,7 +167,16 @@ public class MainScene
         Add<ExplorePopupUIController>("ExplorePopup").exploreAnimalSlotPrefab = Prefab<ExploreAnimalSlot>("ExploreAnimalSlot").gameObject;
         Add<PetUIController>("PetUI");
         Add<PlatformMenuUIController>("PlatformMenu");
-        Add<CageInfoPopupUIController>("CageInfoPopup");
+        CageInfoPopupUIController cageInfo = Add<CageInfoPopupUIController>("CageInfoPopup");
+        cageInfo.envObjectSlotPrefab = Prefab<EnvObjectSlot>("EnvObjectSlot").gameObject;
+        cageInfo.animalSlotPrefab = animalSlot;
+        GardenSelectSlot gardenSelectSlot = Prefab<GardenSelectSlot>("GardenSelectSlot");
+        gardenSelectSlot.btn = Add<GrayDisableButton>(gardenSelectSlot.transform, "Button");
+        cageInfo.gardenSelectSlotPrefab = gardenSelectSlot.gameObject;
+        cageInfo.currentLevelInfo = Add<EnvObjectInfoUI>(cageInfo.transform, "CurrentLevelInfo");
+        cageInfo.nextLevelInfo = Add<EnvObjectInfoUI>(cageInfo.transform, "NextLevelInfo");
+        Add<CageMoveBtnGuide>("CageMoveBtn").gameObject.AddComponent<Button>();
+        Add<InventoryUIController>("InventoryUI").itemSlotPrefab = Prefab<InventoryItemSlotUI>("InventoryItemSlot").gameObject;
         EnvObjectListUI envObjectEntry = Prefab<EnvObjectListUI>("EnvObjectList");
         envObjectEntry.SimpleAnimalSlotPrefab = Prefab<SimpleAnimalThumnail>("SimpleAnimalThumnail").gameObject;
         Add<EnvObjectBookUIController>("EnvObjectBook").envObjectListPrefab = envObjectEntry.gameObject;
@@ -247,9 +258,9 @@ public class MainScene
                 }
         root.SetActive(true);
 
-        // The meals and snacks have a sprite each, named after the item.
+        // The foods, meals, snacks and decorations have a sprite each, named after the item.
         GameData gameData = GameDataManager.Instance.gameData;
-        foreach (IEnumerable<string> keys in new IEnumerable<string>[] { gameData.mealTable.Keys, gameData.snackTable.Keys })
+        foreach (IEnumerable<string> keys in new IEnumerable<string>[] { gameData.foodTable.Keys, gameData.mealTable.Keys, gameData.snackTable.Keys, gameData.envObjectTable.Keys })
             foreach (string key in keys)
                 sprites.spriteList.Add(new Sprite { name = key });
     }
@@ -301,6 +312,8 @@ public class MainScene
                 list.spriteList.Add(new Sprite { name = name });
         foreach (string season in Enum.GetNames(typeof(SeasonType)))
             list.spriteList.Add(new Sprite { name = "seasonSticker_" + season });
+        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1" })
+            list.spriteList.Add(new Sprite { name = name });
         foreach (string stat in Enum.GetNames(typeof(AnimalStatType)))
             list.spriteList.Add(new Sprite { name = "stat_" + stat });
         return list;

@@ -39,4 +39,15 @@ public class MusicBox : MonoBehaviour
     {
         danceTimeGO.SetActive(false);
     }
+
+    /// <summary>
+    /// A tap on the music box in the garden opens its window.
+    /// </summary>
+    void OnMouseDown()
+    {
+        if (InputManager.touchMode == TouchMode.normal)
+        {
+            MusicBoxUIController.instance.Open();
+        }
+    }
 }

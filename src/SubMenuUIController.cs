@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The sub menu of the main UI: its meal, snack, gift and letter tabs open the item-select drop
-/// UI once the tutorial has unlocked them. Any popup that opens closes it.
+/// UI, and its inventory tab the inventory, once the tutorial has unlocked them. Any popup that
+/// opens closes it.
 /// </summary>
 public class SubMenuUIController : MonoBehaviour
 {
@@ -54,5 +55,11 @@ public class SubMenuUIController : MonoBehaviour
     {
         if (!TutorialManager.instance.IsLocked("submenu_letter"))
             ItemSelectDropUIController.instance.OpenLetter();
+    }
+
+    public void OnClick_Inven()
+    {
+        if (!TutorialManager.instance.IsLocked("submenu_inven"))
+            InventoryUIController.instance.Open();
     }
 }
