@@ -59,6 +59,9 @@ public static class Program
             string[] path = parts[0].Split('.');
             if (path.Length < 2)
                 return "Error: unknown command " + parts[0];
+            // Only the store completes an in-app purchase: its callbacks are not typed.
+            if (path.Any(member => member == "OnPurchaseComplete" || member == "onPurchaseComplete" || member == "OnPurchaseConfirm"))
+                return "Error: " + parts[0] + " is called by the store only";
             string typeName = path[0];
             int index = 0;
             int hash = typeName.IndexOf('#');
@@ -174,6 +177,14 @@ public static class Program
             return text;
         if (type.IsEnum)
             return Enum.Parse(type, text, true);
+        // A touch at "x,y" on the screen, as a drag or press hands it to its handler.
+        if (type == typeof(UnityEngine.EventSystems.PointerEventData))
+        {
+            string[] xy = text.Split(',');
+            UnityEngine.EventSystems.PointerEventData pointer = new UnityEngine.EventSystems.PointerEventData(null);
+            pointer.position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+            return pointer;
+        }
         if (type.IsPrimitive)
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         MethodInfo implicitFrom = type.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type

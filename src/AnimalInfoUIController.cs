@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// The info panel of one animal: name, level and experience, its stats, the smile points of its
 /// mood and the garden's environment gauge, with the gains it gets while the panel is open. The
-/// name is edited here.
+/// name is edited here, and the wardrobe opens from here.
 /// </summary>
 public class AnimalInfoUIController : MonoBehaviour
 {
@@ -123,6 +123,11 @@ public class AnimalInfoUIController : MonoBehaviour
     string MoodText(MoodSlotUI.MoodType moodType)
     {
         return TextHelper.GetText("mood_" + moodType);
+    }
+
+    public void OnClick_Costume()
+    {
+        CostumeUIController.instance.Open(animalstat);
     }
 
     public void OnClick_EditName()

@@ -7,5 +7,6 @@ public enum AnimalType
     fox,
     rabbit,
     bear,
-    owl
+    owl,
+    armadillo
 }

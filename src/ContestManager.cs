@@ -194,6 +194,8 @@ public class ContestManager : MonoBehaviour
             stat.data.loveScore = npc.loveScore;
         if (npc.inventScore > 0)
             stat.data.inventScore = npc.inventScore;
+        // The higher the contest, the more of a costume set an NPC wears.
+        animalObj.GetComponent<CostumeSet>().SetRandomNPCCostume(npc.animalType, npc.contestLevel / 3f);
         return animalObj;
     }
 

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The costume shop window. It lists the costume boxes of costumeShopItemData in purchaseSlotUI
-/// rows; buying goes through ShopUIController and ShopManager like the other shop items.
+/// rows; buying goes through ShopUIController and ShopManager like the other shop items. Its ad
+/// button gives a free costume part.
 /// </summary>
 public class CostumeShopUIController : MonoBehaviour
 {
@@ -11,6 +12,7 @@ public class CostumeShopUIController : MonoBehaviour
     public GameObject costumeShopUI;
     public Transform slotParent;
     public GameObject purchaseSlotPrefab;
+    public TicketUI freeCostumeTicketUI;
 
     void Awake()
     {
@@ -27,6 +29,7 @@ public class CostumeShopUIController : MonoBehaviour
     public void Open()
     {
         costumeShopUI.SetActive(true);
+        freeCostumeTicketUI.Set_AdsTicket(RewardedAdType.freeCostume.ToString(), () => ShopUIController.instance.ShowRewardedAd(RewardedAdType.freeCostume));
 
         TransformHelper.RemoveAllChild(slotParent);
         foreach (var item in GameDataManager.Instance.gameData.costumeShopItemData)

@@ -24,6 +24,11 @@ public class DailyRewardUIContoller : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        SetAlam(!DailyRewardManager.instance.recievedDailyReward);
+    }
+
     public void SetAlam(bool on)
     {
         alamGO.SetActive(on);

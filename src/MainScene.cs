@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
@@ -29,6 +30,9 @@ public class MainScene
 
     public static void Build()
     {
+        // The data the splash scene loaded names the costume parts the scene holds.
+        GameData gameData = GameDataManager.Instance.gameData;
+
         // The contest manager is a root object of its own: it survives the load of a contest scene.
         new GameObject("ContestManager").AddComponent<ContestManager>();
 
@@ -176,7 +180,27 @@ public class MainScene
         cageInfo.currentLevelInfo = Add<EnvObjectInfoUI>(cageInfo.transform, "CurrentLevelInfo");
         cageInfo.nextLevelInfo = Add<EnvObjectInfoUI>(cageInfo.transform, "NextLevelInfo");
         Add<CageMoveBtnGuide>("CageMoveBtn").gameObject.AddComponent<Button>();
-        Add<InventoryUIController>("InventoryUI").itemSlotPrefab = Prefab<InventoryItemSlotUI>("InventoryItemSlot").gameObject;
+        // A costume part's picture, for the wardrobe and the inventory.
+        List<GameObject> costumePartUIs = new List<GameObject>();
+        foreach (string key in gameData.costumePartTable.Keys)
+        {
+            CostumePartUI costumePartUI = Prefab<CostumePartUI>(key);
+            costumePartUI.ColorPart = new Image[] { costumePartUI.gameObject.AddComponent<Image>() };
+            costumePartUIs.Add(costumePartUI.gameObject);
+        }
+        ScriptableObjectGameObjectList costumePartUIList = GameObjectList(costumePartUIs);
+        InventoryItemSlotUI inventorySlot = Prefab<InventoryItemSlotUI>("InventoryItemSlot");
+        inventorySlot.costumePartsGOList = costumePartUIList;
+        Add<InventoryUIController>("InventoryUI").itemSlotPrefab = inventorySlot.gameObject;
+        CostumePartSlotUI costumePartSlot = Prefab<CostumePartSlotUI>("CostumePartSlot");
+        costumePartSlot.costumePartsGOList = costumePartUIList;
+        CostumeSetSlotUI costumeSetSlot = Prefab<CostumeSetSlotUI>("CostumeSetSlot");
+        costumeSetSlot.costumePartSlotUIPrefab = costumePartSlot.gameObject;
+        CostumeUIController costume = Add<CostumeUIController>("CostumeUI");
+        costume.costumeSetSlotPrefab = costumeSetSlot.gameObject;
+        costume.costumePartSlotPrefab = costumePartSlot.gameObject;
+        costume.equippedSetSlot = Add<CostumeSetSlotUI>(costume.transform, "EquippedSet");
+        costume.equippedSetSlot.costumePartSlotUIPrefab = costumePartSlot.gameObject;
         EnvObjectListUI envObjectEntry = Prefab<EnvObjectListUI>("EnvObjectList");
         envObjectEntry.SimpleAnimalSlotPrefab = Prefab<SimpleAnimalThumnail>("SimpleAnimalThumnail").gameObject;
         Add<EnvObjectBookUIController>("EnvObjectBook").envObjectListPrefab = envObjectEntry.gameObject;
@@ -201,11 +225,36 @@ public class MainScene
         Add<MusicBoxUIController>("MusicBoxUI").musicListSlotPrefab = Prefab<MusicListSlot>("MusicListSlot").gameObject;
         ScreenShotUIController screenShot = Add<ScreenShotUIController>("ScreenShotUI");
         screenShot.itemSlotPrefab = Prefab<ScreenShotItemSlotUI>("ScreenShotItemSlot").gameObject;
-        screenShot.decoSlotPrefab = Prefab<ScreenShotDecoSlot>("ScreenShotDecoSlot").gameObject;
+        FrameManufulateUI frame = Add<FrameManufulateUI>(screenShot.transform, "Frame");
+        frame.DragMoveReceiver = Add<DragReceiver>(frame.transform, "Move");
+        frame.DragSizeReceiver = Add<DragReceiver>(frame.transform, "Size");
+        frame.fadeUI = Add<FadeUI>(frame.transform, "Fade");
+        frame.baseScreenShotRectTrans = Add<RectTransform>(frame.transform, "ScreenShot");
+        frame.frameRectTrans = Add<RectTransform>(frame.transform, "FrameImage");
+        screenShot.frameManufulateUI = frame;
+        screenShot.frameImage = frame.frameRectTrans.gameObject.AddComponent<Image>();
+        ScreenShotDecoSlot decoSlot = Prefab<ScreenShotDecoSlot>("ScreenShotDecoSlot");
+        ManufulateUI decoHandle = Add<ManufulateUI>(decoSlot.transform, "Handle");
+        decoHandle.DragMoveReceiver = Add<DragReceiver>(decoHandle.transform, "Move");
+        decoHandle.DragRotateReceiver = Add<DragReceiver>(decoHandle.transform, "Rotate");
+        decoHandle.DragSizeReceiver = Add<DragReceiver>(decoHandle.transform, "Size");
+        decoHandle.fadeUI = Add<FadeUI>(decoHandle.transform, "Fade");
+        screenShot.decoSlotPrefab = decoSlot.gameObject;
+        // The buy button carries the store's button, which an in-app row turns on.
         purchaseSlotUI purchaseSlot = Prefab<purchaseSlotUI>("PurchaseSlot");
         purchaseSlot.animalSlotPrefab = exploreSlot.AnimalThumnailSlotPrefab;
-        Add<ShopUIController>("ShopUI").purchaseSlotPrefab = purchaseSlot.gameObject;
-        Add<CostumeShopUIController>("CostumeShopUI").purchaseSlotPrefab = purchaseSlot.gameObject;
+        purchaseSlot.buyBtn = Add<Button>(purchaseSlot.transform, "BuyBtn");
+        purchaseSlot.iapButton = purchaseSlot.buyBtn.gameObject.AddComponent<IAPButton>();
+        purchaseSlot.iapButton.enabled = false;
+        purchaseSlot.LockGO = Child(purchaseSlot.transform, "Lock");
+        purchaseSlot.LockGO.SetActive(false);
+        ShopUIController shop = Add<ShopUIController>("ShopUI");
+        shop.purchaseSlotPrefab = purchaseSlot.gameObject;
+        shop.freeCardTicketUI = Add<TicketUI>(shop.transform, "FreeCardAd");
+        shop.foodTicketUI = Add<TicketUI>(shop.transform, "FoodAd");
+        CostumeShopUIController costumeShop = Add<CostumeShopUIController>("CostumeShopUI");
+        costumeShop.purchaseSlotPrefab = purchaseSlot.gameObject;
+        costumeShop.freeCostumeTicketUI = Add<TicketUI>(costumeShop.transform, "FreeCostumeAd");
         DailyRewardUIContoller dailyReward = Add<DailyRewardUIContoller>("DailyRewardUI");
         dailyReward.daySlots = new DailyRewardSlot[7];
         for (int i = 0; i < dailyReward.daySlots.Length; i++)
@@ -258,9 +307,12 @@ public class MainScene
                 }
         root.SetActive(true);
 
-        // The foods, meals, snacks and decorations have a sprite each, named after the item.
-        GameData gameData = GameDataManager.Instance.gameData;
-        foreach (IEnumerable<string> keys in new IEnumerable<string>[] { gameData.foodTable.Keys, gameData.mealTable.Keys, gameData.snackTable.Keys, gameData.envObjectTable.Keys })
+        // The foods, meals, snacks, decorations, shop items, costume sets and picture items have a
+        // sprite each, named after the item.
+        gameData = GameDataManager.Instance.gameData;
+        foreach (IEnumerable<string> keys in new IEnumerable<string>[] { gameData.foodTable.Keys, gameData.mealTable.Keys, gameData.snackTable.Keys, gameData.envObjectTable.Keys,
+            gameData.resourceItemData.Keys, gameData.specialOfferItemData.Keys, gameData.cardCollectionData.Keys, gameData.teacherCardCollectionData.Keys,
+            gameData.costumeShopItemData.Keys, gameData.costumeSetTable.Keys, gameData.ScreenShotItemTable.Keys })
             foreach (string key in keys)
                 sprites.spriteList.Add(new Sprite { name = key });
     }
@@ -352,8 +404,8 @@ public class MainScene
 
     /// <summary>
     /// The animal model: its stat and behaviour components on the root (the event maker with the
-    /// slot its quests show in), the face, and the petting collider (layer "animal") with its
-    /// PetObject below.
+    /// slot its quests show in), the face, the petting collider (layer "animal") with its
+    /// PetObject below, and its costume parts.
     /// </summary>
     static GameObject AnimalPrefab(string name, GameObject animalQuestSlot)
     {
@@ -369,6 +421,17 @@ public class MainScene
         body.AddComponent<BoxCollider>();
         body.AddComponent<ClickTransfer>();
         Add<PetObject>(body.transform, "PetObject");
+
+        // A costume part of its kind, hidden until worn, per costumePartTable row.
+        List<GameObject> costumeParts = new List<GameObject>();
+        foreach (CostumePartData part in GameDataManager.Instance.gameData.costumePartTable.Values)
+            if (part.animalType.ToString() == name)
+            {
+                GameObject costumePart = Child(prefab.transform, part.key);
+                costumePart.AddComponent<CostumePart>().ColorPart = new SpriteRenderer[] { costumePart.AddComponent<SpriteRenderer>() };
+                costumeParts.Add(costumePart);
+            }
+        prefab.AddComponent<CostumeSet>().costumeParts = costumeParts.ToArray();
         return prefab;
     }
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Grants a reward box and shows what it held. The contents are added to ResourceManager when
 /// StartRenderReward is called, so a save right after includes them. A box that arrives while
-/// another is shown is added to the open window; Close runs every closeAfter.
+/// another is shown takes its place; Close runs every closeAfter.
 /// </summary>
 public class RewardBoxRenderUIController : MonoBehaviour
 {
@@ -33,14 +33,9 @@ public class RewardBoxRenderUIController : MonoBehaviour
 
     public void StartRenderReward(RewardBox box, System.Action closeAfter = null)
     {
-        string content = GiveReward(box);
-        if (!rewardUI.activeSelf)
-        {
-            titleText.text = string.IsNullOrEmpty(box.key) ? string.Empty : TextHelper.GetText(box.key);
-            contentText.text = string.Empty;
-            rewardUI.SetActive(true);
-        }
-        contentText.text += content;
+        titleText.text = string.IsNullOrEmpty(box.key) ? string.Empty : TextHelper.GetText(box.key);
+        contentText.text = GiveReward(box);
+        rewardUI.SetActive(true);
         if (box.playOpenScene)
         {
             openSceneGO.SetActive(true);
@@ -67,7 +62,7 @@ public class RewardBoxRenderUIController : MonoBehaviour
     /// <summary>
     /// Adds every field of the box through ResourceManager and returns one line per thing given.
     /// A random card key ("none" when unused) draws from randomRewardBoxTable. A costume set
-    /// gives each of its parts in the first colour.
+    /// gives each of its parts in a random colour, as the event boxes do.
     /// </summary>
     string GiveReward(RewardBox box)
     {
@@ -147,7 +142,8 @@ public class RewardBoxRenderUIController : MonoBehaviour
             {
                 foreach (string partName in GameDataManager.Instance.gameData.costumeSetTable[item.Key].includedParts)
                 {
-                    resource.Add_CostumePart(CostumeHelper.PartsNameToCostumeInventoryKey(partName, 0), item.Value);
+                    int colorIndex = UnityEngine.Random.Range(0, GameDataManager.Instance.gameData.costumePartTable[partName].colorCode.Length);
+                    resource.Add_CostumePart(CostumeHelper.PartsNameToCostumeInventoryKey(partName, colorIndex), item.Value);
                 }
                 AddLine(content, item.Key, item.Value);
             }

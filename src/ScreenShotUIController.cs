@@ -1,8 +1,10 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The screenshot decoration window: a row per decoration of ScreenShotItemTable, and the
-/// decorations placed on the picture. Share hands the picture to the platform.
+/// The screenshot decoration window: a row per decoration of ScreenShotItemTable, the picture in
+/// its frame, and the decorations placed on the picture, each with its handle to move, turn,
+/// size and remove it. Share hands the picture to the platform.
 /// </summary>
 public class ScreenShotUIController : MonoBehaviour
 {
@@ -11,6 +13,9 @@ public class ScreenShotUIController : MonoBehaviour
     public GameObject screenShotUI;
     public Transform itemSlotParent;
     public GameObject itemSlotPrefab;
+
+    public FrameManufulateUI frameManufulateUI;
+    public Image frameImage;
 
     [Header("Decoration")]
     public Transform decoParent;
@@ -34,6 +39,7 @@ public class ScreenShotUIController : MonoBehaviour
         if (TutorialManager.instance.IsLocked("screenshotMenu"))
             return;
         screenShotUI.SetActive(true);
+        frameManufulateUI.SetDefault();
 
         TransformHelper.RemoveAllChild(itemSlotParent);
         foreach (var item in GameDataManager.Instance.gameData.ScreenShotItemTable)
@@ -53,10 +59,15 @@ public class ScreenShotUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Places one more copy of an owned decoration on the picture.
+    /// An owned frame goes round the picture; an owned decoration is placed once more on it.
     /// </summary>
     public void ItemSelected(ScreenShotItemData data)
     {
+        if (data.type == screenshotUITabType.frame)
+        {
+            frameImage.sprite = decoSpriteList.get(data.key);
+            return;
+        }
         GameObject deco = Instantiate(decoSlotPrefab, decoParent);
         deco.GetComponent<ScreenShotDecoSlot>().Set(decoSpriteList.get(data.key));
     }

@@ -268,27 +268,32 @@ public class ShopManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Closes the costume shop before rendering. AfterBuyItem is passed along as the render
-	/// callback.
+	/// Closes the costume shop before rendering, when the ad ticket is spent. AfterBuyItem is
+	/// passed along as the render callback.
 	/// </summary>
 	public void GiveFreeCostume(){
 		CostumeShopUIController.instance.Close();
-        TicketManager.instance.adsTicketData[RewardedAdType.freeCostume.ToString()].UseTicket();
-
-        RewardBoxRenderUIController.instance.StartRenderReward(
-            CostumeHelper.MakeRandomCostumePartsBox(1),
-            CostumeShopUIController.instance.AfterBuyItem);
+        if (TicketManager.instance.adsTicketData[RewardedAdType.freeCostume.ToString()].UseTicket())
+        {
+            RewardBoxRenderUIController.instance.StartRenderReward(
+                CostumeHelper.MakeRandomCostumePartsBox(1),
+                CostumeShopUIController.instance.AfterBuyItem);
+        }
     }
 
 	/// <summary>
-	/// Settles the item selected in the shop UI. Gem items are paid here before the reward; IAP
-	/// items spend no gems. Every branch then ends with the panel refresh and the saves below.
+	/// Settles the item selected in the shop UI. Gem and gold items are paid here before the
+	/// reward, in their own price type; IAP items spend nothing. Every branch then ends with the panel refresh and the saves below.
 	/// </summary>
 	public void OnPurchaseConfirm()
 	{
 		var boughtItem = ShopUIController.instance.selectedShopItem;
 
-        if (boughtItem.IAP == false)
+        if (boughtItem.IAP == false && boughtItem.resourceType == ResourceType.gold)
+        {
+            ResourceManager.instance.spendGold(boughtItem.price);
+        }
+        else if (boughtItem.IAP == false)
         {
 			ResourceManager.instance.SpendGem((int)boughtItem.price);
             Debug.Log("Gem_spend:ShopItem " + (string)boughtItem.key + " " + (string)boughtItem.price);

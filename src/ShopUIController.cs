@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 /// <summary>
-/// The shop window. It lists the current tab's items in purchaseSlotUI rows and keeps the item
-/// being bought for ShopManager.OnPurchaseConfirm. Gem items are bought after a yes/no confirm;
-/// in-app items are settled only by the store's purchase-complete event.
+/// The shop window. It lists the current tab's items in purchaseSlotUI rows, locked until a
+/// graduate of the row's openTier exists, and keeps the item being bought for
+/// ShopManager.OnPurchaseConfirm. Gem and gold items are bought after a yes/no confirm; in-app
+/// items are settled only by the store's purchase-complete event. The ad buttons play a rewarded
+/// ad for a free card or a snack box while their ads ticket lasts.
 /// </summary>
 public class ShopUIController : MonoBehaviour
 {
@@ -14,6 +17,8 @@ public class ShopUIController : MonoBehaviour
     public Transform slotParent;
     public GameObject purchaseSlotPrefab;
     public ShopTabType currentTab;
+    public TicketUI freeCardTicketUI;
+    public TicketUI foodTicketUI;
 
     [HideInInspector]
     public ShopItemData selectedShopItem;
@@ -37,6 +42,8 @@ public class ShopUIController : MonoBehaviour
         if (TutorialManager.instance.IsLocked("shopMenu"))
             return;
         shopUI.SetActive(true);
+        freeCardTicketUI.Set_AdsTicket(RewardedAdType.freeCard.ToString(), () => ShowRewardedAd(RewardedAdType.freeCard));
+        foodTicketUI.Set_AdsTicket(RewardedAdType.food.ToString(), () => ShowRewardedAd(RewardedAdType.food));
         RenderPannel();
     }
 
@@ -51,20 +58,17 @@ public class ShopUIController : MonoBehaviour
         RenderPannel();
     }
 
-    /// <summary>
-    /// Rebuilds the rows of the current tab. One-time packages already bought are left out.
-    /// </summary>
     public void RenderPannel()
     {
         TransformHelper.RemoveAllChild(slotParent);
         foreach (ShopItemData item in GetTabItems(currentTab))
         {
-            if (IsBoughtPackage(item))
+            purchaseSlotUI slot = Instantiate(purchaseSlotPrefab, slotParent).GetComponent<purchaseSlotUI>();
+            slot.Set(item, currentTab);
+            if (item.openTier > 0 && !CheckCondition.Check(CheckType.graduate01Tier, item.openTier.ToString(), "1"))
             {
-                continue;
+                slot.SetLock(CheckCondition.GetConditionText(CheckType.graduate01Tier, item.openTier.ToString(), "1"));
             }
-            GameObject slot = Instantiate(purchaseSlotPrefab, slotParent);
-            slot.GetComponent<purchaseSlotUI>().Set(item, currentTab);
         }
     }
 
@@ -88,16 +92,43 @@ public class ShopUIController : MonoBehaviour
         return items;
     }
 
-    bool IsBoughtPackage(ShopItemData item)
+    public void ShowRewardedAd(RewardedAdType adType)
     {
-        return (item.key == "startpackage" && ShopManager.instance.bought_startpackage)
-            || (item.key == "event_panda" && ShopManager.instance.bought_event_panda)
-            || (item.key == "teacherpackage" && ShopManager.instance.bought_teacherpackage);
+        currentSelectedAds = adType;
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = OnRewardedAdResult;
+        Advertisement.Show("rewardedVideo", options);
+    }
+
+    /// <summary>
+    /// Only an ad watched to the end gives its reward, which spends the ticket.
+    /// </summary>
+    void OnRewardedAdResult(ShowResult result)
+    {
+        if (result != ShowResult.Finished)
+        {
+            return;
+        }
+        if (currentSelectedAds == RewardedAdType.freeCard)
+        {
+            ShopManager.instance.GiveFreeCard();
+        }
+        else if (currentSelectedAds == RewardedAdType.freeCostume)
+        {
+            ShopManager.instance.GiveFreeCostume();
+        }
+        else if (currentSelectedAds == RewardedAdType.food && TicketManager.instance.adsTicketData[RewardedAdType.food.ToString()].UseTicket())
+        {
+            RewardBoxRenderUIController.instance.StartRenderReward(ShopManager.instance.MakeAds_SnackRewardBox());
+        }
+        freeCardTicketUI.UpdateUI();
+        foodTicketUI.UpdateUI();
     }
 
     /// <summary>
     /// Keeps the item for OnPurchaseConfirm. An in-app item stops here: its purchase runs through
-    /// the slot's IAPButton, whose complete event confirms it. A gem item asks first.
+    /// the slot's IAPButton, whose complete event confirms it. Other items ask first, with their
+    /// price.
     /// </summary>
     public void OnSelectShopItem(ShopItemData item)
     {
@@ -109,11 +140,11 @@ public class ShopUIController : MonoBehaviour
 
         msgPopupUIController.instance.openYesNoResourcePopup(
             TextHelper.GetText("BuyShopItem", TextHelper.GetText(item.key)),
-            ResourceType.gem, item.price, BuySelectedItem);
+            item.resourceType, item.price, BuySelectedItem);
     }
 
     /// <summary>
-    /// OnPurchaseConfirm spends the gems without checking, so the balance is checked here.
+    /// OnPurchaseConfirm spends the price without checking, so the balance is checked here.
     /// </summary>
     void BuySelectedItem()
     {
@@ -121,13 +152,13 @@ public class ShopUIController : MonoBehaviour
         {
             return;
         }
-        if (ResourceManager.instance.IsEnoughResource(ResourceType.gem, selectedShopItem.price))
+        if (ResourceManager.instance.IsEnoughResource(selectedShopItem.resourceType, selectedShopItem.price))
         {
             ShopManager.instance.OnPurchaseConfirm();
         }
         else
         {
-            msgPopupUIController.instance.open(TextHelper.GetText("NotEnough_gem"));
+            msgPopupUIController.instance.open(TextHelper.GetText("NotEnough_" + selectedShopItem.resourceType));
         }
     }
 }

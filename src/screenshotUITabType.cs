@@ -1,3 +1,5 @@
 public enum screenshotUITabType
 {
+    frame,
+    deco
 }

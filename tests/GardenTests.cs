@@ -45,23 +45,16 @@ public class GardenTests
             Tap("msgPopupUIController.OnClickYes");
     }
 
-    static string Message()
-    {
-        string text = msgPopupUIController.instance.msgText.text;
-        Tap("msgPopupUIController.OnClickOK");
-        return text;
-    }
-
     [Fact]
     public void DecorationsArePlacedForTheirPriceUntilTheSlotsAreFull()
     {
         StartGarden();
         Buy("strawberry_tree");
-        Assert.Equal("Not enough gold.", Message());
+        Assert.Equal("Not enough gold.", ProgressionTests.Message());
         ResourceManager.instance.addMoney(400);
         for (int i = 0; i < 4; i++)
             Buy("strawberry_tree");
-        Assert.Equal("No free slot for this decoration.", Message());
+        Assert.Equal("No free slot for this decoration.", ProgressionTests.Message());
         Assert.Equal(3, Placed("strawberry_tree").Length);
         Assert.Equal(100L, (long)ResourceManager.instance.gold);
 
@@ -127,7 +120,7 @@ public class GardenTests
         TapOn(tree, "OnMouseDown");
         Assert.Equal("x 4", CageInfoPopupUIController.instance.nextLevelInfo.maxHarvestNum.text);
         Tap("CageInfoPopupUIController.OnClick_LevelUp", "CageInfoPopupUIController.OnClick_LevelUp", "CageInfoPopupUIController.OnClick_LevelUp");
-        Assert.Equal("It is at its highest level.", Message());
+        Assert.Equal("It is at its highest level.", ProgressionTests.Message());
         Assert.Equal(3, (int)tree.level);
         Assert.Equal(100L, (long)ResourceManager.instance.gold);
         Assert.Equal(5, tree.GetMaxHarvestNum(tree.level));
@@ -153,7 +146,7 @@ public class GardenTests
         Tap("CageInfoPopupUIController.Open", "wait 0.1");
         EnvObjectSlot buySlot = UnityEngine.Object.FindObjectsOfType<EnvObjectSlot>().Single(slot => slot.buySlot.activeSelf && slot.priceText.text == "500");
         buySlot.buyBtn.onClick.Invoke();
-        Assert.Equal("Not enough gold.", Message());
+        Assert.Equal("Not enough gold.", ProgressionTests.Message());
         Assert.Equal(3, (int)Garden().availableLandScapeSlotNum);
 
         ResourceManager.instance.addMoney(500);

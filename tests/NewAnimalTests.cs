@@ -19,13 +19,6 @@ public class NewAnimalTests
         Tap("AnimalBookUIController.Open", "wait 0.1", "AnimalBookThumnailSlot#" + (int)animalType + ".OnClicked_Thumnail", "AnimalBookUIController.OnClick_Invite");
     }
 
-    static string Message()
-    {
-        string text = msgPopupUIController.instance.msgText.text;
-        Tap("msgPopupUIController.OnClickOK");
-        return text;
-    }
-
     [Fact]
     public void TheBookInvitesARabbitForItsCardsAndRefusesWithTooFewOrAFullGarden()
     {
@@ -34,7 +27,7 @@ public class NewAnimalTests
         Cage cage = CageManager.instance.CageArray[0];
         ResourceManager.instance.Add_Card(AnimalType.rabbit, 9);
         Invite(AnimalType.rabbit);
-        Assert.Equal("Not enough cards.", Message());
+        Assert.Equal("Not enough cards.", ProgressionTests.Message());
         Assert.Equal("9/10", AnimalBookUIController.instance.cardCount.text);
 
         ResourceManager.instance.Add_Card(AnimalType.rabbit, 1);
@@ -46,7 +39,7 @@ public class NewAnimalTests
         ResourceManager.instance.Add_Card(AnimalType.bear, 30);
         for (int i = 0; i < 3; i++)
             Invite(AnimalType.bear);
-        Assert.Equal("The garden has no free animal slot.", Message());
+        Assert.Equal("The garden has no free animal slot.", ProgressionTests.Message());
         Assert.Equal(4, cage.GetNormalAnimalNum());
         Assert.Equal(10, (int)ResourceManager.instance.animalCardInven[AnimalType.bear]);
         Assert.Empty(Host.Errors);
@@ -69,7 +62,7 @@ public class NewAnimalTests
 
         for (int i = 0; i < 4; i++)
             Invite(AnimalType.owl);
-        Assert.Equal("This garden has as many teachers as it can hold.", Message());
+        Assert.Equal("This garden has as many teachers as it can hold.", ProgressionTests.Message());
         Assert.Equal(4, cage.GetTeacherAnimalNum());
         Assert.Equal(1, (int)ResourceManager.instance.animalSpecialInviteCardInven[AnimalType.owl]);
 

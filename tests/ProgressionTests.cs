@@ -15,6 +15,14 @@ public class ProgressionTests
         }
     }
 
+    // The message popup's text, read and closed.
+    internal static string Message()
+    {
+        string text = msgPopupUIController.instance.msgText.text;
+        Tap("msgPopupUIController.OnClickOK");
+        return text;
+    }
+
     // Opens the quest's popup, claims the reward and waits for the next quest.
     static void Claim(int nextQuest)
     {
