@@ -150,7 +150,8 @@ public class Cage : MonoBehaviour
     {
         GameObject animalObj = SpawnAnimal(data.animalType, AnimalInviteType.graduatedAnimalInvite);
         AnimalStat stat = animalObj.GetComponent<AnimalStat>();
-        stat.data = data;
+        // The guest gets a copy, so its visit does not write into the graduation record.
+        stat.data = JsonUtility.FromJson<AnimalSaveData>(JsonUtility.ToJson(data));
         stat.Set_InviteCondition();
         StartCoroutine(SpawnEventSequence(stat));
     }

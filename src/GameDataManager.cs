@@ -63,18 +63,22 @@ public class GameDataManager : MonoBehaviour {
         WWW www = new WWW(webAdress);
         yield return www;
 
-        // A parse failure is shown in the settings menu instead of thrown. Tables assigned before
-        // the failing read stay replaced.
+        // A parse failure is shown in the settings menu instead of thrown. The tables are replaced
+        // only once every sheet has been read, so a failing read replaces nothing.
         try
         {
             // This message is sent before parsing starts.
             SettingMenuUIController.instance.PrintLoadingStringSheetFromWeb_Message("StringSheet Loading Finished");
             ExcelReader excelReader = new ExcelReader(www.bytes);
     
-            gameData.NPCNameDictionary = excelReader.ReadDictionary<string, KeyStringPair>("NPCName", x => x.key);
-            gameData.RandomTextList = excelReader.ReadList<KeyStringPair>("RandomText");
-            gameData.SequancialTextList = excelReader.ReadList<KeyStringPair>("SequencialText");
-            gameData.TextDictionary = excelReader.ReadDictionary<string, KeyStringPair>("Text", x => x.key);
+            var npcNames = excelReader.ReadDictionary<string, KeyStringPair>("NPCName", x => x.key);
+            var randomTexts = excelReader.ReadList<KeyStringPair>("RandomText");
+            var sequancialTexts = excelReader.ReadList<KeyStringPair>("SequencialText");
+            var texts = excelReader.ReadDictionary<string, KeyStringPair>("Text", x => x.key);
+            gameData.NPCNameDictionary = npcNames;
+            gameData.RandomTextList = randomTexts;
+            gameData.SequancialTextList = sequancialTexts;
+            gameData.TextDictionary = texts;
 
             SettingMenuUIController.instance.PrintLoadingStringSheetFromWeb_Message("StringSheet Parse Finished");
 

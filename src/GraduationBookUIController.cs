@@ -3,8 +3,9 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// The graduation book: a slot per graduated animal, and a popup with one animal's details and
-/// its achievements.
+/// The graduation book: a trophy per animal type with its number of graduates, a slot per
+/// graduated animal, and a popup with one animal's details and its achievements, from which the
+/// graduate is invited back to the current garden with the day's letter.
 /// </summary>
 public class GraduationBookUIController : MonoBehaviour
 {
@@ -13,6 +14,8 @@ public class GraduationBookUIController : MonoBehaviour
     public GameObject graduationBookWindow;
     public GameObject graduationAnimalSlotPrefab;
     public Transform graduationAnimalSlotParent;
+    public GameObject trophyPrefab;
+    public Transform trophyParent;
 
     [Header("GraduationPopup")]
     public GameObject graduationPopup;
@@ -21,6 +24,8 @@ public class GraduationBookUIController : MonoBehaviour
     public Text graduationMent;
     public GameObject achievementDescSlotPrefab;
     public Transform achievementDescSlotParent;
+
+    AnimalSaveData selectedGraduate;
 
     void Awake()
     {
@@ -49,6 +54,25 @@ public class GraduationBookUIController : MonoBehaviour
             slot.transform.localPosition = Vector3.zero;
             slot.GetComponent<GraduationAnimalSlot>().SetSlot(data);
         }
+
+        GraduationDataManager.instance.UpdateGraduatedAnimalDic();
+        TransformHelper.RemoveAllChild(trophyParent);
+        foreach (KeyValuePair<AnimalType, int> graduated in GraduationDataManager.instance.graduatedAnimalDic)
+        {
+            if (graduated.Value > 0)
+            {
+                GameObject trophy = (GameObject)Instantiate(trophyPrefab);
+                trophy.transform.SetParent(trophyParent);
+                trophy.transform.localScale = Vector3.one;
+                trophy.GetComponent<GraduationTrophyNameTag>().Set(graduated.Key, graduated.Value);
+            }
+        }
+    }
+
+    public void Close()
+    {
+        graduationPopup.SetActive(false);
+        graduationBookWindow.SetActive(false);
     }
 
     /// <summary>
@@ -57,6 +81,7 @@ public class GraduationBookUIController : MonoBehaviour
     public void Open_GraduationPopup(AnimalSaveData data)
     {
         graduationPopup.SetActive(true);
+        selectedGraduate = data;
 
         animalName.text = data.animalName;
         level.text = data.animalLevel.ToString();
@@ -74,5 +99,24 @@ public class GraduationBookUIController : MonoBehaviour
             slot.transform.localPosition = Vector3.zero;
             slot.GetComponent<GraduationAchievementDescSlot>().Set(type, result, data, result >= 0);
         }
+    }
+
+    /// <summary>
+    /// A graduate already visiting the garden is not invited again, and one letter a day invites.
+    /// </summary>
+    public void OnClick_Invite()
+    {
+        if (CageManager.instance.CheckHasSameInvitedAnimal(selectedGraduate))
+        {
+            msgPopupUIController.instance.open(TextHelper.GetText("graduate_alreadyInvited"));
+            return;
+        }
+        if (!TicketManager.instance.adsTicketData["LetterFromGraduate"].UseTicket())
+        {
+            msgPopupUIController.instance.open(TextHelper.GetText("graduate_noLetter"));
+            return;
+        }
+        CageManager.instance.StartInviteGraduatedAnimalSpawnEvent(selectedGraduate);
+        Close();
     }
 }

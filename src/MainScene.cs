@@ -141,10 +141,14 @@ public class MainScene
         contestSlot.tutorialLock.enabled = false;
         scheduleUI.contestSlotPrefab = contestSlot.gameObject;
         MonthScheduleUI monthSchedule = Prefab<MonthScheduleUI>("MonthSchedule");
+        monthSchedule.selectedMasks = new GameObject[] { Child(monthSchedule.transform, "SelectedMask") };
+        monthSchedule.disableMasks = new GameObject[] { Child(monthSchedule.transform, "DisableMask") };
         monthSchedule.contestPrefab = Prefab<ContestScheduleSlotSmall>("ContestScheduleSlotSmall").gameObject;
         Add<ScheduleYearUIController>("ScheduleYearUI").monthSchedulePrefab = monthSchedule.gameObject;
-        Add<SettingMenuUIController>("SettingMenu");
+        SettingMenuUIController settingMenu = Add<SettingMenuUIController>("SettingMenu");
+        Add<Text>(settingMenu.transform, "Title").gameObject.AddComponent<TextLocalizer>().key = "settings";
         Add<NoticeUIController>("NoticeUI");
+        Add<SeasonSticker>("SeasonSticker");
         Add<CenterTextUIcontroller>("CenterText");
         Add<CentralSystemMessageUIcontroller>("CentralSystemMessage");
         Add<msgPopupUIController>("MsgPopup");
@@ -219,6 +223,7 @@ public class MainScene
         GraduationAchievementDescSlot achievementDesc = Prefab<GraduationAchievementDescSlot>("GraduationAchievementDescSlot");
         achievementDesc.achivementBadgePrefab = graduationAnimal.achivementBadgePrefab;
         graduationBook.achievementDescSlotPrefab = achievementDesc.gameObject;
+        graduationBook.trophyPrefab = Prefab<GraduationTrophyNameTag>("GraduationTrophy").gameObject;
         KitchenUIController kitchen = Add<KitchenUIController>("KitchenUI");
         kitchen.itemSlotPrefab = Prefab<KitchenItemSlotUI>("KitchenItemSlot").gameObject;
         kitchen.kitchenWindow = Add<Popup>(kitchen.transform, "KitchenWindow").gameObject;

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The notice window, showing ShopManager's current news line. "No more today" keeps it shut
-/// until the next 6 am.
+/// The notice window, showing ShopManager's current news line. It opens at each start; "no more
+/// today" keeps it shut until the next 6 am.
 /// </summary>
 public class NoticeUIController : MonoBehaviour
 {
@@ -24,6 +24,11 @@ public class NoticeUIController : MonoBehaviour
         {
             Destroy(this);
         }
+    }
+
+    void Start()
+    {
+        Open();
     }
 
     void OnEnable()

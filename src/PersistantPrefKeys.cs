@@ -15,4 +15,6 @@ public class PersistantPrefKeys
     /// Not zero when the last platform sign-in failed.
     /// </summary>
     public const string GOOGLE_LOGIN_FAILED_FLAG_PREF_KEY = "GOOGLE_LOGIN_FAILED_FLAG_PREF_KEY";
+
+    public const string LANGUAGE_PREF_KEY = "LANGUAGE_PREF_KEY";
 }

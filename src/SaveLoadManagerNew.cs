@@ -140,6 +140,8 @@ public static class SaveLoadManagerNew
         saveData.alamOn = SettingMenuUIController.instance.alamOn;
         saveData.alamOn_morning = SettingMenuUIController.instance.alamOn_morning;
         saveData.giveMealOnPlay = SettingMenuUIController.instance.giveMealOnPlay;
+        saveData.preventLeftUIHide = SettingMenuUIController.instance.preventLeftUIHide;
+        saveData.batterySaveOn = SettingMenuUIController.instance.batterySaveOn;
 
         saveData.bought_startpackage = ShopManager.instance.bought_startpackage;
         saveData.bought_event_panda = ShopManager.instance.bought_event_panda;
@@ -343,6 +345,8 @@ public static class SaveLoadManagerNew
         SettingMenuUIController.instance.alamOn = saveData.alamOn;
         SettingMenuUIController.instance.alamOn_morning = saveData.alamOn_morning;
         SettingMenuUIController.instance.giveMealOnPlay = saveData.giveMealOnPlay;
+        SettingMenuUIController.instance.preventLeftUIHide = saveData.preventLeftUIHide;
+        SettingMenuUIController.instance.batterySaveOn = saveData.batterySaveOn;
 
         ShopManager.instance.bought_startpackage = saveData.bought_startpackage;
         ShopManager.instance.bought_event_panda = saveData.bought_event_panda;

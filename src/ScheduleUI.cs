@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The schedule panel: this month's contests and the move-next-month ticket. While the tutorial
-/// runs the move-next-month button stays locked, except when a quest step unlocks it for one move.
+/// The schedule panel: this month's contests, its graduation slot in a graduation month, and the
+/// move-next-month ticket. While the tutorial runs the move-next-month button stays locked, except
+/// when a quest step unlocks it for one move.
 /// </summary>
 public class ScheduleUI : MonoBehaviour
 {
@@ -15,6 +16,7 @@ public class ScheduleUI : MonoBehaviour
     public GameObject contestSlotPrefab;
     public TicketUI moveNextMonthTicketUI;
     public GameObject moveNextMonthLockGO;
+    public GameObject graduationSlotGO;
 
     public bool tutorialLock = true;
 
@@ -68,8 +70,49 @@ public class ScheduleUI : MonoBehaviour
             slot.GetComponent<ContestScheduleSlot>().Set(type);
         }
 
+        graduationSlotGO.SetActive(ScheduleManager.instance.monthlyScheduleData[monthIndex].graduation);
+
         moveNextMonthTicketUI.Set_scheduleTicket("moveNextMonth", MoveNextMonth);
         moveNextMonthLockGO.SetActive(IsMoveNextMonthLocked());
+    }
+
+    /// <summary>
+    /// The graduation slot: once in a graduation month, every garden animal at GRADUATION_LEVEL or
+    /// above graduates. They go into the graduation book and leave the garden, and their gems are
+    /// paid.
+    /// </summary>
+    public void OnClick_Graduation()
+    {
+        ScheduleManager schedule = ScheduleManager.instance;
+        if (TutorialManager.instance.IsLocked("graduationSlot"))
+            return;
+        if (schedule.currentMonthGraduationFinished)
+        {
+            msgPopupUIController.instance.open(TextHelper.GetText("graduation_finished"));
+            return;
+        }
+        AnimalStat[] graduates = System.Array.FindAll(CageManager.instance.GetAllCageNormalAnimalStats(),
+            stat => stat.data.animalLevel >= GraduationDataManager.GRADUATION_LEVEL);
+        if (graduates.Length == 0)
+        {
+            msgPopupUIController.instance.open(TextHelper.GetText("graduation_noAnimal", GraduationDataManager.GRADUATION_LEVEL.ToString()));
+            return;
+        }
+
+        RewardBox reward = new RewardBox();
+        reward.key = "graduation";
+        AnimalSaveData[] graduateDatas = new AnimalSaveData[graduates.Length];
+        for (int i = 0; i < graduates.Length; i++)
+        {
+            reward.gem += graduates[i].GetGraduationGemAmount();
+            graduateDatas[i] = graduates[i].data;
+            Destroy(graduates[i].gameObject);
+        }
+        GraduationDataManager.instance.AddGraduationData(schedule.currentYear, schedule.currentMonthIndex + 1, graduateDatas);
+        GraduationDataManager.instance.UpdateGraduatedAnimalDic();
+        schedule.currentMonthGraduationFinished = true;
+        scheduleWindow.SetActive(false);
+        RewardBoxRenderUIController.instance.StartRenderReward(reward);
     }
 
     /// <summary>

@@ -31,20 +31,22 @@ public class TextSheetTests
         string workbook = Path.Combine(dataPath, "text.xlsx");
         MiniExcel.SaveAs(workbook, sheets);
 
-        Assert.Null(Program.Execute("GameDataManager.ReadStringSheetFromWeb " + workbook));
+        Assert.Null(Program.Execute("SettingMenuUIController.OnClick_LoadStringSheet " + workbook));
         Host.Run(0.1f);
 
         string message = SettingMenuUIController.instance.stringSheetMessageText.text;
-        Assert.Equal("A new tip", TextHelper.GetRandomText("loadingTips"));
         if (withTextSheet)
         {
             Assert.Equal("StringSheet Parse Finished", message);
             Assert.Equal("Sheet text", TextHelper.GetText("platform_splash_google_login_fail"));
+            Assert.Equal("A new tip", TextHelper.GetRandomText("loadingTips"));
         }
         else
         {
+            // A workbook without the text sheet replaces none of the tables.
             Assert.StartsWith("Error:", message);
             Assert.Equal(oldText, TextHelper.GetText("platform_splash_google_login_fail"));
+            Assert.NotEqual("A new tip", TextHelper.GetRandomText("loadingTips"));
         }
     }
 }
