@@ -14,15 +14,6 @@ public class MonthsTests
         ProgressionTests.Tap(commands);
     }
 
-    static void Restart()
-    {
-        Host.Quit();
-        Host.Reset();
-        SaveLoadManager.BACKUP_INDEX = 0;
-        Program.Start();
-        Host.Run(20);
-    }
-
     // After the tutorial, in month index 4 (a graduation month), with the fox at the level given.
     static AnimalStat StartInGraduationMonth(int foxLevel)
     {
@@ -109,7 +100,7 @@ public class MonthsTests
             "SettingMenuUIController.OnClick_Alam", "SettingMenuUIController.OnClick_BatterySave");
         Assert.False(SoundManager.instance.musicSource.enabled);
 
-        Restart();
+        ProgressionTests.Restart();
         Assert.False(SoundManager.instance.bgmOn);
         Assert.False(SoundManager.instance.fxOn);
         Assert.False(SoundManager.instance.musicSource.enabled);
@@ -139,7 +130,7 @@ public class MonthsTests
             Tap("SettingMenuUIController.OnClick_LoadStringSheet " + workbook, "wait 0.1", "SettingMenuUIController.OnClick_Language Korean");
             Assert.Equal("설정", title.GetComponent<UnityEngine.UI.Text>().text);
 
-            Restart();
+            ProgressionTests.Restart();
             Assert.Equal(SystemLanguage.Korean, TextHelper.currentLanguage);
             Tap("SettingMenuUIController.OnClick_Language English");
             Assert.Equal("Settings", UnityEngine.Object.FindObjectsOfType<TextLocalizer>().Single().GetComponent<UnityEngine.UI.Text>().text);
@@ -157,7 +148,7 @@ public class MonthsTests
         Assert.True(NoticeUIController.instance.noticeUI.activeSelf);
         Tap("NoticeUIController.CloseNoMoreToday");
 
-        Restart();
+        ProgressionTests.Restart();
         Assert.False(NoticeUIController.instance.noticeUI.activeSelf);
         TimeChecker.instance.alamTime = DateTime.Now.AddSeconds(-1);
         Tap("wait 3.5", "NoticeUIController.Open");

@@ -39,7 +39,7 @@ public class ProgressionTests
         Tap("ItemSelectDropUIController.Close");
     }
 
-    static void Restart()
+    internal static void Restart()
     {
         Host.Quit();
         Host.Reset();
