@@ -322,14 +322,14 @@ public class MainScene
                 sprites.spriteList.Add(new Sprite { name = key });
     }
 
-    static GameObject Child(Transform parent, string name)
+    internal static GameObject Child(Transform parent, string name)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent);
         return go;
     }
 
-    static T Add<T>(Transform parent, string name) where T : Component
+    internal static T Add<T>(Transform parent, string name) where T : Component
     {
         return Child(parent, name).AddComponent<T>();
     }
@@ -339,7 +339,7 @@ public class MainScene
         return Add<T>(container, name);
     }
 
-    static GameObject NewPrefab(string name)
+    internal static GameObject NewPrefab(string name)
     {
         GameObject prefab = Host.NewPrefab(name);
         prefabs.Add(prefab);
@@ -349,7 +349,7 @@ public class MainScene
     /// <summary>
     /// A UI slot prefab with its component.
     /// </summary>
-    static T Prefab<T>(string name) where T : Component
+    internal static T Prefab<T>(string name) where T : Component
     {
         GameObject prefab = NewPrefab(name);
         prefab.AddComponent<RectTransform>();
@@ -376,7 +376,7 @@ public class MainScene
         return list;
     }
 
-    static ScriptableObjectGameObjectList GameObjectList(List<GameObject> objects)
+    internal static ScriptableObjectGameObjectList GameObjectList(List<GameObject> objects)
     {
         ScriptableObjectGameObjectList list = ScriptableObject.CreateInstance<ScriptableObjectGameObjectList>();
         typeof(ScriptableObjectGameObjectList).GetField("GameObjectList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, objects);
@@ -387,7 +387,7 @@ public class MainScene
     /// Every serialized field left unset under go gets what the scene file would hold: the
     /// scene's sprite and sound lists, or an empty array or list.
     /// </summary>
-    static void Lists(GameObject go)
+    internal static void Lists(GameObject go)
     {
         foreach (MonoBehaviour component in go.GetComponentsInChildren<MonoBehaviour>(true))
             for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
