@@ -41,6 +41,11 @@ public static class Program
 
         SceneManager.Register("splash", SplashScene.Build);
         SceneManager.Register("main", MainScene.Build);
+        SceneManager.Register("loveContest", LoveContestScene.Build);
+        SceneManager.Register("inventContest", InventContestScene.Build);
+        SceneManager.Register("weightContest", WeightContestScene.Build);
+        SceneManager.Register("gagContest", GagContestScene.Build);
+        SceneManager.Register("platform", PlatformScene.Build);
         SceneManager.LoadScene("splash");
         Host.Frame();
     }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Placeholder: the builder is being written.
+/// </summary>
+public class GagContestScene
+{
+    public static void Build()
+    {
+    }
+}
