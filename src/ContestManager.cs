@@ -38,6 +38,11 @@ public class ContestManager : MonoBehaviour
     /// The chosen animals' data, filled by the animal picker. Null means none was chosen.
     /// </summary>
     public List<AnimalSaveData> contestAnimalDatas;
+    /// <summary>
+    /// Where the chosen animals stand among the garden's animals, which the garden keeps in its
+    /// save: the same animals back in the garden.
+    /// </summary>
+    List<int> contestAnimalIndexes = new List<int>();
 
     public bool autoMode;
     public bool hasTeacher;
@@ -89,15 +94,21 @@ public class ContestManager : MonoBehaviour
 
     /// <summary>
     /// Spends the contest's ticket, saves and loads the contest scene ("loveContest",
-    /// "inventContest"...).
+    /// "inventContest"...). Without a ticket the contest is not entered.
     /// </summary>
     public void LoadContestScene()
     {
+        if (!TicketManager.instance.scheduleTicketData[CurrentContest.ToString()].UseTicket())
+        {
+            msgPopupUIController.instance.open(TextHelper.GetText("NotEnough_contestTicket"));
+            return;
+        }
         SkillType skill;
         hasTeacher = Enum.TryParse(CurrentContest.ToString(), out skill) && CageManager.instance.GetAllCageTeacherAnimalStatsBySkill(skill).Length > 0;
         winBoss = false;
+        AnimalStat[] garden = CageManager.instance.GetAllCageNormalAnimalStats();
+        contestAnimalIndexes = contestAnimalDatas.Select(data => Array.FindIndex(garden, animal => animal.data == data)).ToList();
 
-        TicketManager.instance.scheduleTicketData[CurrentContest.ToString()].UseTicket();
         GameManager.instance.Save(SaveLoadManager.SaveReason.LoadContestScene);
         SceneManager.LoadScene(CurrentContest.ToString() + "Contest");
     }
@@ -132,13 +143,13 @@ public class ContestManager : MonoBehaviour
             resultData.winBoss = true;
         }
 
-        // The garden's animals are new objects now; an animal is the same when type and name match.
+        // The garden's animals are new objects now, in the order of the save.
         if (contestAnimalDatas != null)
         {
             AnimalStat[] animals = CageManager.instance.GetAllCageNormalAnimalStats();
-            foreach (AnimalSaveData data in contestAnimalDatas)
+            foreach (int index in contestAnimalIndexes)
             {
-                AnimalStat stat = animals.FirstOrDefault(animal => animal.data.animalType == data.animalType && animal.data.animalName == data.animalName);
+                AnimalStat stat = index >= 0 && index < animals.Length ? animals[index] : null;
                 if (stat != null)
                 {
                     ContestRecord record = new ContestRecord();

@@ -38,6 +38,8 @@ public class ExploreSelectUIController : MonoBehaviour
     /// </summary>
     public void OpenExploreField()
     {
+        if (TutorialManager.instance.IsLocked("exploreSlot"))
+            return;
         SelectWindowUI.SetActive(true);
 
         for (int i = 0; i < ExploreSlotParent.childCount; i++)

@@ -69,7 +69,7 @@ public class MainScene
         Add<EventDialogManager>("EventDialogManager");
         Add<InputManager>("InputManager");
         Add<PopupManager>("PopupManager");
-        Add<AdminCommand>("AdminCommand");
+        Add<AdminCommand>("AdminCommand").adminSlotPrefab = Prefab<AnimalThumnailforAdmin>("AnimalThumnailforAdmin").gameObject;
         Add<BG_FX_Manager>("BG_FX_Manager");
 
         // The sound lists are set with the other lists; each animal voice gets one clip.
@@ -86,6 +86,11 @@ public class MainScene
         danceTimeManager.startPosition = Child(danceTime.transform, "StartPosition").transform;
         for (int i = 0; i < 3; i++)
             Child(danceTimeManager.startPosition, "Start" + i).transform.localPosition = new Vector3(2f * i - 2f, 3f, 0);
+        // The fireflies' grid spans these corners around the garden.
+        danceTimeManager.leftTop = Child(danceTime.transform, "LeftTop").transform;
+        danceTimeManager.leftTop.localPosition = new Vector3(-4f, 1f, 4f);
+        danceTimeManager.rightBottom = Child(danceTime.transform, "RightBottom").transform;
+        danceTimeManager.rightBottom.localPosition = new Vector3(4f, 3f, -4f);
         danceTimeManager.danceLight = Child(danceTime.transform, "DanceLight");
         Add<Light>(danceTimeManager.danceLight.transform, "Light");
         danceTimeManager.fireflyPrefab = NewPrefab("FireFly");
@@ -157,7 +162,7 @@ public class MainScene
         Add<RewardBoxRenderUIController>("RewardBoxRender");
         GameObject animalSlot = Prefab<AnimalThumnailSlotUI>("AnimalThumnailSlot").gameObject;
         Add<SelectAnimalUIController>("SelectAnimal").animalSlotPrefab = animalSlot;
-        Add<ExploreAndContestSelectUIController>("ExploreAndContestSelect");
+        Add<ExploreAndContestSelectUIController>("ExploreAndContestSelect").contestLevelSlotPrefab = Prefab<ContestLevelSelectSlot>("ContestLevelSelectSlot").gameObject;
         ExploreSelectUIController exploreSelect = Add<ExploreSelectUIController>("ExploreSelect");
         ExploreSlot exploreSlot = Prefab<ExploreSlot>("ExploreSlot");
         AnimalBookThumnailSlot animalBookSlot = Prefab<AnimalBookThumnailSlot>("AnimalBookThumnailSlot");
@@ -320,6 +325,11 @@ public class MainScene
             gameData.costumeShopItemData.Keys, gameData.costumeSetTable.Keys, gameData.ScreenShotItemTable.Keys })
             foreach (string key in keys)
                 sprites.spriteList.Add(new Sprite { name = key });
+        foreach (string field in gameData.fieldDataTable.Keys)
+        {
+            sprites.spriteList.Add(new Sprite { name = field + "_btn" });
+            sprites.spriteList.Add(new Sprite { name = field + "_BG" });
+        }
     }
 
     internal static GameObject Child(Transform parent, string name)
@@ -369,8 +379,13 @@ public class MainScene
                 list.spriteList.Add(new Sprite { name = name });
         foreach (string season in Enum.GetNames(typeof(SeasonType)))
             list.spriteList.Add(new Sprite { name = "seasonSticker_" + season });
-        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1" })
+        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1", "exploreField_1_btn", "exploreField_2_btn", "exploreField_3_btn" })
             list.spriteList.Add(new Sprite { name = name });
+        foreach (string contest in Enum.GetNames(typeof(ContestType)))
+        {
+            list.spriteList.Add(new Sprite { name = "Contest_" + contest });
+            list.spriteList.Add(new Sprite { name = "selectContest_" + contest });
+        }
         foreach (string stat in Enum.GetNames(typeof(AnimalStatType)))
             list.spriteList.Add(new Sprite { name = "stat_" + stat });
         return list;

@@ -679,7 +679,7 @@ public static class SaveLoadManager
         {
             SettingMenuUIController.instance.ReportCorruptSaveFile();
         }
-        msgPopupUIController.instance.open(TextHelper.GetText("Error_restart"));
+        msgPopupUIController.instance.openYesNoPopup(TextHelper.GetText("Error_restart"), Restart);
     }
 
     /// <summary>

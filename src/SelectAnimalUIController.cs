@@ -6,8 +6,9 @@ using System.Linq;
 
 /// <summary>
 /// Picker of garden animals for an exploration or a contest. The animals are listed best first by
-/// the given sorting; once the asked number is picked the picker closes and calls back. For a
-/// contest the picked animals' data go to ContestManager.contestAnimalDatas.
+/// the given sorting, with that score shown when the caller's flag asks; once the asked number is
+/// picked the picker closes and calls back. For a contest the picked animals' data go to
+/// ContestManager.contestAnimalDatas.
 /// </summary>
 public class SelectAnimalUIController : MonoBehaviour
 {
@@ -46,22 +47,23 @@ public class SelectAnimalUIController : MonoBehaviour
     {
         contestMode = true;
         titleText.text = TextHelper.GetText("CONTEST_LEVEL_" + contestLevel) + " " + TextHelper.GetText(contestType.ToString()) + " " + TextHelper.GetText("contest");
-        Open(selectNum, onSelected, sortingType);
+        Open(selectNum, onSelected, sortingType, flag);
     }
 
     public void openNormalMode(int selectNum, Action onSelected, AnimalSortingType sortingType, bool flag)
     {
         contestMode = false;
         titleText.text = TextHelper.GetText("selectAnimal");
-        Open(selectNum, onSelected, sortingType);
+        Open(selectNum, onSelected, sortingType, flag);
     }
 
-    void Open(int selectNum, Action onSelected, AnimalSortingType sortingType)
+    void Open(int selectNum, Action onSelected, AnimalSortingType sortingType, bool showScore)
     {
         this.selectNum = selectNum;
         this.onSelected = onSelected;
         selectedAnimal.Clear();
-        animalList = SortAnimals(CageManager.instance.GetAllCageNormalAnimalStats(), sortingType);
+        Func<AnimalStat, float> score = SortingScore(sortingType);
+        animalList = CageManager.instance.GetAllCageNormalAnimalStats().OrderByDescending(score).ToList();
 
         TransformHelper.RemoveAllChild(animalSlotParent);
         foreach (AnimalStat animalStat in animalList)
@@ -72,26 +74,27 @@ public class SelectAnimalUIController : MonoBehaviour
             AnimalThumnailSlotUI slot = slotGO.GetComponent<AnimalThumnailSlotUI>();
             slot.SetSlot(animalStat);
             slot.SetThumnailSlotBtn(stat => SelectAnimal(animalList.IndexOf(stat)), animalStat);
+            slot.infoText.text = showScore ? score(animalStat).ToString("0.#") : string.Empty;
         }
 
         UpdateSelectCount();
         selectAnimalUI.SetActive(true);
     }
 
-    List<AnimalStat> SortAnimals(AnimalStat[] animals, AnimalSortingType sortingType)
+    Func<AnimalStat, float> SortingScore(AnimalSortingType sortingType)
     {
         switch (sortingType)
         {
             case AnimalSortingType.inventSkill:
-                return animals.OrderByDescending(animal => (float)animal.data.inventScore).ToList();
+                return animal => animal.data.inventScore;
             case AnimalSortingType.weight:
-                return animals.OrderByDescending(animal => (float)animal.data.weight).ToList();
+                return animal => animal.data.weight;
             case AnimalSortingType.dateScore:
-                return animals.OrderByDescending(animal => (float)animal.data.loveScore).ToList();
+                return animal => animal.data.loveScore;
             case AnimalSortingType.gagSkill:
-                return animals.OrderByDescending(animal => (float)animal.data.gagScore).ToList();
+                return animal => animal.data.gagScore;
             default:
-                return animals.OrderByDescending(animal => (int)animal.data.animalLevel).ToList();
+                return animal => animal.data.animalLevel;
         }
     }
 

@@ -1,0 +1,75 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Explore, dance time and the debug panel, as a user taps them.
+public class ExploreAndDebugTests
+{
+    static void Tap(params string[] commands)
+    {
+        ProgressionTests.Tap(commands);
+    }
+
+    [Fact]
+    public void AGraduateOpensTheForestWhoseFirstVisitAndALaterOnePayTheirRewards()
+    {
+        RuleTests.StartNewGame();
+        foreach (MenuOpenData menu in TutorialManager.instance.MenuOpenDataDictionary.Values)
+            menu.isLocked = false;
+        TutorialManager.instance.finished_wholeTutorial = true;
+        ScheduleManager.instance.Init_NormalSchedule();
+        ScheduleManager.instance.currentMonthIndex = 4;
+        CageManager.instance.CageArray[0].GetNormalAnimalStats().Single().SetLevelAndStat(20);
+        Tap("ScheduleUI.OnClick_Graduation", "RewardBoxRenderUIController.Close", "SROptions.spawnAnimal", "wait 1");
+        AnimalStat explorer = CageManager.instance.CageArray[0].GetNormalAnimalStats().Single();
+        ResourceManager.instance.addMoney(200);
+
+        Tap("ExploreSelectUIController.OpenExploreField", "wait 0.1", "ExploreSlot#2.BtnClicked");
+        Assert.True(ExploreSelectUIController.instance.LockPopupUI.activeSelf);
+        for (int visit = 0; visit < 2; visit++)
+        {
+            Tap("ExploreSelectUIController.OpenExploreField", "wait 0.1", "ExploreSlot#0.BtnClicked", "SelectAnimalUIController.SelectAnimal 0");
+            for (int i = 0; i < 30 && ExplorePopupUIController.instance.isOngoingExploreEvent; i++)
+                Tap("wait 2", "ExplorePopupUIController.MoveNextTouched");
+            Tap("RewardBoxRenderUIController.Close");
+        }
+
+        Assert.True(AchievementManager.instance.ExploreProgress["Forest"]);
+        Assert.True(explorer.data.animalExp >= 100);
+        Assert.True(ResourceManager.instance.gold > 200 - 2 * 100 + 100);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void DanceTimeRunsWithTapsAndEnds()
+    {
+        RuleTests.StartNewGame();
+        Tap("DanceTimeManager.SetMaxPoint", "DanceTimeManager.StartDanceTime", "wait 5.5");
+        Assert.Equal(DanceTimeManager.danceState.danceTime, DanceTimeManager.instance.GetCurrentDanceState());
+        Tap("DanceTimeManager.Touched", "DanceTimeManager.Touched");
+        Assert.True(DanceTimeManager.instance.bonusPoint > 0);
+
+        Tap("wait 20");
+        Assert.Equal(DanceTimeManager.danceState.gatherPoint, DanceTimeManager.instance.GetCurrentDanceState());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheDebugPanelShowsTheAdminSpawnerRestartsAndOpensThePlatformScene()
+    {
+        RuleTests.StartNewGame();
+        Assert.False(AdminCommand.instance.adminBtn.activeSelf);
+        Tap("SROptions.OpenAdmin", "AdminCommand.OnClick_AdminBtn", "wait 0.1");
+        Assert.True(AdminCommand.instance.adminBtn.activeSelf);
+        UnityEngine.Object.FindObjectsOfType<AnimalThumnailforAdmin>().Single(slot => slot.animalName.text == "bear").button.onClick.Invoke();
+        Assert.Equal(2, CageManager.instance.GetTotalAnimalNum());
+
+        Tap("SROptions.OpenRestartPopup", "msgPopupUIController.OnClickYes", "wait 1");
+        Assert.Equal(0, CageManager.instance.GetTotalAnimalNum());
+
+        Tap("SROptions.OpenPlatformScene", "wait 0.1");
+        Assert.Equal("platform", SceneManager.GetActiveScene().name);
+        Assert.True(PlatformMenuUIController.instance.platformSubMenuUI.activeSelf);
+    }
+}
