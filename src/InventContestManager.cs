@@ -1,12 +1,12 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
-/// Runs one invent contest scene. The player's animal (slot 0) and two rivals invent for
-/// CONTEST_TIME seconds while bees fly at the player's animal; each sting costs it a share of its
-/// invent score. Rivals are stung at random by their own BumpMark AI and lose a random share.
-/// Everyone is then ranked by score and the place goes back to ContestManager.
+/// Runs one invent contest scene. The player's animal (slot 0) and two rivals invent while
+/// BEE_NUM bees come at the player's animal; a bee not tapped away stings it. The rivals are stung
+/// by their own BumpMark AI. Fewest bump marks wins, the higher invent score on a tie, and the
+/// place goes back to ContestManager.
 /// </summary>
 public class InventContestManager : MonoBehaviour
 {
@@ -22,23 +22,17 @@ public class InventContestManager : MonoBehaviour
     //0: player, 1-2: rivals
     public Transform[] animalPositions = new Transform[TEAM_NUM];
 
-    public Text timeText;
-    public GameObject resultUI;
-    public Text resultText;
-
     static int TEAM_NUM = 3;
-    static float CONTEST_TIME = 30f;
-    static float RESULT_TIME = 3f;
-    static float STING_PENALTY = 0.1f;
-    static float RIVAL_RATIO_MIN = 0.7f;
+    static int BEE_NUM = 10;
+    // BumpMark invents this long after a sting too.
+    static float INVENT_TIME = 100f;
 
     //------------------------------------------------0LV---1LV---2LV---3LV-
     static float[] static_beeSpawnTime = new float[] { 2.0f, 1.6f, 1.3f, 1.0f };
     static float[] static_beeSpeed = new float[] { 1.2f, 1.0f, 0.9f, 0.8f };
 
     GameObject[] animalInstances = new GameObject[TEAM_NUM];
-    int stingCount;
-    bool isPlaying;
+    int beeCount;
 
     void Awake()
     {
@@ -50,7 +44,6 @@ public class InventContestManager : MonoBehaviour
         {
             Destroy(this);
         }
-        resultUI.SetActive(false);
     }
 
     void OnEnable()
@@ -83,35 +76,43 @@ public class InventContestManager : MonoBehaviour
         return static_beeSpeed[GetLevelIndex()];
     }
 
+    /// <summary>
+    /// Each bee reports once: tapped away (onFlying, onAttack) or sting.
+    /// </summary>
     void OnBeeState(Bee_result result)
     {
-        if (isPlaying && result == Bee_result.sting)
+        if (beeCount >= BEE_NUM)
         {
-            stingCount++;
+            return;
+        }
+        beeCount++;
+        if (result == Bee_result.sting)
+        {
             animalInstances[0].GetComponent<BumpMark>().StartBeeStingAction();
         }
     }
 
     IEnumerator InventContestSequence()
     {
-        ContestManager.instance.InitContestNpcData(ContestType.invent, ContestManager.instance.CurrentContestLevel);
+        ContestManager contest = ContestManager.instance;
+        contest.InitContestNpcData(ContestType.invent, contest.CurrentContestLevel);
 
         // With no chosen animal, slot 0 gets a default NPC so the contest can still run.
-        if (ContestManager.instance.contestAnimalDatas == null)
+        if (contest.contestAnimalDatas == null)
         {
-            animalInstances[0] = ContestManager.instance.SpawnNPCAnimal(0, animalPositions[0].position);
+            animalInstances[0] = contest.SpawnNPCAnimal(0, animalPositions[0].position);
         }
         else
         {
-            animalInstances[0] = ContestManager.instance.SpawnUserAnimal(ContestManager.instance.contestAnimalDatas[0], animalPositions[0].position);
+            animalInstances[0] = contest.SpawnUserAnimal(contest.contestAnimalDatas[0], animalPositions[0].position);
         }
-        animalInstances[1] = ContestManager.instance.SpawnNPCAnimal(0, animalPositions[1].position);
-        animalInstances[2] = ContestManager.instance.SpawnNPCAnimal(1, animalPositions[2].position);
+        animalInstances[1] = contest.SpawnNPCAnimal(0, animalPositions[1].position);
+        animalInstances[2] = contest.SpawnNPCAnimal(1, animalPositions[2].position);
 
         for (int i = 0; i < animalInstances.Length; i++)
         {
             animalInstances[i].transform.SetParent(animalPositions[i]);
-            animalInstances[i].GetComponent<AnimalMovement>().ToInvent(CONTEST_TIME);
+            animalInstances[i].GetComponent<AnimalMovement>().ToInvent(INVENT_TIME);
         }
 
         // BumpMark fetches its components in Start, which runs before the next frame's coroutines.
@@ -119,40 +120,22 @@ public class InventContestManager : MonoBehaviour
 
         animalInstances[1].GetComponent<BumpMark>().Start_BeeStingAI();
         animalInstances[2].GetComponent<BumpMark>().Start_BeeStingAI();
-        stingCount = 0;
-        isPlaying = true;
         BeeManager.instance.Start_spawnBees();
-
-        float remainTime = CONTEST_TIME;
-        while (remainTime > 0)
+        while (beeCount < BEE_NUM)
         {
-            timeText.text = Mathf.CeilToInt(remainTime).ToString();
             yield return null;
-            remainTime -= Time.deltaTime;
         }
-        timeText.text = "0";
-
-        isPlaying = false;
         BeeManager.instance.Stop_spawnBees();
         animalInstances[1].GetComponent<BumpMark>().End_BeeStingAI();
         animalInstances[2].GetComponent<BumpMark>().End_BeeStingAI();
 
-        float userScore = animalInstances[0].GetComponent<AnimalStat>().data.inventScore * Mathf.Max(0, 1 - STING_PENALTY * stingCount);
-        int place = 1;
-        for (int i = 1; i < animalInstances.Length; i++)
-        {
-            if (animalInstances[i].GetComponent<AnimalStat>().data.inventScore * Random.Range(RIVAL_RATIO_MIN, 1f) > userScore)
-            {
-                place++;
-            }
-        }
+        // OrderBy is stable: on a full tie the player's animal stays ahead.
+        GameObject[] ordered = animalInstances
+            .OrderBy(animal => animal.GetComponent<BumpMark>().bumpMark.Count(mark => mark.activeSelf))
+            .ThenByDescending(animal => (float)animal.GetComponent<AnimalStat>().data.inventScore)
+            .ToArray();
 
-        resultUI.SetActive(true);
-        resultText.text = TextHelper.GetText("CONTEST_LEVEL_" + ContestManager.instance.CurrentContestLevel.ToString()) + " " + TextHelper.GetText("CONTEST_invent") + " " + place.ToString();
-        yield return new WaitForSeconds(RESULT_TIME);
-
-        ContestManager.instance.winBoss = false;
-        ContestManager.instance.CurrentContestResult = place;
-        ContestManager.instance.LoadMainScene();
+        contest.CurrentContestResult = System.Array.IndexOf(ordered, animalInstances[0]) + 1;
+        contest.LoadMainScene();
     }
 }

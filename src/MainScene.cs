@@ -72,11 +72,7 @@ public class MainScene
         Add<AdminCommand>("AdminCommand").adminSlotPrefab = Prefab<AnimalThumnailforAdmin>("AnimalThumnailforAdmin").gameObject;
         Add<BG_FX_Manager>("BG_FX_Manager");
 
-        // The sound lists are set with the other lists; each animal voice gets one clip.
-        SoundManager sound = Add<SoundManager>("SoundManager");
-        foreach (FieldInfo field in typeof(SoundManager).GetFields())
-            if (field.FieldType == typeof(AudioClip[]))
-                field.SetValue(sound, new AudioClip[] { new AudioClip { name = field.Name } });
+        Sounds(container);
 
         GameObject danceTime = Child(root.transform, "DanceTimeManager");
         danceTime.AddComponent<Bitbox>();
@@ -306,15 +302,7 @@ public class MainScene
         }
         Lists(root);
         SceneFill.Fill(root);
-        // The windows and popups of the UI controllers start closed, as the scene file holds them.
-        foreach (MonoBehaviour controller in ui.GetComponentsInChildren<MonoBehaviour>(true))
-            if (controller.GetType().Name.ToLower().Contains("uicont"))
-                foreach (FieldInfo field in controller.GetType().GetFields())
-                {
-                    GameObject window = field.FieldType == typeof(GameObject) ? (GameObject)field.GetValue(controller) : null;
-                    if (window != null && window.transform.parent == controller.transform)
-                        window.SetActive(false);
-                }
+        CloseWindows(ui);
         root.SetActive(true);
 
         // The foods, meals, snacks, decorations, shop items, costume sets and picture items have a
@@ -347,6 +335,32 @@ public class MainScene
     static T Add<T>(string name) where T : Component
     {
         return Add<T>(container, name);
+    }
+
+    /// <summary>
+    /// The sound lists are set with the other lists; each animal voice gets one clip.
+    /// </summary>
+    internal static void Sounds(Transform parent)
+    {
+        SoundManager sound = Add<SoundManager>(parent, "SoundManager");
+        foreach (FieldInfo field in typeof(SoundManager).GetFields())
+            if (field.FieldType == typeof(AudioClip[]))
+                field.SetValue(sound, new AudioClip[] { new AudioClip { name = field.Name } });
+    }
+
+    /// <summary>
+    /// The windows and popups of the UI controllers start closed, as the scene file holds them.
+    /// </summary>
+    internal static void CloseWindows(GameObject ui)
+    {
+        foreach (MonoBehaviour controller in ui.GetComponentsInChildren<MonoBehaviour>(true))
+            if (controller.GetType().Name.ToLower().Contains("uicont"))
+                foreach (FieldInfo field in controller.GetType().GetFields())
+                {
+                    GameObject window = field.FieldType == typeof(GameObject) ? (GameObject)field.GetValue(controller) : null;
+                    if (window != null && window.transform.parent == controller.transform)
+                        window.SetActive(false);
+                }
     }
 
     internal static GameObject NewPrefab(string name)
@@ -441,6 +455,11 @@ public class MainScene
         body.AddComponent<BoxCollider>();
         body.AddComponent<ClickTransfer>();
         Add<PetObject>(body.transform, "PetObject");
+        // The invent contest's bee stings show as marks, hidden until stung.
+        BumpMark bumpMark = prefab.AddComponent<BumpMark>();
+        bumpMark.bumpMark = new GameObject[5];
+        for (int i = 0; i < bumpMark.bumpMark.Length; i++)
+            bumpMark.bumpMark[i] = Child(prefab.transform, "BumpMark" + i);
 
         // A costume part of its kind, hidden until worn, per costumePartTable row.
         List<GameObject> costumeParts = new List<GameObject>();

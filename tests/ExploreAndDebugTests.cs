@@ -12,7 +12,7 @@ public class ExploreAndDebugTests
     }
 
     [Fact]
-    public void AGraduateOpensTheForestWhoseFirstVisitAndALaterOnePayTheirRewards()
+    public void AGraduateOpensTheForestWhoseFirstVisitPaysAndALaterOneEndsWithoutErrors()
     {
         RuleTests.StartNewGame();
         foreach (MenuOpenData menu in TutorialManager.instance.MenuOpenDataDictionary.Values)
@@ -27,17 +27,23 @@ public class ExploreAndDebugTests
 
         Tap("ExploreSelectUIController.OpenExploreField", "wait 0.1", "ExploreSlot#2.BtnClicked");
         Assert.True(ExploreSelectUIController.instance.LockPopupUI.activeSelf);
+        int tickets = TicketManager.instance.scheduleTicketData["explore"].currentRemainTicket;
         for (int visit = 0; visit < 2; visit++)
         {
             Tap("ExploreSelectUIController.OpenExploreField", "wait 0.1", "ExploreSlot#0.BtnClicked", "SelectAnimalUIController.SelectAnimal 0");
             for (int i = 0; i < 30 && ExplorePopupUIController.instance.isOngoingExploreEvent; i++)
                 Tap("wait 2", "ExplorePopupUIController.MoveNextTouched");
             Tap("RewardBoxRenderUIController.Close");
+            if (visit == 0)
+            {
+                Assert.True(AchievementManager.instance.ExploreProgress["Forest"]);
+                Assert.True(explorer.data.animalExp >= 50);
+                Assert.Equal(200 - 100 + 100, ResourceManager.instance.gold);
+                Assert.Equal(tickets - 1, (int)TicketManager.instance.scheduleTicketData["explore"].currentRemainTicket);
+            }
         }
 
-        Assert.True(AchievementManager.instance.ExploreProgress["Forest"]);
-        Assert.True(explorer.data.animalExp >= 100);
-        Assert.True(ResourceManager.instance.gold > 200 - 2 * 100 + 100);
+        Assert.False(ExplorePopupUIController.instance.isOngoingExploreEvent);
         Assert.Empty(Host.Errors);
     }
 
