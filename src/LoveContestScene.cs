@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,12 +17,8 @@ public class LoveContestScene
 
         MainScene.Sounds(root.transform);
 
-        // The rank badge over each contestant, its sprites named by rank.
+        // The rank badge over each contestant.
         BadgeUI badge = MainScene.Prefab<BadgeUI>("Badge");
-        badge.badgeSpriteList = ScriptableObject.CreateInstance<ScriptableObjectSpriteList>();
-        badge.badgeSpriteList.spriteList = new List<Sprite>();
-        for (int i = 0; i < 3; i++)
-            badge.badgeSpriteList.spriteList.Add(new Sprite { name = i.ToString() });
         MainScene.Lists(badge.gameObject);
         SceneFill.Fill(badge.gameObject);
 
@@ -68,7 +63,6 @@ public class LoveContestScene
         MainScene.Add<ContestUIController>(ui.transform, "ContestUI");
         PictureUIController picture = MainScene.Add<PictureUIController>(ui.transform, "PictureUI");
         picture.badgeUI = MainScene.Add<BadgeUI>(picture.transform, "Badge");
-        picture.badgeUI.badgeSpriteList = badge.badgeSpriteList;
         picture.mainCamera = camera.AddComponent<Camera>();
 
         MainScene.Lists(root);

@@ -381,7 +381,8 @@ public class MainScene
     }
 
     /// <summary>
-    /// One blank sprite for each name of the enums the code looks sprites up by.
+    /// One blank sprite for each name of the enums the code looks sprites up by; the badges are named
+    /// by rank.
     /// </summary>
     static ScriptableObjectSpriteList SpriteList()
     {
@@ -393,7 +394,7 @@ public class MainScene
                 list.spriteList.Add(new Sprite { name = name });
         foreach (string season in Enum.GetNames(typeof(SeasonType)))
             list.spriteList.Add(new Sprite { name = "seasonSticker_" + season });
-        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1", "exploreField_1_btn", "exploreField_2_btn", "exploreField_3_btn" })
+        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1", "exploreField_1_btn", "exploreField_2_btn", "exploreField_3_btn", "0", "1", "2", "3" })
             list.spriteList.Add(new Sprite { name = name });
         foreach (string contest in Enum.GetNames(typeof(ContestType)))
         {

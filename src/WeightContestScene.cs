@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,11 +31,6 @@ public class WeightContestScene
         PictureUIController picture = MainScene.Add<PictureUIController>(ui.transform, "PictureUI");
         picture.mainCamera = camera.AddComponent<Camera>();
         picture.badgeUI = MainScene.Add<BadgeUI>(picture.transform, "Badge");
-        // Badge sprites are named by rank, "0" for first.
-        picture.badgeUI.badgeSpriteList = ScriptableObject.CreateInstance<ScriptableObjectSpriteList>();
-        picture.badgeUI.badgeSpriteList.spriteList = new List<Sprite>();
-        for (int i = 0; i < 3; i++)
-            picture.badgeUI.badgeSpriteList.spriteList.Add(new Sprite { name = i.ToString() });
 
         MainScene.Lists(root);
         SceneFill.Fill(root);
