@@ -71,7 +71,9 @@ public class ExploreAndDebugTests
         UnityEngine.Object.FindObjectsOfType<AnimalThumnailforAdmin>().Single(slot => slot.animalName.text == "bear").button.onClick.Invoke();
         Assert.Equal(2, CageManager.instance.GetTotalAnimalNum());
 
-        Tap("SROptions.OpenRestartPopup", "msgPopupUIController.OnClickYes", "wait 1");
+        Tap("SROptions.OpenRestartPopup");
+        Assert.NotEqual("Error_restart", msgPopupUIController.instance.msgText.text);
+        Tap("msgPopupUIController.OnClickYes", "wait 1");
         Assert.Equal(0, CageManager.instance.GetTotalAnimalNum());
 
         Tap("SROptions.OpenPlatformScene", "wait 0.1");
