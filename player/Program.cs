@@ -65,7 +65,7 @@ public static class Program
             if (path.Length < 2)
                 return "Error: unknown command " + parts[0];
             // Only the store completes an in-app purchase: its callbacks are not typed.
-            if (path.Any(member => member == "OnPurchaseComplete" || member == "onPurchaseComplete" || member == "OnPurchaseConfirm"))
+            if (path.Any(member => member == "OnPurchaseComplete" || member == "OnPurchaseConfirm"))
                 return "Error: " + parts[0] + " is called by the store only";
             string typeName = path[0];
             int index = 0;

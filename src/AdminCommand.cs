@@ -44,11 +44,6 @@ public class AdminCommand : MonoBehaviour
         }
     }
 
-    public void CloseAdminPanel()
-    {
-        adminPanel.SetActive(false);
-    }
-
     public void SetAdminBtn(bool on)
     {
         adminBtn.SetActive(on);

@@ -119,9 +119,7 @@ public class Cage : MonoBehaviour
     {
         GameObject animalPrefab = Resources.Load("CH/" + type.ToString()) as GameObject;
         GameObject animalObj = Instantiate(animalPrefab, GetRandomAnimalPoint(), Quaternion.identity);
-        Vector3 position = animalObj.transform.position;
         animalObj.transform.SetParent(transform);
-        animalObj.transform.position = position;
 
         GameObject animalCommonObjPrefab = Resources.Load("CH/animalCommonPrefab") as GameObject;
         GameObject animalCommonObject = Instantiate(animalCommonObjPrefab, Vector3.zero, Quaternion.identity);
@@ -297,7 +295,6 @@ public class Cage : MonoBehaviour
     {
         GameObject obj = Instantiate(envObjectPrefabList.get(objName), pos, Quaternion.identity);
         obj.transform.SetParent(envObjectParent.transform);
-        obj.transform.position = pos;
 
         EnvObject envObject = obj.GetComponent<EnvObject>();
         envObject.data = GameDataManager.Instance.gameData.envObjectTable[objName];

@@ -237,14 +237,6 @@ public class CageManager : MonoBehaviour
 
     }
 
-    /// <summary>
-    /// The move button: the next garden, and from the last one back to the first.
-    /// </summary>
-    public void MoveToNextCage()
-    {
-        ChangeCurrentCage((currentCageIndex + 1) % CageArray.Length);
-    }
-
     public void ChangeCurrentCage(int cageIndex)
     {
         // Out-of-range indices snap to the nearest cage, e.g. -1 becomes 0.

@@ -144,21 +144,14 @@ public class ContestManager : MonoBehaviour
         }
 
         // The garden's animals are new objects now, in the order of the save.
-        if (contestAnimalDatas != null)
+        AnimalStat[] animals = CageManager.instance.GetAllCageNormalAnimalStats();
+        foreach (int index in contestAnimalIndexes)
         {
-            AnimalStat[] animals = CageManager.instance.GetAllCageNormalAnimalStats();
-            foreach (int index in contestAnimalIndexes)
-            {
-                AnimalStat stat = index >= 0 && index < animals.Length ? animals[index] : null;
-                if (stat != null)
-                {
-                    ContestRecord record = new ContestRecord();
-                    record.contestType = CurrentContest;
-                    record.contestLevel = level;
-                    record.record = CurrentContestResult;
-                    stat.data.animalRecord.contestRecords.Add(record);
-                }
-            }
+            ContestRecord record = new ContestRecord();
+            record.contestType = CurrentContest;
+            record.contestLevel = level;
+            record.record = CurrentContestResult;
+            animals[index].data.animalRecord.contestRecords.Add(record);
         }
         contestAnimalDatas = null;
 
@@ -180,16 +173,15 @@ public class ContestManager : MonoBehaviour
         else
             list = GameDataManager.Instance.gameData.inventContestAnimalList;
 
-        contestNpcDatas = list.Where(npc => npc.contestLevel == level).OrderBy(npc => npc.classLevel).ToList();
+        contestNpcDatas = list.Where(npc => npc.contestLevel == level).ToList();
     }
 
     /// <summary>
-    /// npcIndex 0 and 1 are rivals, 2 the hidden boss and 3 the judge. A missing row falls back to
-    /// the last row of the level.
+    /// npcIndex 0 and 1 are rivals, 2 the hidden boss and 3 the judge.
     /// </summary>
     public GameObject SpawnNPCAnimal(int npcIndex, Vector3 pos)
     {
-        NPCAnimalData npc = contestNpcDatas.FirstOrDefault(row => row.classLevel == npcIndex) ?? contestNpcDatas[contestNpcDatas.Count - 1];
+        NPCAnimalData npc = contestNpcDatas.First(row => row.classLevel == npcIndex);
 
         GameObject animalObj = SpawnAnimal(npc.animalType, pos);
         AnimalStat stat = animalObj.GetComponent<AnimalStat>();
@@ -214,11 +206,7 @@ public class ContestManager : MonoBehaviour
     {
         GameObject animalObj = SpawnAnimal(data.animalType, pos);
         animalObj.GetComponent<AnimalStat>().data = data;
-        CostumeSet costumeSet = animalObj.GetComponent<CostumeSet>();
-        if (costumeSet != null)
-        {
-            costumeSet.SetCostumePartsByCostumePartSaveData(data.costumeParts);
-        }
+        animalObj.GetComponent<CostumeSet>().SetCostumePartsByCostumePartSaveData(data.costumeParts);
         return animalObj;
     }
 

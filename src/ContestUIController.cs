@@ -51,7 +51,6 @@ public class ContestUIController : MonoBehaviour
 
     public void OpenImageText(ImageTextType type)
     {
-        CancelInvoke("CloseImageText");
         startImageText.SetActive(type == ImageTextType.start);
         finishImageText.SetActive(type == ImageTextType.finish);
         Invoke("CloseImageText", IMAGETEXT_TIME);

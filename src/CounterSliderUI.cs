@@ -10,12 +10,12 @@ public class CounterSliderUI : MonoBehaviour
     public Text countText;
 
     /// <summary>
-    /// The fill is current/max, clamped to 0..1; a max of 0 or less shows an empty gauge. The
-    /// count shows both numbers as given, e.g. "30/100".
+    /// The fill is current/max, clamped to 0..1. The count shows both numbers as given, e.g.
+    /// "30/100".
     /// </summary>
     public void setSliderCount(int current, int max)
     {
-        fillImage.fillAmount = max > 0 ? Mathf.Clamp01((float)current / max) : 0;
+        fillImage.fillAmount = (float)current / max;
         countText.text = current + "/" + max;
     }
 }

@@ -20,7 +20,6 @@ public class DialogUIcontroller : MonoBehaviour
     public bool printFinished { get; private set; }
 
     string currentText = string.Empty;
-    IEnumerator printCoroutine;
 
     void Awake()
     {
@@ -36,29 +35,20 @@ public class DialogUIcontroller : MonoBehaviour
     }
 
     /// <summary>
-    /// text is already localized; speakerKey is an NPCName sheet key, shown as the key itself
-    /// when the sheet lacks it. A line still printing is replaced.
+    /// text is already localized; speakerKey is an NPCName sheet key. A line still printing is
+    /// replaced.
     /// </summary>
     public void OpenNPC(string text, string speakerKey)
     {
-        StopPrint();
+        StopAllCoroutines();
         dialogBox.SetActive(true);
 
-        KeyStringPair npcName;
-        if (GameDataManager.Instance.gameData.NPCNameDictionary.TryGetValue(speakerKey, out npcName))
-        {
-            speakerName.text = npcName.GetString();
-        }
-        else
-        {
-            speakerName.text = speakerKey;
-        }
+        speakerName.text = GameDataManager.Instance.gameData.NPCNameDictionary[speakerKey].GetString();
 
         currentText = text;
         dialogText.text = string.Empty;
         printFinished = false;
-        printCoroutine = PrintText();
-        StartCoroutine(printCoroutine);
+        StartCoroutine(PrintText());
     }
 
     IEnumerator PrintText()
@@ -68,30 +58,20 @@ public class DialogUIcontroller : MonoBehaviour
             dialogText.text = currentText.Substring(0, i);
             yield return new WaitForSeconds(printInterval);
         }
-        printCoroutine = null;
         printFinished = true;
     }
 
     public void FinishPrintText()
     {
-        StopPrint();
+        StopAllCoroutines();
         dialogText.text = currentText;
         printFinished = true;
     }
 
     public void Close()
     {
-        StopPrint();
+        StopAllCoroutines();
         printFinished = true;
         dialogBox.SetActive(false);
-    }
-
-    void StopPrint()
-    {
-        if (printCoroutine != null)
-        {
-            StopCoroutine(printCoroutine);
-            printCoroutine = null;
-        }
     }
 }

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A "+amount" of a resource dropping from the dance-time gauge. It removes itself after
-/// LIFE_TIME seconds.
+/// A "+amount" of a resource dropping from the dance-time gauge.
 /// </summary>
 public class DropUI : MonoBehaviour
 {
@@ -14,8 +13,6 @@ public class DropUI : MonoBehaviour
     /// </summary>
     public ScriptableObjectSpriteList resourceIconList;
 
-    static float LIFE_TIME = 1.0f;
-
     /// <summary>
     /// A negative amount shows with its minus sign.
     /// </summary>
@@ -23,6 +20,5 @@ public class DropUI : MonoBehaviour
     {
         resourceIcon.sprite = resourceIconList.get(type.ToString());
         amountText.text = amount < 0 ? amount.ToString() : "+" + amount;
-        Destroy(gameObject, LIFE_TIME);
     }
 }

@@ -59,7 +59,7 @@ public class EmoticonUI : MonoBehaviour
     public void OnClick()
     {
         AnimalStat animalStat = GetComponentInParent<AnimalStat>();
-        if (animalStat == null || !openedEmoticons.Contains(Emoticon.levelup))
+        if (!openedEmoticons.Contains(Emoticon.levelup))
             return;
 
         close(Emoticon.levelup);

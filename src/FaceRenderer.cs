@@ -15,13 +15,11 @@ public class FaceRenderer : MonoBehaviour
     [HideInInspector]
     public FaceType currentFace;
 
-    private bool particlePaused = false;
-
     public void SetFace(FaceType face, bool playParticle)
     {
         currentFace = face;
         faceAnimator.Play(face.ToString(), 0, 0f);
-        if (playParticle && particlePaused == false)
+        if (playParticle)
         {
             faceParticle.Play();
         }
@@ -33,11 +31,10 @@ public class FaceRenderer : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the face particles and keeps new faces from starting them, e.g. for a picture.
+    /// Hides the face particles, those of later faces too, e.g. for a picture.
     /// </summary>
     public void PauseParticleEffect(bool pause)
     {
-        particlePaused = pause;
         faceParticle.gameObject.SetActive(!pause);
     }
 }

@@ -5,8 +5,6 @@ using UnityEngine.UI;
 /// </summary>
 public class GrayDisableButton : Button
 {
-    GrayImageUI[] grayImages;
-
     public new bool interactable
     {
         get { return base.interactable; }
@@ -14,11 +12,7 @@ public class GrayDisableButton : Button
         {
             base.interactable = value;
 
-            if (grayImages == null)
-            {
-                grayImages = GetComponentsInChildren<GrayImageUI>();
-            }
-            foreach (var gray in grayImages)
+            foreach (var gray in GetComponentsInChildren<GrayImageUI>())
             {
                 if (value)
                 {

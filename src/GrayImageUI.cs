@@ -16,10 +16,7 @@ public class GrayImageUI : MonoBehaviour
         if (!colorSaved)
         {
             graphic = GetComponent<Graphic>();
-            if (graphic != null)
-            {
-                originalColor = graphic.color;
-            }
+            originalColor = graphic.color;
             colorSaved = true;
         }
     }
@@ -27,20 +24,14 @@ public class GrayImageUI : MonoBehaviour
     public void setGray()
     {
         SaveOriginalColor();
-        if (graphic != null)
-        {
-            // Luminance of the original colour; alpha is kept.
-            float gray = originalColor.r * 0.299f + originalColor.g * 0.587f + originalColor.b * 0.114f;
-            graphic.color = new Color(gray, gray, gray, originalColor.a);
-        }
+        // Luminance of the original colour; alpha is kept.
+        float gray = originalColor.r * 0.299f + originalColor.g * 0.587f + originalColor.b * 0.114f;
+        graphic.color = new Color(gray, gray, gray, originalColor.a);
     }
 
     public void setNormal()
     {
         SaveOriginalColor();
-        if (graphic != null)
-        {
-            graphic.color = originalColor;
-        }
+        graphic.color = originalColor;
     }
 }

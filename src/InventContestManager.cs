@@ -97,15 +97,7 @@ public class InventContestManager : MonoBehaviour
         ContestManager contest = ContestManager.instance;
         contest.InitContestNpcData(ContestType.invent, contest.CurrentContestLevel);
 
-        // With no chosen animal, slot 0 gets a default NPC so the contest can still run.
-        if (contest.contestAnimalDatas == null)
-        {
-            animalInstances[0] = contest.SpawnNPCAnimal(0, animalPositions[0].position);
-        }
-        else
-        {
-            animalInstances[0] = contest.SpawnUserAnimal(contest.contestAnimalDatas[0], animalPositions[0].position);
-        }
+        animalInstances[0] = contest.SpawnUserAnimal(contest.contestAnimalDatas[0], animalPositions[0].position);
         animalInstances[1] = contest.SpawnNPCAnimal(0, animalPositions[1].position);
         animalInstances[2] = contest.SpawnNPCAnimal(1, animalPositions[2].position);
 

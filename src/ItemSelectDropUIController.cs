@@ -109,7 +109,7 @@ public class ItemSelectDropUIController : MonoBehaviour
         {
             TutorialManager.instance.itemGiveStep = 2;
         }
-        foreach (AnimalFXrender animalFXrender in CageManager.instance.CageArray[CageManager.instance.currentCageIndex].GetAllAnimalFXrenders())
+        foreach (AnimalFXrender animalFXrender in CageManager.instance.GetCurrentCageAnimalFXrenders())
         {
             animalFXrender.animalCommonObjectHolder.selectedCircleUI.Open();
         }

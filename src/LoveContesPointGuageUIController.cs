@@ -35,6 +35,6 @@ public class LoveContesPointGuageUIController : MonoBehaviour
 
     public void UpdateUI(float currentPoint)
     {
-        guageImage.fillAmount = goalPoint > 0 ? Mathf.Clamp01(currentPoint / goalPoint) : 0;
+        guageImage.fillAmount = currentPoint / goalPoint;
     }
 }

@@ -30,7 +30,7 @@ public class MainScene
 
     public static void Build()
     {
-        // The data the splash scene loaded names the costume parts the scene holds.
+        // The data the splash scene loaded names the costume parts and the sprites the scene holds.
         GameData gameData = GameDataManager.Instance.gameData;
 
         // The contest manager is a root object of its own: it survives the load of a contest scene.
@@ -92,6 +92,7 @@ public class MainScene
         danceTimeManager.fireflyPrefab = NewPrefab("FireFly");
         danceTimeManager.fireflyPrefab.AddComponent<FireFlyController>();
         danceTimeManager.DropUIGO = Prefab<DropUI>("DropUI").gameObject;
+        danceTimeManager.DropUIGO.AddComponent<DestroyObject>().time = 1f;
 
         // The gardens, cageOffset_X apart.
         CageManager cageManager = Add<CageManager>("CageManager");
@@ -212,7 +213,7 @@ public class MainScene
         AnimalInfoUIController animalInfo = Add<AnimalInfoUIController>("AnimalInfo");
         animalInfo.statSlotPrefab = Prefab<animalStatSlot>("AnimalStatSlot").gameObject;
         MoodSlotUI moodSlot = Prefab<MoodSlotUI>("MoodSlot");
-        moodSlot.heartGrayImageUI = Add<GrayImageUI>(moodSlot.transform, "Heart");
+        moodSlot.heartGrayImageUI = Add<Image>(moodSlot.transform, "Heart").gameObject.AddComponent<GrayImageUI>();
         animalInfo.moodSlotPrefab = moodSlot.gameObject;
         animalInfo.envConditionSlot = Add<AnimalConditionInfoSlot>(animalInfo.transform, "EnvCondition");
         animalInfo.envConditionSlot.sliderUI = Add<ColorSliderUI>(animalInfo.envConditionSlot.transform, "Gauge");
@@ -267,7 +268,7 @@ public class MainScene
             dailyReward.daySlots[i] = Add<DailyRewardSlot>(dailyReward.transform, "Day" + (i + 1));
         AchievementUIController achievement = Add<AchievementUIController>("AchievementUI");
         achievementSlotUI achievementSlot = Prefab<achievementSlotUI>("AchievementSlot");
-        achievementSlot.rewardBtnImage = Add<GrayImageUI>(achievementSlot.transform, "RewardBtn");
+        achievementSlot.rewardBtnImage = Add<Image>(achievementSlot.transform, "RewardBtn").gameObject.AddComponent<GrayImageUI>();
         achievement.achievementSlotPrefab = achievementSlot.gameObject;
         achievement.achievementWindow = Add<Popup>(achievement.transform, "AchievementWindow").gameObject;
         // The item slot is a toggle; its draggable copy of the item image is dropped on an animal.
@@ -307,7 +308,6 @@ public class MainScene
 
         // The foods, meals, snacks, decorations, shop items, costume sets and picture items have a
         // sprite each, named after the item.
-        gameData = GameDataManager.Instance.gameData;
         foreach (IEnumerable<string> keys in new IEnumerable<string>[] { gameData.foodTable.Keys, gameData.mealTable.Keys, gameData.snackTable.Keys, gameData.envObjectTable.Keys,
             gameData.resourceItemData.Keys, gameData.specialOfferItemData.Keys, gameData.cardCollectionData.Keys, gameData.teacherCardCollectionData.Keys,
             gameData.costumeShopItemData.Keys, gameData.costumeSetTable.Keys, gameData.ScreenShotItemTable.Keys })

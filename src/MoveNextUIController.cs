@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 /// <summary>
-/// The "tap to continue" prompt of the love contest, shown while the contest sequence is paused.
+/// The "tap to continue" prompt of the contest scenes, shown while a contest waits for a tap.
 /// </summary>
 public class MoveNextUIController : MonoBehaviour
 {

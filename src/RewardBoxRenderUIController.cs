@@ -90,27 +90,8 @@ public class RewardBoxRenderUIController : MonoBehaviour
             AddLine(content, ResourceManager.etc_item_type.sandglass.ToString(), box.sandglass);
         }
 
-        Dictionary<AnimalType, ScInt> cards = new Dictionary<AnimalType, ScInt>(box.card);
-        AddRandomCards(cards, box.randomCard);
-        foreach (var item in cards)
-        {
-            if (item.Value > 0)
-            {
-                resource.Add_Card(item.Key, item.Value);
-                AddLine(content, item.Key.ToString(), item.Value);
-            }
-        }
-
-        Dictionary<AnimalType, ScInt> inviteCards = new Dictionary<AnimalType, ScInt>(box.specialInvitecard);
-        AddRandomCards(inviteCards, box.randomSpecialinviteCard);
-        foreach (var item in inviteCards)
-        {
-            if (item.Value > 0)
-            {
-                resource.Add_SpecialInviteCard(item.Key, item.Value);
-                AddLine(content, item.Key.ToString(), item.Value);
-            }
-        }
+        GiveCards(content, box.card, box.randomCard, resource.Add_Card);
+        GiveCards(content, box.specialInvitecard, box.randomSpecialinviteCard, resource.Add_SpecialInviteCard);
 
         foreach (var item in box.snack)
         {
@@ -157,6 +138,20 @@ public class RewardBoxRenderUIController : MonoBehaviour
         }
 
         return content.ToString();
+    }
+
+    void GiveCards(StringBuilder content, Dictionary<AnimalType, ScInt> boxCards, string randomKey, System.Action<AnimalType, int> add)
+    {
+        Dictionary<AnimalType, ScInt> cards = new Dictionary<AnimalType, ScInt>(boxCards);
+        AddRandomCards(cards, randomKey);
+        foreach (var item in cards)
+        {
+            if (item.Value > 0)
+            {
+                add(item.Key, item.Value);
+                AddLine(content, item.Key.ToString(), item.Value);
+            }
+        }
     }
 
     void AddRandomCards(Dictionary<AnimalType, ScInt> cards, string randomKey)

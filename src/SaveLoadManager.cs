@@ -659,7 +659,7 @@ public static class SaveLoadManager
     /// Returns true when the loaded state looks bad. Call it only after cage 0 and the account
     /// level have been loaded.
     /// </summary>
-    static bool CheckSaveDataError()
+    internal static bool CheckSaveDataError()
     {
         bool checkSaveEdit = false;
         if (CageManager.instance.CageArray[0].GetNormalAnimalNum() < 1 && ResourceManager.instance.accountLevel < 2)

@@ -11,9 +11,6 @@ using System.IO;
 /// </summary>
 public static class SaveLoadManagerNew
 {
-    // Made once when no loaded save carried one, then kept in every save.
-    static string userTraceGuid;
-
     public static void Save(SaveLoadManager.SaveReason saveReason)
     {
         string folder = Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar;
@@ -21,21 +18,18 @@ public static class SaveLoadManagerNew
         {
             SaveData saveData = MakeSaveData();
 
-            // Written to a fresh file, so no tag of an older file is left in it, then copied over
-            // the save and, for an autosave, over the current backup slot.
-            string tempPath = folder + SaveLoadManager.NORMAL_SAVENAME + ".tmp";
-            if (File.Exists(tempPath))
-                File.Delete(tempPath);
-            ES2Writer writer = ES2Writer.Create(tempPath);
+            // A writer adds its tags to an existing file, so the save is deleted first and no tag
+            // of an older file is left in it. An autosave is then copied over the current backup
+            // slot.
+            string path = folder + SaveLoadManager.NORMAL_SAVENAME;
+            File.Delete(path);
+            ES2Writer writer = ES2Writer.Create(path);
             writer.Write(saveData);
             writer.Save(false);
-
-            File.Copy(tempPath, folder + SaveLoadManager.NORMAL_SAVENAME, true);
             if (saveReason == SaveLoadManager.SaveReason.AutoSave)
             {
-                File.Copy(tempPath, folder + SaveLoadManager.BACKUP_SAVENAME + SaveLoadManager.BACKUP_INDEX, true);
+                File.Copy(path, folder + SaveLoadManager.BACKUP_SAVENAME + SaveLoadManager.BACKUP_INDEX, true);
             }
-            File.Delete(tempPath);
         }
         catch (Exception e)
         {
@@ -50,9 +44,6 @@ public static class SaveLoadManagerNew
         saveData.saveTag = SaveLoadManager.BINARY_SAVE_TAG;
         saveData.saveVersion = SaveLoadManager.saveVersion;
         saveData.ApplicationVersion = Application.version;
-        if (string.IsNullOrEmpty(userTraceGuid))
-            userTraceGuid = Guid.NewGuid().ToString();
-        saveData.userTraceGuid = userTraceGuid;
         saveData.installTime = GameManager.instance.installTime.Ticks;
 
         ResourceManager resource = ResourceManager.instance;
@@ -70,17 +61,7 @@ public static class SaveLoadManagerNew
         saveData.animalCardInven = resource.animalCardInven;
         saveData.animalSpecialInviteCardInven = resource.animalSpecialInviteCardInven;
         saveData.ScreenShotItemInven = resource.ScreenShotItemInven;
-        saveData.ETC_EnvObject_Inventory = new Dictionary<ScString, Inventory_EnvObjectData>();
-        saveData.ETC_EnvObject_Inventory_Stackable = new Dictionary<ScString, Inventory_EnvObjectData_Stackable>();
-        foreach (var iter in resource.ETC_EnvObject_Inventory)
-        {
-            // The older form keeps the count and the level that comes out next.
-            Inventory_EnvObjectData envObjectData;
-            envObjectData.num = iter.Value.levelStack.Count;
-            envObjectData.level = iter.Value.levelStack.Count > 0 ? iter.Value.levelStack.Peek() : (ScInt)1;
-            saveData.ETC_EnvObject_Inventory.Add(iter.Key, envObjectData);
-            saveData.ETC_EnvObject_Inventory_Stackable.Add(iter.Key, iter.Value);
-        }
+        saveData.ETC_EnvObject_Inventory_Stackable = resource.ETC_EnvObject_Inventory;
 
         saveData.currentYear = ScheduleManager.instance.currentYear;
         saveData.currentMonthIndex = ScheduleManager.instance.currentMonthIndex;
@@ -122,14 +103,6 @@ public static class SaveLoadManagerNew
         {
             saveData.cageSaveDataList.Add(MakeCageSaveData(cage));
         }
-        // The top-level garden fields are the single-garden form, and hold cage 0.
-        CageSaveData firstCage = saveData.cageSaveDataList[0];
-        saveData.availableAnimalSlotNum = firstCage.availableAnimalSlotNum;
-        saveData.availableHarvestSlotNum = firstCage.availableHarvestSlotNum;
-        saveData.availableLandScapeSlotNum = firstCage.availableLandScapeSlotNum;
-        saveData.animalDataList_normal = firstCage.animalDataList_normal;
-        saveData.animalDataList_graduatedAnimalInvite = firstCage.animalDataList_graduatedAnimalInvite;
-        saveData.envObjectSaveDataList = firstCage.envObjectSaveDataList;
 
         saveData.alamTime = TimeChecker.instance.alamTime;
         saveData.lastSavedTime = DateTime.Now;
@@ -184,7 +157,6 @@ public static class SaveLoadManagerNew
             envObjectSaveData.position_y = envObject.transform.position.y;
             envObjectSaveData.position_z = envObject.transform.position.z;
             envObjectSaveData.lastHarvestTime = envObject.lastHarvestTime;
-            envObjectSaveData.productProcessedTime = (float)(DateTime.Now - envObject.lastHarvestTime).TotalSeconds;
             envObjectSaveData.currentHarvestNum = envObject.currentHarvestNum;
             envObjectSaveData.level = envObject.level;
             cageSaveData.envObjectSaveDataList.Add(envObjectSaveData);
@@ -194,35 +166,21 @@ public static class SaveLoadManagerNew
 
     /// <summary>
     /// Returns false for a file that is not such a save (missing, not an Easy Save file, another
-    /// saveTag, unreadable), and for a save that fails the same data check as the older format.
-    /// Applying a read save may throw; the callers catch that as a failed load.
+    /// saveTag), and for a save that fails the same data check as the older format. Reading or
+    /// applying a save may throw; the callers catch that as a failed load.
     /// </summary>
     public static bool Load(string path)
     {
         SaveData saveData = new SaveData();
-        try
-        {
-            ES2Reader reader = ES2Reader.Create(path);
-            if (reader.TagExists("saveTag") == false || reader.Read<string>("saveTag") != SaveLoadManager.BINARY_SAVE_TAG)
-                return false;
-            reader.Read(saveData);
-        }
-        catch (Exception e)
-        {
-            Debug.LogWarningFormat("reading save Failed: {0} at {1}", e.ToString(), path);
+        ES2Reader reader = ES2Reader.Create(path);
+        if (reader.TagExists("saveTag") == false || reader.Read<string>("saveTag") != SaveLoadManager.BINARY_SAVE_TAG)
             return false;
-        }
+        reader.Read(saveData);
         Debug.Log("save version:" + saveData.saveVersion + " client:" + saveData.ApplicationVersion);
 
         ApplySaveData(saveData);
 
-        // No garden animal in cage 0 below account level 2 counts as bad data, as in
-        // SaveLoadManager.CheckSaveDataError.
-        if (CageManager.instance.CageArray[0].GetNormalAnimalNum() < 1 && ResourceManager.instance.accountLevel < 2)
-        {
-            return false;
-        }
-        return true;
+        return !SaveLoadManager.CheckSaveDataError();
     }
 
     /// <summary>
@@ -230,8 +188,6 @@ public static class SaveLoadManagerNew
     /// </summary>
     static void ApplySaveData(SaveData saveData)
     {
-        if (!string.IsNullOrEmpty(saveData.userTraceGuid))
-            userTraceGuid = saveData.userTraceGuid;
         GameManager.instance.installTime = new DateTime(saveData.installTime);
 
         ResourceManager resource = ResourceManager.instance;
@@ -249,25 +205,8 @@ public static class SaveLoadManagerNew
         resource.animalCardInven = saveData.animalCardInven;
         resource.animalSpecialInviteCardInven = saveData.animalSpecialInviteCardInven;
         resource.ScreenShotItemInven = saveData.ScreenShotItemInven;
-        if (saveData.ETC_EnvObject_Inventory_Stackable != null)
-        {
-            resource.ETC_EnvObject_Inventory = saveData.ETC_EnvObject_Inventory_Stackable;
-        }
-        else
-        {
-            // Only the older form: num copies of its level each.
-            resource.ETC_EnvObject_Inventory = new Dictionary<ScString, Inventory_EnvObjectData_Stackable>();
-            foreach (var iter in saveData.ETC_EnvObject_Inventory)
-            {
-                Inventory_EnvObjectData_Stackable stackableData;
-                stackableData.levelStack = new Stack<ScInt>();
-                for (int i = 0; i < iter.Value.num; i++)
-                    stackableData.levelStack.Push(iter.Value.level);
-                resource.ETC_EnvObject_Inventory.Add(iter.Key, stackableData);
-            }
-        }
+        resource.ETC_EnvObject_Inventory = saveData.ETC_EnvObject_Inventory_Stackable;
         resource.UpdateInventory();
-        ResourceUIController.instance.refreshUI();
 
         ScheduleManager.instance.currentYear = saveData.currentYear;
         ScheduleManager.instance.currentMonthIndex = saveData.currentMonthIndex;
@@ -294,12 +233,6 @@ public static class SaveLoadManagerNew
         tutorial.finished_costumeOpenQuest = saveData.finished_costumeOpenQuest;
         tutorial.costumeOpenQuestStartTime = saveData.costumeOpenQuestStartTime;
         tutorial.MenuOpenDataDictionary = saveData.MenuOpenDataDictionary;
-        // The month table and the menu locks follow the loaded tutorial state.
-        if (tutorial.finished_wholeTutorial)
-            ScheduleManager.instance.Init_NormalSchedule();
-        else
-            ScheduleManager.instance.Init_TutorialSchedule();
-        tutorial.UpdateTutorialLocks();
 
         KitchenManager.instance.kitchenLevel = saveData.kitchenLevel;
         ScheduleUI.instance.SetTutorialLock(saveData.tutorialLock);
@@ -316,19 +249,6 @@ public static class SaveLoadManagerNew
 
         CageManager.instance.Init();
         List<CageSaveData> cageSaveDataList = saveData.cageSaveDataList;
-        if (cageSaveDataList.Count == 0)
-        {
-            // A single-garden save keeps its garden in the top-level fields.
-            CageSaveData firstCage = new CageSaveData();
-            firstCage.isActiveCage = true;
-            firstCage.availableAnimalSlotNum = saveData.availableAnimalSlotNum;
-            firstCage.availableHarvestSlotNum = saveData.availableHarvestSlotNum;
-            firstCage.availableLandScapeSlotNum = saveData.availableLandScapeSlotNum;
-            firstCage.animalDataList_normal = saveData.animalDataList_normal;
-            firstCage.animalDataList_graduatedAnimalInvite = saveData.animalDataList_graduatedAnimalInvite;
-            firstCage.envObjectSaveDataList = saveData.envObjectSaveDataList;
-            cageSaveDataList = new List<CageSaveData> { firstCage };
-        }
         for (int i = 0; i < cageSaveDataList.Count && i < CageManager.instance.CageArray.Length; i++)
         {
             ApplyCageSaveData(i, cageSaveDataList[i]);
@@ -355,26 +275,12 @@ public static class SaveLoadManagerNew
         NoticeUIController.instance.bNoMoreNoticeToday = saveData.bNoMoreNoticeToday;
 
         GraduationDataManager.instance.graduationDataList = saveData.graduationDataList;
-        GraduationDataManager.instance.UpdateGraduatedAnimalDic();
 
-        if (saveData.contestResultDataArray != null)
-        {
-            ContestManager.instance.contestResultDataArray = saveData.contestResultDataArray;
-        }
-        else
-        {
-            ContestManager.instance.LoadContestResultData();
-        }
+        ContestManager.instance.contestResultDataArray = saveData.contestResultDataArray;
 
-        // Left as they are when the save holds no valid week and day.
-        DailyRewardManager dailyReward = DailyRewardManager.instance;
-        if (saveData.currentWeek >= 0 && saveData.currentWeek < dailyReward.DailyRewardArray.GetLength(0)
-            && saveData.currentDay >= 0 && saveData.currentDay < dailyReward.DailyRewardArray.GetLength(1))
-        {
-            dailyReward.currentWeek = saveData.currentWeek;
-            dailyReward.currentDay = saveData.currentDay;
-        }
-        dailyReward.recievedDailyReward = saveData.recievedDailyReward;
+        DailyRewardManager.instance.currentWeek = saveData.currentWeek;
+        DailyRewardManager.instance.currentDay = saveData.currentDay;
+        DailyRewardManager.instance.recievedDailyReward = saveData.recievedDailyReward;
     }
 
     static void ApplyCageSaveData(int cageIndex, CageSaveData cageSaveData)
@@ -392,9 +298,6 @@ public static class SaveLoadManagerNew
             GameObject obj = CageManager.instance.SpawnEnvObjectWithCageIndex(cageIndex, (string)envObjectSaveData.envObjectName, position);
             EnvObject envObject = obj.GetComponent<EnvObject>();
             envObject.lastHarvestTime = envObjectSaveData.lastHarvestTime;
-            // A save without the time keeps how long the product has been growing instead.
-            if (envObjectSaveData.lastHarvestTime == new DateTime())
-                envObject.lastHarvestTime = DateTime.Now.AddSeconds(-envObjectSaveData.productProcessedTime);
             envObject.currentHarvestNum = envObjectSaveData.currentHarvestNum;
             envObject.level = envObjectSaveData.level;
         }

@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// A float kept in a struct. Converts to and from float without a cast (an int converts through
-/// float), and compares and hashes by its value.
+/// float).
 /// </summary>
 [Serializable]
 public struct ScFloat
@@ -22,18 +22,6 @@ public struct ScFloat
     public static implicit operator float(ScFloat sc)
     {
         return sc.value;
-    }
-
-    public override bool Equals(object obj)
-    {
-        if (obj is ScFloat)
-            return value.Equals(((ScFloat)obj).value);
-        return false;
-    }
-
-    public override int GetHashCode()
-    {
-        return value.GetHashCode();
     }
 
     public override string ToString()

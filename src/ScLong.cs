@@ -29,18 +29,6 @@ public struct ScLong
         return sc.value.ToString();
     }
 
-    public override bool Equals(object obj)
-    {
-        if (obj is ScLong)
-            return value == ((ScLong)obj).value;
-        return false;
-    }
-
-    public override int GetHashCode()
-    {
-        return value.GetHashCode();
-    }
-
     public override string ToString()
     {
         return value.ToString();

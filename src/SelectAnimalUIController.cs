@@ -122,8 +122,7 @@ public class SelectAnimalUIController : MonoBehaviour
             {
                 ContestManager.instance.contestAnimalDatas = selectedAnimal.Select(animal => animal.data).ToList();
             }
-            if (onSelected != null)
-                onSelected();
+            onSelected();
         }
     }
 

@@ -148,7 +148,7 @@ public class ShopUIController : MonoBehaviour
     /// </summary>
     void BuySelectedItem()
     {
-        if (selectedShopItem == null || selectedShopItem.IAP)
+        if (selectedShopItem.IAP)
         {
             return;
         }

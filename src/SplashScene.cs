@@ -12,10 +12,9 @@ public class SplashScene
         root.SetActive(false);
         root.AddComponent<GameDataManager>();
         Splash splash = root.AddComponent<Splash>();
-        splash.logoTitleParent = new GameObject("LogoTitles").transform;
-        splash.logoTitleParent.SetParent(root.transform);
-        new GameObject(SystemLanguage.English.ToString()).transform.SetParent(splash.logoTitleParent);
-        new GameObject(SystemLanguage.Korean.ToString()).transform.SetParent(splash.logoTitleParent);
+        splash.logoTitleParent = MainScene.Child(root.transform, "LogoTitles").transform;
+        MainScene.Child(splash.logoTitleParent, SystemLanguage.English.ToString());
+        MainScene.Child(splash.logoTitleParent, SystemLanguage.Korean.ToString());
         SceneFill.Fill(root);
         root.SetActive(true);
     }

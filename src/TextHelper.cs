@@ -33,7 +33,7 @@ public static class TextHelper
     {
         GameData data = GetGameData();
         KeyStringPair row;
-        if (key == null || data == null || data.TextDictionary == null || !data.TextDictionary.TryGetValue(key, out row))
+        if (!data.TextDictionary.TryGetValue(key, out row))
             return key;
 
         string text = row.GetString();
@@ -66,7 +66,7 @@ public static class TextHelper
     {
         GameData data = GetGameData();
         List<string> texts = new List<string>();
-        foreach (KeyStringPair row in GetRows(data == null ? null : data.RandomTextList, key))
+        foreach (KeyStringPair row in GetRows(data.RandomTextList, key))
         {
             texts.Add(row.GetString());
         }
@@ -79,18 +79,15 @@ public static class TextHelper
     public static IEnumerable<KeyStringPair> GetSequancialText(string key)
     {
         GameData data = GetGameData();
-        return GetRows(data == null ? null : data.SequancialTextList, key);
+        return GetRows(data.SequancialTextList, key);
     }
 
     private static List<KeyStringPair> GetRows(List<KeyStringPair> sheet, string key)
     {
         List<KeyStringPair> rows = new List<KeyStringPair>();
-        if (sheet == null)
-            return rows;
-
         foreach (KeyStringPair row in sheet)
         {
-            if (row != null && row.key == key)
+            if (row.key == key)
                 rows.Add(row);
         }
         return rows;
@@ -98,8 +95,6 @@ public static class TextHelper
 
     private static GameData GetGameData()
     {
-        if (GameDataManager.Instance == null)
-            return null;
         return GameDataManager.Instance.gameData;
     }
 }

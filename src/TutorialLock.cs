@@ -36,9 +36,7 @@ public class TutorialLock : MonoBehaviour
         MenuOpenData menuOpenData;
         bool locked = TutorialManager.instance.MenuOpenDataDictionary.TryGetValue(menuKey, out menuOpenData) && menuOpenData.isLocked;
 
-        if (button != null)
-            button.interactable = !locked;
-        if (lockGO != null)
-            lockGO.SetActive(locked);
+        button.interactable = !locked;
+        lockGO.SetActive(locked);
     }
 }

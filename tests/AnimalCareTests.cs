@@ -225,11 +225,7 @@ public class AnimalCareTests
 
         Assert.Equal("Momo", AnimalInfoUIController.instance.nameText.text);
         Assert.Equal(1, edited);
-        Host.Quit();
-        Host.Reset();
-        SaveLoadManager.BACKUP_INDEX = 0;
-        Program.Start();
-        Host.Run(20);
+        ProgressionTests.Restart();
         Assert.Equal("Momo", Fox().data.animalName);
         Assert.Empty(Host.Errors);
     }

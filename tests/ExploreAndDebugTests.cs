@@ -2,25 +2,15 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static ProgressionTests;
 
 // Explore, dance time and the debug panel, as a user taps them.
 public class ExploreAndDebugTests
 {
-    static void Tap(params string[] commands)
-    {
-        ProgressionTests.Tap(commands);
-    }
-
     [Fact]
     public void AGraduateOpensTheForestWhoseFirstVisitPaysAndALaterOneEndsWithoutErrors()
     {
-        RuleTests.StartNewGame();
-        foreach (MenuOpenData menu in TutorialManager.instance.MenuOpenDataDictionary.Values)
-            menu.isLocked = false;
-        TutorialManager.instance.finished_wholeTutorial = true;
-        ScheduleManager.instance.Init_NormalSchedule();
-        ScheduleManager.instance.currentMonthIndex = 4;
-        CageManager.instance.CageArray[0].GetNormalAnimalStats().Single().SetLevelAndStat(20);
+        MonthsTests.StartInGraduationMonth(20);
         Tap("ScheduleUI.OnClick_Graduation", "RewardBoxRenderUIController.Close", "SROptions.spawnAnimal", "wait 1");
         AnimalStat explorer = CageManager.instance.CageArray[0].GetNormalAnimalStats().Single();
         ResourceManager.instance.addMoney(200);

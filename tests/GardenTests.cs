@@ -2,16 +2,12 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static ProgressionTests;
 
 // The garden: decorations from the catalogue, harvest, storing, level-ups, slots, moving between
 // gardens, the music box and the inventory, as a user taps them.
 public class GardenTests
 {
-    static void Tap(params string[] commands)
-    {
-        ProgressionTests.Tap(commands);
-    }
-
     // A tap on that very component, as the player picks it: Type#N.
     static void TapOn(Component component, string member)
     {
@@ -19,7 +15,7 @@ public class GardenTests
         Tap(component.GetType().Name + "#" + index + "." + member);
     }
 
-    static void StartGarden()
+    internal static void StartGarden()
     {
         RuleTests.StartNewGame();
         foreach (MenuOpenData menu in TutorialManager.instance.MenuOpenDataDictionary.Values)
@@ -129,11 +125,7 @@ public class GardenTests
         Tap("CageInfoPopupUIController.OnClick_LevelUp");
         Assert.Equal(1, (int)MusicBoxManager.instance.musicBoxLevel);
 
-        Host.Quit();
-        Host.Reset();
-        SaveLoadManager.BACKUP_INDEX = 0;
-        Program.Start();
-        Host.Run(20);
+        ProgressionTests.Restart();
         Assert.Equal(3, (int)Placed("strawberry_tree").Single().level);
         Assert.Equal(1, (int)MusicBoxManager.instance.musicBoxLevel);
         Assert.Empty(Host.Errors);
@@ -163,7 +155,7 @@ public class GardenTests
     public void TheMoveButtonGoesToTheLockedSecondGardenAndTheGardenPickerBack()
     {
         StartGarden();
-        Tap("CageManager.MoveToNextCage");
+        Tap("CageManager.ChangeCurrentCage 1");
         Assert.Equal(1, CageManager.instance.currentCageIndex);
         Assert.True(CameraController.instance.desatuation_Lerp.enabled);
         Assert.True(UnityEngine.Object.FindObjectsOfType<CageMoveBtnGuide>().Single().noticeFX.activeSelf);

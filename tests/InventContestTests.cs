@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>
-/// The invent contest played from the main scene by tapping the bees away, back to the garden
-/// with its result.
-/// </summary>
+// The invent contest played from the main scene by tapping the bees away, back to the garden
+// with its result.
 public class InventContestTests
 {
     [Fact]

@@ -3,9 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>
-/// The love contest played from the main scene with taps, back to the garden with its result.
-/// </summary>
+// The love contest played from the main scene with taps, back to the garden with its result.
 public class LoveContestTests
 {
     [Fact]

@@ -5,21 +5,15 @@ using MiniExcelLibs;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static ProgressionTests;
 
 // Months, graduation, the graduation book, settings, language and notices, as a user taps them.
 public class MonthsTests
 {
-    static void Tap(params string[] commands)
-    {
-        ProgressionTests.Tap(commands);
-    }
-
     // After the tutorial, in month index 4 (a graduation month), with the fox at the level given.
-    static AnimalStat StartInGraduationMonth(int foxLevel)
+    internal static AnimalStat StartInGraduationMonth(int foxLevel)
     {
-        RuleTests.StartNewGame();
-        foreach (MenuOpenData menu in TutorialManager.instance.MenuOpenDataDictionary.Values)
-            menu.isLocked = false;
+        GardenTests.StartGarden();
         TutorialManager.instance.finished_wholeTutorial = true;
         ScheduleManager.instance.Init_NormalSchedule();
         ScheduleManager.instance.currentMonthIndex = 4;

@@ -4,15 +4,11 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static ProgressionTests;
 
 // New animals and teachers from the animal book, and the animals' own quests.
 public class NewAnimalTests
 {
-    static void Tap(params string[] commands)
-    {
-        ProgressionTests.Tap(commands);
-    }
-
     // The book's thumbnail of the type, then the invite button of its popup.
     static void Invite(AnimalType animalType)
     {

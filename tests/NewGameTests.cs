@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -9,11 +8,8 @@ public class NewGameTests
     [Fact]
     public void WithNoSaveThePrologueBringsTheFirstFoxAndQuestOne()
     {
-        string dataPath = Path.Combine(Path.GetTempPath(), "garden-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dataPath);
-        Host.Reset();
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
-        Program.Start();
+        string dataPath = RuleTests.NewDataFolder();
+        SplashTests.StartWithDataFolder(dataPath);
         Host.Run(20);
 
         Assert.Equal(2, (int)ScheduleManager.instance.currentMonthIndex);

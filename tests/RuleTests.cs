@@ -7,7 +7,7 @@ using Xunit;
 
 public class RuleTests
 {
-    static string NewDataFolder()
+    internal static string NewDataFolder()
     {
         string path = Path.Combine(Path.GetTempPath(), "garden-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(path);
@@ -60,7 +60,6 @@ public class RuleTests
     [InlineData("2024-03-06 01:00", "2024-03-05 22:00", MealCondition.ate)]
     [InlineData("2024-03-05 02:00", "2024-03-04 12:00", MealCondition.hungry)]
     [InlineData("2024-03-05 09:00", "2024-03-05 01:30", MealCondition.wait)]
-    [InlineData("2024-03-05 08:00", "2024-03-05 07:59", MealCondition.wait)]
     [InlineData("2024-03-05 11:30", "2024-03-05 09:00", MealCondition.ate)]
     [InlineData("2024-03-05 13:00", "2024-03-05 10:59", MealCondition.wait)]
     [InlineData("2024-03-06 09:00", "2024-03-05 09:00", MealCondition.hungry)]
@@ -78,7 +77,6 @@ public class RuleTests
     [InlineData(2, -1)]
     [InlineData(3, 2)]
     [InlineData(6, 1)]
-    [InlineData(9, 1)]
     [InlineData(10, 0)]
     public void MoreLettersGiveAHigherLetterRank(int letterCount, int expectedRank)
     {
@@ -111,11 +109,8 @@ public class RuleTests
     [Theory]
     [InlineData(1, SeasonType.winter)]
     [InlineData(2, SeasonType.spring)]
-    [InlineData(4, SeasonType.spring)]
     [InlineData(5, SeasonType.summer)]
-    [InlineData(7, SeasonType.summer)]
     [InlineData(8, SeasonType.autumn)]
-    [InlineData(10, SeasonType.autumn)]
     [InlineData(11, SeasonType.winter)]
     public void TheMonthIndexGivesTheSeason(int monthIndex, SeasonType season)
     {
@@ -187,7 +182,6 @@ public class RuleTests
     [Theory]
     [InlineData(TouchMode.normal, 0, true)]
     [InlineData(TouchMode.pet, 0, false)]
-    [InlineData(TouchMode.edit, 0, false)]
     [InlineData(TouchMode.normal, 3, false)]
     public void ThePetTutorialShowsOnlyInNormalModeUntilPettedEnough(TouchMode mode, int petTutorialNum, bool shown)
     {

@@ -7,13 +7,6 @@ using Xunit;
 
 public class SaveTests
 {
-    static string NewDataFolder()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "garden-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(path);
-        return path;
-    }
-
     // Starts the program on the folder as a new process would: the backup index is a static that
     // a new process starts at 0.
     static void StartGame(string dataPath)
@@ -60,7 +53,7 @@ public class SaveTests
     [Fact]
     public void ASecondStartContinuesFromTheSave()
     {
-        string dataPath = NewDataFolder();
+        string dataPath = RuleTests.NewDataFolder();
         PlayNewGame(dataPath);
         Assert.Null(Program.Execute("ResourceManager.addMoney 1234"));
         long gold = ResourceManager.instance.gold;
@@ -83,7 +76,7 @@ public class SaveTests
     [Fact]
     public void AnUnreadableSaveContinuesFromTheNewestBackup()
     {
-        string dataPath = NewDataFolder();
+        string dataPath = RuleTests.NewDataFolder();
         PlayNewGame(dataPath);
         // Enough autosaves to fill all ten slots, so slot 0 holds a fox too.
         Host.Run(50);
@@ -113,7 +106,7 @@ public class SaveTests
     [Fact]
     public void WithoutSaveGdAStartLoadsTheBackup()
     {
-        string dataPath = NewDataFolder();
+        string dataPath = RuleTests.NewDataFolder();
         PlayNewGame(dataPath);
         Assert.Null(Program.Execute("ResourceManager.addMoney 500"));
         long gold = ResourceManager.instance.gold;
@@ -133,7 +126,7 @@ public class SaveTests
     [Fact]
     public void AnEasySave2SaveLoadsAtStart()
     {
-        string dataPath = NewDataFolder();
+        string dataPath = RuleTests.NewDataFolder();
         ES2Writer writer = ES2Writer.Create(Path.Combine(dataPath, "save.gd"));
         writer.Write((ScLong)777, "ResourceManager.gold");
         writer.Write((ScInt)12, "ResourceManager.gem");
@@ -220,7 +213,7 @@ public class SaveTests
     [InlineData(8, true)]
     public void AnUnreadableSaveRestartsAndFromTheEighthSessionAsksFirst(int sessions, bool asks)
     {
-        string dataPath = NewDataFolder();
+        string dataPath = RuleTests.NewDataFolder();
         File.WriteAllText(Path.Combine(dataPath, "save.gd"), "garbage");
         Host.Reset();
         Application.persistentDataPath = dataPath;

@@ -4,22 +4,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static ProgressionTests;
 
 // The shop, in-app items, the wardrobe, daily rewards, ad rewards and pictures, as a user taps them.
 public class ShopTests
 {
-    static void Tap(params string[] commands)
-    {
-        ProgressionTests.Tap(commands);
-    }
-
-    static void StartShop()
-    {
-        RuleTests.StartNewGame();
-        foreach (MenuOpenData menu in TutorialManager.instance.MenuOpenDataDictionary.Values)
-            menu.isLocked = false;
-    }
-
     static purchaseSlotUI Row(string title)
     {
         return UnityEngine.Object.FindObjectsOfType<purchaseSlotUI>().Single(row => row.itemTitle.text == title);
@@ -35,7 +24,7 @@ public class ShopTests
     [Fact]
     public void GemAndGoldItemsAreBoughtForTheirOwnPriceAndRefusedWithout()
     {
-        StartShop();
+        GardenTests.StartGarden();
         Tap("ShopUIController.SelectTab resourceBuy", "ShopUIController.Open", "wait 0.1");
         Buy("A bag of gold");
         Assert.Equal("Not enough gems.", ProgressionTests.Message());
@@ -57,7 +46,7 @@ public class ShopTests
     [Fact]
     public void ATappedInAppItemIsDeclinedByTheStoreAndOnlyTheStoreCompletesOne()
     {
-        StartShop();
+        GardenTests.StartGarden();
         Tap("ShopUIController.SelectTab diapertoDay", "ShopUIController.Open", "wait 0.1");
         purchaseSlotUI startPackage = Row("Start package");
         bool declined = false;
@@ -79,7 +68,7 @@ public class ShopTests
     [Fact]
     public void TheWardrobePutsAPartAndAWholeSetOnTheFoxRecoloursAndKeepsThem()
     {
-        StartShop();
+        GardenTests.StartGarden();
         AnimalStat fox = CageManager.instance.CageArray[0].GetNormalAnimalStats().Single();
         float love = fox.data.loveScore;
         ResourceManager.instance.AddGem(20);
@@ -108,11 +97,7 @@ public class ShopTests
         Assert.Equal(0, (int)ResourceManager.instance.CostumePart_Inventory["fox_hat#0"]);
         Assert.Equal(dressedLove, fox.data.loveScore, 3);
 
-        Host.Quit();
-        Host.Reset();
-        SaveLoadManager.BACKUP_INDEX = 0;
-        Program.Start();
-        Host.Run(20);
+        ProgressionTests.Restart();
         fox = CageManager.instance.CageArray[0].GetNormalAnimalStats().Single();
         Assert.Equal("fox_winter", (string)fox.data.costumeSetName);
         Assert.Equal("#FF0000FF", (string)fox.data.costumeParts[0].colorCode);
@@ -124,7 +109,7 @@ public class ShopTests
     [Fact]
     public void DailyRewardsAreClaimedOnceADayWithTheBadgeShowingAReadyDay()
     {
-        StartShop();
+        GardenTests.StartGarden();
         Assert.True(DailyRewardUIContoller.instance.alamGO.activeSelf);
         Tap("DailyRewardUIContoller.Open", "DailyRewardUIContoller.ReceiveTodayReward", "RewardBoxRenderUIController.Close", "DailyRewardUIContoller.ReceiveTodayReward");
         Assert.Equal(1000L, (long)ResourceManager.instance.gold);
@@ -141,7 +126,7 @@ public class ShopTests
     [Fact]
     public void AWatchedAdGivesAFreeCardOnceAndTheUsedTicketRefusesTheNext()
     {
-        StartShop();
+        GardenTests.StartGarden();
         Tap("ShopUIController.Open", "ShopUIController.freeCardTicketUI.ButtonClicked");
         int cards = ResourceManager.instance.animalCardInven.Values.Sum(count => (int)count);
         Assert.InRange(cards, 1, 2);
@@ -155,7 +140,7 @@ public class ShopTests
     [Fact]
     public void APictureGetsAFrameAndAStickerThatIsMovedSizedAndRemovedThenShared()
     {
-        StartShop();
+        GardenTests.StartGarden();
         int shared = 0;
         Action count = () => shared++;
         PlatformScreenshot.screenShotEvent += count;

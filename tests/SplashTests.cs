@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,7 +8,7 @@ using Xunit;
 
 public class SplashTests
 {
-    static Splash StartWithDataFolder(string dataPath)
+    internal static Splash StartWithDataFolder(string dataPath)
     {
         Host.Reset();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
@@ -17,17 +16,10 @@ public class SplashTests
         return Host.Components.OfType<Splash>().Single();
     }
 
-    static string NewDataFolder()
-    {
-        string path = Path.Combine(Path.GetTempPath(), "garden-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(path);
-        return path;
-    }
-
     [Fact]
     public void SplashSignsInShowsATipAndLoadsMain()
     {
-        Splash splash = StartWithDataFolder(NewDataFolder());
+        Splash splash = StartWithDataFolder(RuleTests.NewDataFolder());
         var tips = GameDataManager.Instance.gameData.RandomTextList.Where(t => t.key == "loadingTips").Select(t => t.GetString()).ToList();
         string failed = TextHelper.GetText("platform_splash_google_login_fail");
         Host.Run(5);
@@ -42,7 +34,7 @@ public class SplashTests
     [Fact]
     public void AfterAFailedSignInTheNextStartSkipsIt()
     {
-        string dataPath = NewDataFolder();
+        string dataPath = RuleTests.NewDataFolder();
         StartWithDataFolder(dataPath);
         Host.Run(5);
         Host.Quit();

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using MiniExcelLibs;
@@ -12,11 +11,8 @@ public class TextSheetTests
     [InlineData(false)]
     public void TheSettingsMenuReloadsTheTextSheetsFromAWorkbook(bool withTextSheet)
     {
-        string dataPath = Path.Combine(Path.GetTempPath(), "garden-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dataPath);
-        Host.Reset();
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
-        Program.Start();
+        string dataPath = RuleTests.NewDataFolder();
+        SplashTests.StartWithDataFolder(dataPath);
         Host.Run(5);
         string oldText = TextHelper.GetText("platform_splash_google_login_fail");
 

@@ -10,22 +10,16 @@ public static class ES2
 {
 	public static bool Exists(string path)
 	{
-		string tag;
-		string file = FullPath(path, null, out tag);
-		if (tag == null)
-			return File.Exists(file);
-		JObject root = Load(file);
+		int at = path.IndexOf("?tag=");
+		if (at < 0)
+			return File.Exists(FullPath(path, null));
+		JObject root = Load(FullPath(path.Substring(0, at), null));
+		string tag = path.Substring(at + 5);
 		return root != null && root[tag] != null;
 	}
 
-	internal static string FullPath(string path, ES2Settings settings, out string tag)
+	internal static string FullPath(string path, ES2Settings settings)
 	{
-		tag = null;
-		int at = path.IndexOf("?tag=");
-		if (at >= 0) {
-			tag = path.Substring(at + 5);
-			path = path.Substring(0, at);
-		}
 		if (Path.IsPathRooted(path))
 			return path;
 		bool resources = settings != null && settings.saveLocation == ES2Settings.SaveLocation.Resources;

@@ -17,9 +17,8 @@ public class ES2Reader
 
 	public static ES2Reader Create(string path, ES2Settings settings)
 	{
-		string tag;
 		ES2Reader reader = new ES2Reader();
-		reader.file = ES2.FullPath(path, settings, out tag);
+		reader.file = ES2.FullPath(path, settings);
 		reader.root = ES2.Load(reader.file);
 		return reader;
 	}

@@ -12,9 +12,8 @@ public class ES2Writer
 
 	public static ES2Writer Create(string path)
 	{
-		string tag;
 		ES2Writer writer = new ES2Writer();
-		writer.file = ES2.FullPath(path, null, out tag);
+		writer.file = ES2.FullPath(path, null);
 		return writer;
 	}
 
@@ -38,7 +37,7 @@ public class ES2Writer
 	{
 		JObject root = ES2.Load(file) ?? new JObject();
 		foreach (JProperty tag in tags.Properties())
-			root[tag.Name] = tag.Value.DeepClone();
+			root[tag.Name] = tag.Value;
 		string folder = Path.GetDirectoryName(file);
 		if (!string.IsNullOrEmpty(folder))
 			Directory.CreateDirectory(folder);

@@ -19,7 +19,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		private string stateName = "";
-		private float playTime = Time.time;
+		private float playTime = (float)Host.time;
 		private float startNormalizedTime;
 
 		public void Play(string stateName)
@@ -30,7 +30,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			this.stateName = stateName;
-			playTime = Time.time;
+			playTime = (float)Host.time;
 			startNormalizedTime = normalizedTime;
 		}
 
@@ -38,7 +38,7 @@ namespace UnityEngine
 		{
 			AnimatorStateInfo info = new AnimatorStateInfo();
 			info.stateName = stateName;
-			info.normalizedTime = startNormalizedTime + Time.time - playTime;
+			info.normalizedTime = startNormalizedTime + (float)Host.time - playTime;
 			return info;
 		}
 	}
@@ -63,16 +63,16 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!playing || clip == null || !isActiveAndEnabled)
+				if (!playing || clip == null || !m_on)
 					return false;
-				return Time.time - playTime <= clip.length;
+				return (float)Host.time - playTime <= clip.length;
 			}
 		}
 
 		public void Play()
 		{
 			playing = true;
-			playTime = Time.time;
+			playTime = (float)Host.time;
 		}
 
 		public void Stop()

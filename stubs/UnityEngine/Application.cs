@@ -81,7 +81,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Host.FrameTime; } }
-		public static float time { get { return (float)Host.time; } }
 	}
 
 	// Log lines go to standard output; errors and warnings say so. Errors are also kept in Host.Errors.

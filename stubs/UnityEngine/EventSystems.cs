@@ -6,22 +6,18 @@ namespace UnityEngine.EventSystems
 {
 	public interface IPointerDownHandler
 	{
-		void OnPointerDown(PointerEventData eventData);
 	}
 
 	public interface IDragHandler
 	{
-		void OnDrag(PointerEventData eventData);
 	}
 
 	public interface IBeginDragHandler
 	{
-		void OnBeginDrag(PointerEventData eventData);
 	}
 
 	public interface IEndDragHandler
 	{
-		void OnEndDrag(PointerEventData eventData);
 	}
 
 	public class PointerEventData
@@ -47,7 +43,7 @@ namespace UnityEngine.EventSystems
 				foreach (Component c in Host.Components)
 				{
 					EventSystem e = c as EventSystem;
-					if (e != null && e.isActiveAndEnabled)
+					if (e != null && e.m_on)
 						return e;
 				}
 				return null;

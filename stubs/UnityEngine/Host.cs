@@ -139,12 +139,6 @@ namespace UnityEngine
 			if (!live && c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null);
 		}
 
-		internal static void Awaken(ScriptableObject so)
-		{
-			Call(so, "Awake");
-			Call(so, "OnEnable");
-		}
-
 		// Calls the named parameterless instance method (any access, inherited too); false when there is none.
 		// An exception is logged and the frame goes on.
 		internal static bool Call(Object target, string name)
@@ -263,15 +257,9 @@ namespace UnityEngine
 			}
 			else if (c != null)
 			{
-				if (c is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
 				Disable(c);
 				Finish(c);
 				c.m_gameObject.components.Remove(c);
-			}
-			else
-			{
-				if (obj is ScriptableObject) { Call(obj, "OnDisable"); Call(obj, "OnDestroy"); }
-				obj.m_destroyed = true;
 			}
 		}
 

@@ -44,14 +44,10 @@ namespace UnityEngine
 		// Rotation about z, then x, then y (degrees), as the engine orders Euler angles.
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
+			System.Numerics.Quaternion q = System.Numerics.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad);
+			return new Quaternion(q.X, q.Y, q.Z, q.W);
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-		static Quaternion Axis(float ax, float ay, float az, float deg)
-		{
-			double h = deg * Mathf.Deg2Rad / 2, s = Math.Sin(h);
-			return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(h));
-		}
 
 		public Vector3 eulerAngles
 		{

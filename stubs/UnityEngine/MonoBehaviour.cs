@@ -19,7 +19,6 @@ namespace UnityEngine
 				if (m_awoken) Host.UpdateState(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_on; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -47,9 +46,7 @@ namespace UnityEngine
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			T so = (T)Activator.CreateInstance(typeof(T), true);
-			Host.Awaken(so);
-			return so;
+			return (T)Activator.CreateInstance(typeof(T), true);
 		}
 	}
 }

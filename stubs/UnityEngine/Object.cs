@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
-			if ((object)go == null && target is Component) go = ((Component)target).m_gameObject;
 			if ((object)go == null) return;
 			Transform t = go.transform;
 			while ((object)t.m_parent != null) t = t.m_parent;
@@ -62,9 +61,9 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Make(original, null, true, position, rotation); }
 	}
 
-	// Instantiate: copies a GameObject's whole hierarchy (or a component's object, or a plain Object). Field values
-	// are copied; references into the original's hierarchy point at the copy's; lists, arrays and [Serializable]
-	// project classes are copied; other class values (dictionaries, delegates...) keep the copy's own initial value.
+	// Instantiate: copies a GameObject's whole hierarchy. Field values are copied; references into the original's
+	// hierarchy point at the copy's; lists, arrays and [Serializable] project classes are copied; other class values
+	// (dictionaries, delegates...) keep the copy's own initial value.
 	internal static class Clone
 	{
 		static readonly object Skip = new object();
@@ -74,20 +73,11 @@ namespace UnityEngine
 		{
 			if ((object)original == null || original.m_destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			GameObject source = original as GameObject;
-			if ((object)source == null && original is Component) source = ((Component)original).m_gameObject;
-			if ((object)source == null)
-			{
-				Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, map);
-				copy.m_name = original.m_name + "(Clone)";
-				if (copy is ScriptableObject) Host.Awaken((ScriptableObject)copy);
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			List<Component> pairs = new List<Component>();
 			GameObject root = Tree(source, map, pairs);
 			root.m_name = source.m_name + "(Clone)";
-			for (int i = 0; i < pairs.Count; i += 2) CopyFields(pairs[i], pairs[i + 1], map);
+			for (int i = 0; i < pairs.Count; i += 2) CopyFields(pairs[i], pairs[i + 1], map, 0);
 			if ((object)parent != null)
 			{
 				root.m_transform.m_parent = parent;
@@ -137,13 +127,13 @@ namespace UnityEngine
 			return dst;
 		}
 
-		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
+		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
 		{
 			for (Type t = src.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
 					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
-					object v = Value(f.GetValue(src), f.FieldType, map, 0);
+					object v = Value(f.GetValue(src), f.FieldType, map, depth);
 					if (v != Skip) f.SetValue(dst, v);
 				}
 		}
@@ -177,13 +167,7 @@ namespace UnityEngine
 			if (v == null) return null;
 			object c = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
 				? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
-			for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
-				foreach (FieldInfo f in b.GetFields(Fields))
-				{
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
-					object x = Value(f.GetValue(v), f.FieldType, map, depth + 1);
-					if (x != Skip) f.SetValue(c, x);
-				}
+			CopyFields(v, c, map, depth + 1);
 			return c;
 		}
 	}

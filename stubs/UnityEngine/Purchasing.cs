@@ -14,11 +14,6 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id;
-
-		public ProductDefinition(string id)
-		{
-			this.id = id;
-		}
 	}
 
 	public class Product
@@ -27,7 +22,7 @@ namespace UnityEngine.Purchasing
 
 		public Product(string id)
 		{
-			definition = new ProductDefinition(id);
+			definition = new ProductDefinition { id = id };
 		}
 	}
 

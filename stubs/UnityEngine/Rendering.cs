@@ -98,10 +98,13 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		private Dictionary<string, object> properties = new Dictionary<string, object>();
+		public void SetTexture(string name, Texture value)
+		{
+		}
 
-		public void SetTexture(string name, Texture value) { properties[name] = value; }
-		public void SetFloat(string name, float value) { properties[name] = value; }
+		public void SetFloat(string name, float value)
+		{
+		}
 	}
 
 	public static class Graphics

@@ -18,15 +18,13 @@ namespace UnityEngine
 						if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 						if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
 						if (f.FieldType.Assembly != typeof(Object).Assembly || (Object)f.GetValue(c) != null) continue;
-						Object made = Make(f.FieldType, f.Name, c.transform);
-						if ((object)made != null) f.SetValue(c, made);
+						f.SetValue(c, Make(f.FieldType, f.Name, c.transform));
 					}
 			}
 		}
 
 		static Object Make(Type type, string name, Transform parent)
 		{
-			if (type.IsAbstract) return null;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				GameObject go = new GameObject(name, type == typeof(RectTransform) || parent is RectTransform);
@@ -34,7 +32,6 @@ namespace UnityEngine
 				if (type == typeof(GameObject)) return go;
 				return go.AddComponent(type);
 			}
-			if (type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object obj = (Object)Activator.CreateInstance(type);
 			obj.name = name;
 			return obj;

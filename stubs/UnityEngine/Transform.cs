@@ -37,8 +37,6 @@ namespace UnityEngine
 		public void SetParent(Transform p) { SetParent(p, true); }
 		internal void SetParent(Transform p, bool worldPositionStays)
 		{
-			for (Transform t = p; (object)t != null; t = t.m_parent)
-				if (t == this) { Debug.LogError("SetParent: a transform can't be parented under itself."); return; }
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			if ((object)m_parent != null) m_parent.children.Remove(this);
@@ -88,8 +86,6 @@ namespace UnityEngine
 	{
 		public enum Axis { Horizontal, Vertical }
 
-		private Vector2 size;
-
 		public Vector2 anchoredPosition
 		{
 			get { return new Vector2(localPosition.x, localPosition.y); }
@@ -98,7 +94,6 @@ namespace UnityEngine
 
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
-			if (axis == Axis.Horizontal) this.size.x = size; else this.size.y = size;
 		}
 	}
 }
