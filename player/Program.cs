@@ -64,9 +64,9 @@ public static class Program
             string[] path = parts[0].Split('.');
             if (path.Length < 2)
                 return "Error: unknown command " + parts[0];
-            // Only the store completes an in-app purchase: its callbacks are not typed.
-            if (path.Any(member => member == "OnPurchaseComplete" || member == "OnPurchaseConfirm"))
-                return "Error: " + parts[0] + " is called by the store only";
+            // Only the store completes an in-app purchase: a typed line naming its callbacks or the IAP event, in any case, is refused.
+            if (new[] { "OnPurchaseComplete", "OnPurchaseConfirm" }.Any(name => line.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0))
+                return "Error: " + line + " reaches a purchase callback, which the store alone calls";
             string typeName = path[0];
             int index = 0;
             int hash = typeName.IndexOf('#');

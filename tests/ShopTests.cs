@@ -56,8 +56,13 @@ public class ShopTests
         Assert.Equal(0, (int)ResourceManager.instance.gem);
         Assert.False(RewardBoxRenderUIController.instance.rewardUI.activeSelf);
 
-        Assert.StartsWith("Error", Program.Execute("purchaseSlotUI#0.OnPurchaseComplete"));
-        Assert.StartsWith("Error", Program.Execute("ShopManager.OnPurchaseConfirm"));
+        // No typed route reaches the store's callbacks: by name in any case, as an argument, or through the IAP event.
+        Tap("purchaseSlotUI#0.OnPurchase");
+        foreach (string line in new[] { "purchaseSlotUI#0.onpurchasecomplete", "ShopManager.ONPURCHASECONFIRM", "ShopManager.Invoke OnPurchaseConfirm 0",
+            "ShopManager.SendMessageUpwards OnPurchaseConfirm", "purchaseSlotUI#0.StartCoroutine OnPurchaseComplete", "purchaseSlotUI#0.iapButton.onPurchaseComplete.Invoke x" })
+            Assert.Contains("store alone", Program.Execute(line));
+        Tap("wait 1");
+        Assert.Equal(0, (int)ResourceManager.instance.gem);
         Assert.False(ShopManager.instance.bought_startpackage);
 
         startPackage.iapButton.onPurchaseComplete.Invoke(new Product(startPackage.iapButton.productId));
