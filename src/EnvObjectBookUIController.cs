@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The decoration catalogue: one EnvObjectListUI entry per env object. A selected entry is placed
-/// in the current garden, from the inventory first, else bought at its table price.
+/// The decoration catalogue: one EnvObjectListUI entry per env object but the music box. A selected
+/// entry is placed in the current garden, from the inventory first, else bought at its table price.
 /// </summary>
 public class EnvObjectBookUIController : MonoBehaviour
 {
@@ -36,6 +36,8 @@ public class EnvObjectBookUIController : MonoBehaviour
         TransformHelper.RemoveAllChild(envObjectListParent);
         foreach (KeyValuePair<string, EnvObjData> envObj in GameDataManager.Instance.gameData.envObjectTable)
         {
+            if (envObj.Key == "musicBox")
+                continue;
             GameObject entry = Instantiate(envObjectListPrefab);
             entry.transform.SetParent(envObjectListParent);
             entry.GetComponent<EnvObjectListUI>().SetEnvObjList(envObj.Value);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Runs one invent contest scene. The player's animal (slot 0) and two rivals invent while
 /// BEE_NUM bees come at the player's animal; a bee not tapped away stings it. The rivals are stung
 /// by their own BumpMark AI. Fewest bump marks wins, the higher invent score on a tie, and the
-/// place goes back to ContestManager.
+/// place goes back to ContestManager. The result photo shows it until a tap on "tap to continue".
 /// </summary>
 public class InventContestManager : MonoBehaviour
 {
@@ -128,6 +128,28 @@ public class InventContestManager : MonoBehaviour
             .ToArray();
 
         contest.CurrentContestResult = System.Array.IndexOf(ordered, animalInstances[0]) + 1;
-        contest.LoadMainScene();
+
+        SoundManager.instance.PlayFx("fx_result");
+        SoundManager.instance.PlayMusic("BGM_result", SoundManager.StartMode.Immediately);
+        PictureUIController.instance.Open(animalInstances[0].transform.position + new Vector3(0, 1.6f, 0));
+        PictureUIController.instance.OnFadeOut();
+        PictureUIController.instance.SetTitleText(TextHelper.GetText("CONTEST_LEVEL_" + contest.CurrentContestLevel.ToString()) + " " + TextHelper.GetText("CONTEST_invent"));
+        PictureUIController.instance.badgeUI.SetActive(true);
+        PictureUIController.instance.badgeUI.SetBadge(contest.CurrentContestResult - 1);
+        MoveNextUIController.instance.AddBtnListener(MoveNextTouched);
+        MoveNextUIController.instance.Open();
+    }
+
+    /// <summary>
+    /// Only a tap while the prompt is shown counts, so the garden loads and records once.
+    /// </summary>
+    public void MoveNextTouched()
+    {
+        if (MoveNextUIController.instance.moveNextUI.activeSelf == false)
+        {
+            return;
+        }
+        MoveNextUIController.instance.Close();
+        ContestManager.instance.LoadMainScene();
     }
 }

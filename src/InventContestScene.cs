@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the "inventContest" scene: InventContestManager with the contestants' places,
-/// BeeManager with the bees' paths (one from each side) and the bee prefab, the sound manager and
-/// the camera.
+/// BeeManager with the bees' paths (one from each side) and the bee prefab, the sound manager, the
+/// camera and the UI the result shows in (the result photo and the "tap to continue" prompt).
 /// </summary>
 public class InventContestScene
 {
@@ -45,10 +45,12 @@ public class InventContestScene
         GameObject camera = MainScene.Child(root.transform, "Main Camera");
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10f);
-        camera.AddComponent<Camera>();
+
+        GameObject ui = WeightContestScene.ResultUI(root, camera);
 
         MainScene.Lists(root);
         SceneFill.Fill(root);
+        MainScene.CloseWindows(ui);
         root.SetActive(true);
     }
 }

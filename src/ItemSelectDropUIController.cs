@@ -90,6 +90,7 @@ public class ItemSelectDropUIController : MonoBehaviour
         ItemSlotUI itemSlot = slot.GetComponent<ItemSlotUI>();
         itemSlot.SetSlot(itemKey, itemType);
         itemSlots.Add(itemSlot);
+        slot.GetComponent<Toggle>().group = itemSlotParent.GetComponent<ToggleGroup>();
         slot.GetComponent<Toggle>().onValueChanged.AddListener(isOn =>
         {
             if (isOn)

@@ -14,7 +14,6 @@ using UnityStandardAssets.ImageEffects;
 /// </summary>
 public class MainScene
 {
-    static string[] ENV_OBJECTS = { "musicBox", "strawberry_tree", "flower_bed" };
     static string[] BGM = { "BGM_garden01", "BGM_garden02", "BGM_garden03", "Funk_It", "BGM_loveContest", "BGM_result", "BGM_activieties" };
     static string[] MENU_BUTTONS = { "kitchenMenu", "achievement", "scheduleMenu", "animalBookMenu", "envObjectBookMenu", "editmode",
         "InventoryMenu", "GardenManageMenu", "graduationBookMenu", "screenshotMenu", "shopMenu", "guideBookMenu", "dailyRewardMenu",
@@ -97,7 +96,7 @@ public class MainScene
         // The gardens, cageOffset_X apart.
         CageManager cageManager = Add<CageManager>("CageManager");
         List<GameObject> envObjects = new List<GameObject>();
-        foreach (string key in ENV_OBJECTS)
+        foreach (string key in gameData.envObjectTable.Keys)
         {
             GameObject envObject = NewPrefab(key);
             envObject.AddComponent<BoxCollider>();
@@ -111,9 +110,9 @@ public class MainScene
         for (int i = 0; i < cageManager.CageArray.Length; i++)
         {
             Cage cage = Add<Cage>("Cage" + i);
-            cage.transform.position = new Vector3(10f * i, 0, 0);
             cage.envObjectParent = Child(cage.transform, "EnvObjects");
             cage.GreetingPosition = new Transform[] { Child(cage.transform, "GreetingPosition").transform };
+            cage.transform.position = new Vector3(10f * i, 0, 0);
             cage.envObjectPrefabList = envObjectList;
             cageManager.CageArray[i] = cage;
         }
@@ -137,6 +136,7 @@ public class MainScene
         Add<MainQuestPopUpUIController>("MainQuestPopUp");
         Add<DialogUIcontroller>("Dialog");
         ScheduleUI scheduleUI = Add<ScheduleUI>("ScheduleUI");
+        scheduleUI.scheduleWindow = Add<Popup>(scheduleUI.transform, "ScheduleWindow").gameObject;
         scheduleUI.moveNextMonthTicketUI = Add<TicketUI>(scheduleUI.transform, "MoveNextMonthTicket");
         ContestScheduleSlot contestSlot = Prefab<ContestScheduleSlot>("ContestScheduleSlot");
         contestSlot.tutorialLock = Add<TutorialLock>(contestSlot.transform, "TutorialLock");
@@ -146,7 +146,9 @@ public class MainScene
         monthSchedule.selectedMasks = new GameObject[] { Child(monthSchedule.transform, "SelectedMask") };
         monthSchedule.disableMasks = new GameObject[] { Child(monthSchedule.transform, "DisableMask") };
         monthSchedule.contestPrefab = Prefab<ContestScheduleSlotSmall>("ContestScheduleSlotSmall").gameObject;
-        Add<ScheduleYearUIController>("ScheduleYearUI").monthSchedulePrefab = monthSchedule.gameObject;
+        ScheduleYearUIController scheduleYear = Add<ScheduleYearUIController>("ScheduleYearUI");
+        scheduleYear.monthSchedulePrefab = monthSchedule.gameObject;
+        scheduleYear.scheduleYearWindow = Add<Popup>(scheduleYear.transform, "ScheduleYearWindow").gameObject;
         SettingMenuUIController settingMenu = Add<SettingMenuUIController>("SettingMenu");
         Add<Text>(settingMenu.transform, "Title").gameObject.AddComponent<TextLocalizer>().key = "settings";
         Add<NoticeUIController>("NoticeUI");
@@ -185,7 +187,9 @@ public class MainScene
         cageInfo.gardenSelectSlotPrefab = gardenSelectSlot.gameObject;
         cageInfo.currentLevelInfo = Add<EnvObjectInfoUI>(cageInfo.transform, "CurrentLevelInfo");
         cageInfo.nextLevelInfo = Add<EnvObjectInfoUI>(cageInfo.transform, "NextLevelInfo");
-        Add<CageMoveBtnGuide>("CageMoveBtn").gameObject.AddComponent<Button>();
+        // The move button takes the user to the next garden, from the last back to the first.
+        Add<CageMoveBtnGuide>("CageMoveBtn").gameObject.AddComponent<Button>().onClick.AddListener(
+            () => cageManager.ChangeCurrentCage((cageManager.currentCageIndex + 1) % cageManager.CageArray.Length));
         // A costume part's picture, for the wardrobe and the inventory.
         List<GameObject> costumePartUIs = new List<GameObject>();
         foreach (string key in gameData.costumePartTable.Keys)
@@ -256,10 +260,14 @@ public class MainScene
         purchaseSlot.LockGO = Child(purchaseSlot.transform, "Lock");
         purchaseSlot.LockGO.SetActive(false);
         ShopUIController shop = Add<ShopUIController>("ShopUI");
+        shop.shopUI = Child(shop.transform, "ShopWindow");
+        shop.slotParent = Child(shop.shopUI.transform, "Slots").transform;
         shop.purchaseSlotPrefab = purchaseSlot.gameObject;
         shop.freeCardTicketUI = Add<TicketUI>(shop.transform, "FreeCardAd");
         shop.foodTicketUI = Add<TicketUI>(shop.transform, "FoodAd");
         CostumeShopUIController costumeShop = Add<CostumeShopUIController>("CostumeShopUI");
+        costumeShop.costumeShopUI = Child(costumeShop.transform, "CostumeShopWindow");
+        costumeShop.slotParent = Child(costumeShop.costumeShopUI.transform, "Slots").transform;
         costumeShop.purchaseSlotPrefab = purchaseSlot.gameObject;
         costumeShop.freeCostumeTicketUI = Add<TicketUI>(costumeShop.transform, "FreeCostumeAd");
         DailyRewardUIContoller dailyReward = Add<DailyRewardUIContoller>("DailyRewardUI");
@@ -279,7 +287,9 @@ public class MainScene
         itemSlot.dragableItemImage = Add<Image>(itemSlot.transform, "DragableItemImage");
         itemSlot.dragableItemImage.gameObject.AddComponent<RectTransform>();
         itemSlot.dragableItemImage.gameObject.AddComponent<DragDrapItem>();
-        Add<ItemSelectDropUIController>("ItemSelectDrop").itemSlotPrefab = itemSlot.gameObject;
+        ItemSelectDropUIController itemSelectDrop = Add<ItemSelectDropUIController>("ItemSelectDrop");
+        itemSelectDrop.itemSlotPrefab = itemSlot.gameObject;
+        itemSelectDrop.itemSlotParent = Add<ToggleGroup>(itemSelectDrop.transform, "ItemSlots").transform;
 
         // The menu buttons, each locked until a tutorial quest opens its menu.
         Transform menu = Child(ui.transform, "Menu").transform;
@@ -353,6 +363,8 @@ public class MainScene
     /// </summary>
     internal static void CloseWindows(GameObject ui)
     {
+        foreach (Popup popup in ui.GetComponentsInChildren<Popup>(true))
+            popup.gameObject.SetActive(false);
         foreach (MonoBehaviour controller in ui.GetComponentsInChildren<MonoBehaviour>(true))
             if (controller.GetType().Name.ToLower().Contains("uicont"))
                 foreach (FieldInfo field in controller.GetType().GetFields())
@@ -389,12 +401,12 @@ public class MainScene
         ScriptableObjectSpriteList list = ScriptableObject.CreateInstance<ScriptableObjectSpriteList>();
         list.spriteList = new List<Sprite>();
         foreach (Type type in new Type[] { typeof(AnimalType), typeof(ResourceType), typeof(Emoticon), typeof(RewardSpriteType),
-            typeof(AnimalStatBonusType), typeof(MoodSlotUI.MoodType), typeof(ResourceManager.etc_item_type), typeof(QuestGoalType) })
+            typeof(AnimalStatBonusType), typeof(MoodSlotUI.MoodType), typeof(ResourceManager.etc_item_type), typeof(QuestGoalType), typeof(SkillType) })
             foreach (string name in Enum.GetNames(type))
                 list.spriteList.Add(new Sprite { name = name });
         foreach (string season in Enum.GetNames(typeof(SeasonType)))
             list.spriteList.Add(new Sprite { name = "seasonSticker_" + season });
-        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1", "exploreField_1_btn", "exploreField_2_btn", "exploreField_3_btn", "0", "1", "2", "3" })
+        foreach (string name in new string[] { "inventory", "gardenName0", "gardenName1", "exploreField_1_btn", "exploreField_2_btn", "exploreField_3_btn", "0", "1", "2", "3", "naru", "ads_card", "gem_l" })
             list.spriteList.Add(new Sprite { name = name });
         foreach (string contest in Enum.GetNames(typeof(ContestType)))
         {

@@ -25,16 +25,25 @@ public class WeightContestScene
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10f);
 
+        GameObject ui = ResultUI(root, camera);
+
+        MainScene.Lists(root);
+        SceneFill.Fill(root);
+        MainScene.CloseWindows(ui);
+        root.SetActive(true);
+    }
+
+    /// <summary>
+    /// The UI a contest's result shows in: the result photo and the "tap to continue" prompt.
+    /// </summary>
+    internal static GameObject ResultUI(GameObject root, GameObject camera)
+    {
         GameObject ui = MainScene.Child(root.transform, "UI");
         ui.AddComponent<Canvas>();
         MainScene.Add<MoveNextUIController>(ui.transform, "MoveNextUI");
         PictureUIController picture = MainScene.Add<PictureUIController>(ui.transform, "PictureUI");
         picture.mainCamera = camera.AddComponent<Camera>();
         picture.badgeUI = MainScene.Add<BadgeUI>(picture.transform, "Badge");
-
-        MainScene.Lists(root);
-        SceneFill.Fill(root);
-        MainScene.CloseWindows(ui);
-        root.SetActive(true);
+        return ui;
     }
 }

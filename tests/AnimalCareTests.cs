@@ -122,6 +122,25 @@ public class AnimalCareTests
     }
 
     [Fact]
+    public void PressingAnotherItemSlotSwitchesTheItemGiven()
+    {
+        RuleTests.StartNewGame();
+        Unlock("submenu_snack");
+        ResourceManager.instance.AddSnack("strawberry_cookie", 1);
+        ResourceManager.instance.AddETC_Item(ResourceManager.etc_item_type.activitiesCandy, 1);
+        Tap("SubMenuUIController.OnClick_Snack");
+        Host.Run(0.1f);
+
+        // The cookie's slot comes first: candy, cookie, candy again.
+        foreach (int slot in new[] { 1, 0, 1 })
+            Tap("DragDrapItem#" + slot + ".OnPointerDown 0,0");
+        Tap("AnimalController.OnTouch");
+
+        Assert.Equal(0, ResourceManager.instance.GetETC_ItemNum(ResourceManager.etc_item_type.activitiesCandy));
+        Assert.Equal(1, (int)ResourceManager.instance.SnackInventory["strawberry_cookie"]);
+    }
+
+    [Fact]
     public void AnAnimalCardGiftGivesItsExp()
     {
         RuleTests.StartNewGame();

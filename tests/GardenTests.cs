@@ -152,10 +152,11 @@ public class GardenTests
     }
 
     [Fact]
-    public void TheMoveButtonGoesToTheLockedSecondGardenAndTheGardenPickerBack()
+    public void TheMoveButtonGoesToTheSecondGardenBoughtWithGemsAndBack()
     {
         StartGarden();
-        Tap("CageManager.ChangeCurrentCage 1");
+        UnityEngine.UI.Button move = UnityEngine.Object.FindObjectsOfType<CageMoveBtnGuide>().Single().GetComponent<UnityEngine.UI.Button>();
+        TapOn(move, "onClick.Invoke");
         Assert.Equal(1, CageManager.instance.currentCageIndex);
         Assert.True(CameraController.instance.desatuation_Lerp.enabled);
         Assert.True(UnityEngine.Object.FindObjectsOfType<CageMoveBtnGuide>().Single().noticeFX.activeSelf);
@@ -167,6 +168,23 @@ public class GardenTests
         Assert.Equal(0, CageManager.instance.currentCageIndex);
         Assert.False(CameraController.instance.desatuation_Lerp.enabled);
         Assert.False(CageInfoPopupUIController.instance.cageInfoPopup.activeSelf);
+
+        TapOn(move, "onClick.Invoke");
+        ResourceManager.instance.AddAccountExp(100000);
+        Tap("CageManager.Onclick_cageBuyBtn", "msgPopupUIController.OnClickYes");
+        Assert.Equal("Not enough gems.", ProgressionTests.Message());
+        ResourceManager.instance.AddGem(800);
+        Tap("CageManager.Onclick_cageBuyBtn", "msgPopupUIController.OnClickYes");
+        Assert.True(Garden().isActiveCage);
+        Assert.Equal(0, (int)ResourceManager.instance.gem);
+
+        // Garden 2's decorations stand at garden 2's place, 10 to the right.
+        ResourceManager.instance.addMoney(100);
+        Buy("strawberry_tree");
+        Assert.InRange(Placed("strawberry_tree").Single().transform.position.x, 10f - CageManager.ENV_SPAWN_RADIUS, 10f + CageManager.ENV_SPAWN_RADIUS);
+        Assert.Equal(16.14f, Placed("musicBox").Single().transform.position.x, 3);
+        TapOn(move, "onClick.Invoke");
+        Assert.Equal(0, CageManager.instance.currentCageIndex);
     }
 
     [Fact]

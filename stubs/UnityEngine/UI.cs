@@ -44,9 +44,10 @@ namespace UnityEngine.UI
 	public class Toggle : Selectable
 	{
 		private bool m_IsOn;
+		private ToggleGroup m_Group;
 		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
-		// Listeners hear only a real change.
+		// Listeners hear only a real change; a toggle turned on turns the others of its group off.
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -55,9 +56,29 @@ namespace UnityEngine.UI
 				if (m_IsOn == value)
 					return;
 				m_IsOn = value;
+				if (value && m_Group != null)
+					foreach (Toggle other in m_Group.toggles)
+						if (other != this && other != null)
+							other.isOn = false;
 				onValueChanged.Invoke(value);
 			}
 		}
+
+		public ToggleGroup group
+		{
+			get { return m_Group; }
+			set
+			{
+				m_Group = value;
+				if (value != null)
+					value.toggles.Add(this);
+			}
+		}
+	}
+
+	public class ToggleGroup : MonoBehaviour
+	{
+		internal System.Collections.Generic.List<Toggle> toggles = new System.Collections.Generic.List<Toggle>();
 	}
 
 	public class Slider : Selectable
