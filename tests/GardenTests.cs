@@ -9,7 +9,7 @@ using static ProgressionTests;
 public class GardenTests
 {
     // A tap on that very component, as the player picks it: Type#N.
-    static void TapOn(Component component, string member)
+    internal static void TapOn(Component component, string member)
     {
         int index = Array.IndexOf(UnityEngine.Object.FindObjectsOfType<Component>().Where(c => c.GetType() == component.GetType()).ToArray(), component);
         Tap(component.GetType().Name + "#" + index + "." + member);
@@ -27,13 +27,13 @@ public class GardenTests
         return CageManager.instance.GetCurrentCage();
     }
 
-    static EnvObject[] Placed(string key)
+    internal static EnvObject[] Placed(string key)
     {
         return Garden().GetAllEnvObjects().Where(envObject => envObject.data.key == key).ToArray();
     }
 
     // The catalogue entry of the key, then yes on the price popup when one asks.
-    static void Buy(string key)
+    internal static void Buy(string key)
     {
         Tap("EnvObjectBookUIController.Open", "wait 0.1");
         TapOn(UnityEngine.Object.FindObjectsOfType<EnvObjectListUI>().Single(entry => entry.name == key), "OnButtonDown");

@@ -10,8 +10,13 @@ public class LoveContestTests
     public void TheFoxEntersTheLoveContestAndComesBackWithItsRecord()
     {
         EnterWithTheFox(ContestType.love);
+        PlayToTheEnd();
+        AssertTheFoxsRecord(ContestType.love);
+    }
 
-        // Taps to continue while the prompt shows, and the judge's item while the buttons are open.
+    // Taps to continue while the prompt shows, and the judge's item while the buttons are open.
+    internal static void PlayToTheEnd()
+    {
         for (int i = 0; i < 2000 && SceneManager.GetActiveScene().name == "loveContest"; i++)
         {
             if (MoveNextUIController.instance.moveNextUI.activeSelf)
@@ -20,7 +25,6 @@ public class LoveContestTests
                 Assert.Null(Program.Execute("RhythmBtn#" + LoveContestManager.instance.currentAnswer + ".button.onClick.Invoke"));
             Host.Run(0.1f);
         }
-        AssertTheFoxsRecord(ContestType.love);
     }
 
     internal static void EnterWithTheFox(ContestType type)

@@ -127,20 +127,114 @@ public class ProgressionTests
         Assert.Equal(MainQuestPhase.close, MainQuestManager.Instance.questPhase);
 
         ScheduleManager.instance.MoveToNextMonth();
-        Assert.Equal(1000, (int)MainQuestManager.Instance.currentQuestIndex);
+        AssertNextDaily(QuestType.dailyQuest01, false);
         Assert.Equal(MainQuestPhase.ready, MainQuestManager.Instance.questPhase);
-        Tap("wait 60", "MainQuestSlotUI.OnClick");
-        PetTheFox();
-        Claim(1001);
-        Tap("MainQuestSlotUI.OnClick", "SubMenuUIController.OnClick_Letter", "AnimalController.OnTouch",
-            "msgPopupUIController.inputField.set_text Hi", "msgPopupUIController.OnClickYes", "MainQuestSlotUI.OnClick", "MainQuestPopUpUIController.OnClick_Reward");
+        Daily(1000, () =>
+        {
+            Tap("wait 60");
+            PetTheFox();
+        });
+        AssertNextDaily(QuestType.dailyQuest02, false);
+        Daily(1001, () => Tap("SubMenuUIController.OnClick_Letter", "AnimalController.OnTouch", "msgPopupUIController.inputField.set_text Hi", "msgPopupUIController.OnClickYes"));
         Assert.Equal(MainQuestPhase.close, MainQuestManager.Instance.questPhase);
 
         // A graduation month picks the graduation quests.
         ScheduleManager.instance.MoveToNextMonth();
         Assert.True(ScheduleManager.instance.monthlyScheduleData[ScheduleManager.instance.currentMonthIndex].graduation);
-        Assert.Equal(1002, (int)MainQuestManager.Instance.currentQuestIndex);
-        Assert.Equal("naru", MainQuestManager.Instance.currentQuestData.thumbnail);
+        AssertNextDaily(QuestType.dailyQuest01, true);
+        Assert.Empty(Host.Errors);
+    }
+
+    // The daily quest held as the current one, opened from its slot, met by the taps given and
+    // claimed for its reward.
+    static void Daily(int quest, System.Action play)
+    {
+        MainQuestManager.Instance.Reset(quest);
+        Tap("MainQuestSlotUI.OnClick", "MainQuestPopUpUIController.Close");
+        play();
+        Assert.Equal(MainQuestPhase.achievedGoal, MainQuestManager.Instance.questPhase);
+        RewardBox reward = GameDataManager.Instance.gameData.rewardBoxTable[MainQuestManager.Instance.currentQuestData.rewardKey];
+        long gold = ResourceManager.instance.gold;
+        int gem = ResourceManager.instance.gem;
+        Tap("MainQuestSlotUI.OnClick", "MainQuestPopUpUIController.OnClick_Reward", "RewardBoxRenderUIController.Close");
+        Assert.Equal(gold + (int)reward.gold, (long)ResourceManager.instance.gold);
+        Assert.Equal(gem + (int)reward.gem, (int)ResourceManager.instance.gem);
+    }
+
+    static void AssertNextDaily(QuestType type, bool graduationMonth)
+    {
+        QuestData next = GameDataManager.Instance.gameData.questDictionary[MainQuestManager.Instance.currentQuestIndex];
+        Assert.Equal(type, next.questType);
+        Assert.Equal(graduationMonth, next.thumbnail == "naru");
+    }
+
+    [Fact]
+    public void EachDailyGoalIsMetByItsOwnTapsAndPaysItsReward()
+    {
+        MonthsTests.StartInGraduationMonth(20);
+        Tap("SROptions.spawnAnimal", "wait 1");
+        Daily(1004, () => Tap("ExploreAndContestSelectUIController.Open", "wait 0.1", "ContestLevelSelectSlot#0.BtnClicked",
+            "SelectAnimalUIController.SelectAnimal 0", "SelectAnimalUIController.SelectAnimal 1", "wait 1", "MoveNextUIController.moveNextBtn.onClick.Invoke", "wait 1"));
+        Daily(1005, () =>
+        {
+            Tap("ExploreAndContestSelectUIController.Open", "wait 0.1", "ContestLevelSelectSlot#4.BtnClicked", "SelectAnimalUIController.SelectAnimal 0", "wait 1");
+            LoveContestTests.PlayToTheEnd();
+            Tap("wait 1");
+        });
+        Daily(1006, () =>
+        {
+            ResourceManager.instance.addMoney(100);
+            GardenTests.Buy("strawberry_tree");
+            EnvObject tree = GardenTests.Placed("strawberry_tree").Single();
+            tree.lastHarvestTime = System.DateTime.Now.AddSeconds(-35);
+            Tap("wait 0.1");
+            GardenTests.TapOn(tree, "OnMouseDown");
+        });
+        Daily(1007, () =>
+        {
+            ResourceManager.instance.addMoney(500);
+            Tap("CageInfoPopupUIController.Open", "wait 0.1");
+            Object.FindObjectsOfType<EnvObjectSlot>().Single(slot => slot.buySlot.activeSelf && slot.priceText.text == "500").buyBtn.onClick.Invoke();
+        });
+        Daily(1009, () =>
+        {
+            Tap("AnimalEventMaker.StartAnimalQuest");
+            for (int i = 0; i < 200 && MainQuestManager.Instance.questPhase == MainQuestPhase.open; i++)
+                Tap("AnimalQuestSlotUI.clickBtn.onClick.Invoke");
+        });
+        Daily(1010, () =>
+        {
+            FeedTheFox("OnClick_Meal", 0);
+            for (int i = 0; i < 40 && MainQuestManager.Instance.questPhase == MainQuestPhase.open; i++)
+                Tap("wait 15");
+        });
+        Daily(1011, () => Tap("ScreenShotUIController.Open", "ScreenShotUIController.Share"));
+        Daily(1008, () =>
+        {
+            ResourceManager.instance.addMoney(100);
+            Tap("ScheduleUI.OnClick_Graduation", "RewardBoxRenderUIController.Close", "ExploreSelectUIController.OpenExploreField", "wait 0.1",
+                "ExploreSlot#0.BtnClicked", "SelectAnimalUIController.SelectAnimal 0");
+            for (int i = 0; i < 30 && ExplorePopupUIController.instance.isOngoingExploreEvent; i++)
+                Tap("wait 2", "ExplorePopupUIController.MoveNextTouched");
+            Tap("RewardBoxRenderUIController.Close");
+        });
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheKitchensLevelUpOpensTheRowOfTheNextLevel()
+    {
+        GardenTests.StartGarden();
+        Tap("KitchenUIController.Open", "wait 0.1", "KitchenItemSlotUI#3.OnButtonDown");
+        Assert.Equal("Needs kitchen level 1", LockConditionUIController.instance.lockText.text);
+        Tap("LockConditionUIController.Close", "KitchenUIController.OnClick_LevelUp");
+        Assert.Equal(0, (int)KitchenManager.instance.kitchenLevel);
+
+        Tap("ResourceManager.AddAccountExp 2329", "ResourceManager.AddFood carrot 10", "KitchenUIController.OnClick_LevelUp", "wait 0.1", "KitchenItemSlotUI#3.OnButtonDown");
+        Assert.Equal(5, (int)ResourceManager.instance.accountLevel);
+        Assert.Equal(1, (int)KitchenManager.instance.kitchenLevel);
+        Assert.Equal(1, (int)ResourceManager.instance.SnackInventory["carrot_cake"]);
+        Assert.False(LockConditionUIController.instance.lockUI.activeSelf);
         Assert.Empty(Host.Errors);
     }
 

@@ -71,6 +71,24 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheOwlInvitationShowsItsLockUntilATierOneAnimalHasGraduated()
+    {
+        MonthsTests.StartInGraduationMonth(20);
+        ResourceManager.instance.AddGem(30);
+        Tap("ShopUIController.SelectTab cardCollection", "ShopUIController.Open", "wait 0.1");
+        Assert.True(Row("Owl invitation").LockGO.activeSelf);
+        Row("Owl invitation").buyBtn.onClick.Invoke();
+        Assert.Equal("Needs a graduate of tier 1 at level 1 or more", LockConditionUIController.instance.lockText.text);
+        Assert.False(msgPopupUIController.instance.msgPopupUI.activeSelf);
+
+        Tap("LockConditionUIController.Close", "ShopUIController.Close", "ScheduleUI.OnClick_Graduation", "RewardBoxRenderUIController.Close", "ShopUIController.Open", "wait 0.1");
+        Assert.False(Row("Owl invitation").LockGO.activeSelf);
+        Buy("Owl invitation");
+        Assert.Equal(1, (int)ResourceManager.instance.animalSpecialInviteCardInven[AnimalType.owl]);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheWardrobePutsAPartAndAWholeSetOnTheFoxRecoloursAndKeepsThem()
     {
         GardenTests.StartGarden();
