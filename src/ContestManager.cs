@@ -113,6 +113,32 @@ public class ContestManager : MonoBehaviour
         SceneManager.LoadScene(CurrentContest.ToString() + "Contest");
     }
 
+    /// <summary>
+    /// A weight, gag or invent contest's end: the result photo over the position with the place's
+    /// badge, and the "tap to continue" prompt. Only a tap while the prompt is shown counts, so the
+    /// garden loads and records once.
+    /// </summary>
+    public void ShowResult(Vector3 position, string ment)
+    {
+        SoundManager.instance.PlayFx("fx_result");
+        SoundManager.instance.PlayMusic("BGM_result", SoundManager.StartMode.Immediately);
+        PictureUIController.instance.Open(position + new Vector3(0, 1.6f, 0));
+        PictureUIController.instance.OnFadeOut();
+        PictureUIController.instance.SetTitleText(TextHelper.GetText("CONTEST_LEVEL_" + CurrentContestLevel.ToString()) + " " + TextHelper.GetText("CONTEST_" + CurrentContest));
+        PictureUIController.instance.SetMentText(ment);
+        PictureUIController.instance.badgeUI.SetActive(true);
+        PictureUIController.instance.badgeUI.SetBadge(CurrentContestResult - 1);
+        MoveNextUIController.instance.AddBtnListener(() =>
+        {
+            if (MoveNextUIController.instance.moveNextUI.activeSelf)
+            {
+                MoveNextUIController.instance.Close();
+                LoadMainScene();
+            }
+        });
+        MoveNextUIController.instance.Open();
+    }
+
     public void LoadMainScene()
     {
         StartCoroutine(RecordResultInMainScene());

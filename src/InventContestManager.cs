@@ -128,28 +128,6 @@ public class InventContestManager : MonoBehaviour
             .ToArray();
 
         contest.CurrentContestResult = System.Array.IndexOf(ordered, animalInstances[0]) + 1;
-
-        SoundManager.instance.PlayFx("fx_result");
-        SoundManager.instance.PlayMusic("BGM_result", SoundManager.StartMode.Immediately);
-        PictureUIController.instance.Open(animalInstances[0].transform.position + new Vector3(0, 1.6f, 0));
-        PictureUIController.instance.OnFadeOut();
-        PictureUIController.instance.SetTitleText(TextHelper.GetText("CONTEST_LEVEL_" + contest.CurrentContestLevel.ToString()) + " " + TextHelper.GetText("CONTEST_invent"));
-        PictureUIController.instance.badgeUI.SetActive(true);
-        PictureUIController.instance.badgeUI.SetBadge(contest.CurrentContestResult - 1);
-        MoveNextUIController.instance.AddBtnListener(MoveNextTouched);
-        MoveNextUIController.instance.Open();
-    }
-
-    /// <summary>
-    /// Only a tap while the prompt is shown counts, so the garden loads and records once.
-    /// </summary>
-    public void MoveNextTouched()
-    {
-        if (MoveNextUIController.instance.moveNextUI.activeSelf == false)
-        {
-            return;
-        }
-        MoveNextUIController.instance.Close();
-        ContestManager.instance.LoadMainScene();
+        contest.ShowResult(animalInstances[0].transform.position, string.Empty);
     }
 }

@@ -42,17 +42,7 @@ public class RankingContestManager : MonoBehaviour
             ment += (i + 1) + ". " + ranked[i].data.animalName + " " + Score(ranked[i]).ToString("0.#") + "\n";
         }
 
-        SoundManager.instance.PlayFx("fx_result");
-        SoundManager.instance.PlayMusic("BGM_result", SoundManager.StartMode.Immediately);
-        PictureUIController.instance.Open(best.transform.position + new Vector3(0, 1.6f, 0));
-        PictureUIController.instance.OnFadeOut();
-        PictureUIController.instance.SetTitleText(TextHelper.GetText("CONTEST_LEVEL_" + contest.CurrentContestLevel.ToString()) + " " + TextHelper.GetText("CONTEST_" + contestType));
-        PictureUIController.instance.SetMentText(ment.TrimEnd('\n'));
-        PictureUIController.instance.badgeUI.SetActive(true);
-        PictureUIController.instance.badgeUI.SetBadge(place - 1);
-
-        MoveNextUIController.instance.AddBtnListener(MoveNextTouched);
-        MoveNextUIController.instance.Open();
+        contest.ShowResult(best.transform.position, ment.TrimEnd('\n'));
     }
 
     float Score(AnimalStat stat)
@@ -63,18 +53,5 @@ public class RankingContestManager : MonoBehaviour
     static Vector3 Position(int slot)
     {
         return new Vector3(2f * slot - 3f, 0, 0);
-    }
-
-    /// <summary>
-    /// Only a tap while the prompt is shown counts, so the garden loads and records once.
-    /// </summary>
-    public void MoveNextTouched()
-    {
-        if (MoveNextUIController.instance.moveNextUI.activeSelf == false)
-        {
-            return;
-        }
-        MoveNextUIController.instance.Close();
-        ContestManager.instance.LoadMainScene();
     }
 }

@@ -66,7 +66,6 @@ namespace UnityEngine.UI
 
 		public ToggleGroup group
 		{
-			get { return m_Group; }
 			set
 			{
 				m_Group = value;
