@@ -83,7 +83,7 @@ public class AnimalStat : MonoBehaviour {
     {
         int duation = 0;
         duation += (int)((ScheduleManager.instance.currentYear - data.animalRecord.entered_year) * 12);
-        duation += (int)(ScheduleManager.instance.currentMonthIndex + 1 - data.animalRecord.entered_month);
+        duation += (int)(ScheduleManager.instance.currentMonthIndex + 1 - data.animalRecord.entered_month + 1);
         data.animalRecord.inGardenDuarion = duation;
         return duation;
     }
@@ -293,10 +293,10 @@ public class AnimalStat : MonoBehaviour {
 
         for (int i = 1; i <= level; i++)
         {
-            data.weight += calcScorePerLevel(GameDataManager.Instance.gameData.animalBaseStatTable[data.animalType].weight, level);
-            data.gagScore += calcScorePerLevel((float)mainStat, level);
-            data.loveScore += calcScorePerLevel((float)mainStat, level);
-            data.inventScore += calcScorePerLevel((float)mainStat, level);
+            data.weight += calcScorePerLevel(GameDataManager.Instance.gameData.animalBaseStatTable[data.animalType].weight, i);
+            data.gagScore += calcScorePerLevel((float)mainStat, i);
+            data.loveScore += calcScorePerLevel((float)mainStat, i);
+            data.inventScore += calcScorePerLevel((float)mainStat, i);
         }
 
         data.animalLevel = level;

@@ -33,7 +33,7 @@ public class GameDataManager : MonoBehaviour {
 
         // Reads the bundled table asset from Resources into the object made just above, so
         // gameData must exist before this read.
-        ES2Reader reader = ES2Reader.Create("Data/gamedata.bytes",settings);
+        using ES2Reader reader = ES2Reader.Create("Data/gamedata.bytes",settings);
         reader.Read<GameData> (gameData);
     }
 
@@ -98,7 +98,7 @@ public class GameDataManager : MonoBehaviour {
         Debug.Log("GameData Saved From Web");
     }
     public void LoadFromLocal () {
-        ES2Reader reader = ES2Reader.Create("gameData.gd");
+        using ES2Reader reader = ES2Reader.Create("gameData.gd");
         reader.Read<GameDataManager> (Instance);
     }
 

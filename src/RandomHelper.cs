@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class RandomHelper
@@ -47,8 +48,8 @@ public static class RandomHelper
                 randomPoint -= item.Value;
             }
         }
-        Debug.LogError("WeightedRandom. 여기까지 도달하지 않아야 정상 randomPoint:" + randomPoint + "    total:" + totalWeight + " key:" + ratio.Keys.GetEnumerator().Current);
-        return ratio.Keys.GetEnumerator().Current;
+        Debug.LogError("WeightedRandom. 여기까지 도달하지 않아야 정상 randomPoint:" + randomPoint + "    total:" + totalWeight + " key:" + ratio.Keys.First());
+        return ratio.Keys.First();
     }
 
     public static string WeightedRandom_CostumePartData(Dictionary<string, CostumePartData> costumeParts)
@@ -74,8 +75,8 @@ public static class RandomHelper
                 randomPoint -= item.Value.randomRatio;
             }
         }
-        Debug.LogError("WeightedRandom. 여기까지 도달하지 않아야 정상 randomPoint:" + randomPoint + "    total:" + totalWeight + " key:" + costumeParts.Keys.GetEnumerator().Current);
-        return costumeParts.Keys.GetEnumerator().Current;
+        Debug.LogError("WeightedRandom. 여기까지 도달하지 않아야 정상 randomPoint:" + randomPoint + "    total:" + totalWeight + " key:" + costumeParts.Keys.First());
+        return costumeParts.Keys.First();
     }
 
     public static Dictionary<AnimalType, ScInt> GetRandomCardResult(RandomRewardData randomRewardData)

@@ -263,7 +263,7 @@ public static class SaveLoadManager
     /// </summary>
     public static bool Load_easySaveFormat(string filename)
     {
-        ES2Reader reader = ES2Reader.Create(filename);
+        using ES2Reader reader = ES2Reader.Create(filename);
 
         // A file without the gold tag is not treated as a save, and false sends the caller on to
         // the next candidate.

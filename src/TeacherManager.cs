@@ -143,7 +143,6 @@ public class TeacherManager : MonoBehaviour {
                                         animalStat.EatMealByTeacher(selectedMeal);
 
                                         animalStat.data.lastMealTime = nextMealTime;
-                                        // Only first-round meals are counted here.
                                         totalConsumedMeal++;
                                     }
                                     else {
@@ -168,6 +167,7 @@ public class TeacherManager : MonoBehaviour {
                                     animalStat.EatMealByTeacher(selectedMeal);
 
                                     animalStat.data.lastMealTime = nextMealTime;
+                                    totalConsumedMeal++;
                                 }
                                 else {
                                     bMealComplete = false;

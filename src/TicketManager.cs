@@ -509,12 +509,12 @@ public class TicketData
             if (GetRemainRegenTime() <= 0)
             {
                 // Regenerates only if the missed regen time fell today, or on the previous day
-                // while the hour is 6 or earlier. Only the day of the month is compared.
-                if (nextTicketRegenTime.Day == System.DateTime.Now.Day)
+                // while the hour is 6 or earlier.
+                if (nextTicketRegenTime.Date == System.DateTime.Now.Date)
                 {
                     RegenTicket();
                 }
-                else if (nextTicketRegenTime.Day + 1 == System.DateTime.Now.Day) // 날짜만 다르다,,,
+                else if (nextTicketRegenTime.Date.AddDays(1) == System.DateTime.Now.Date) // 날짜만 다르다,,,
                 {
                     if (System.DateTime.Now.Hour <= 6)
                     {

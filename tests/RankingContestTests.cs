@@ -9,9 +9,9 @@ using Xunit;
 public class RankingContestTests
 {
     [Theory]
-    [InlineData(ContestType.weight, 2)]
-    [InlineData(ContestType.gag, 1)]
-    public void TheContestRanksTheChosenAnimalsAndTheRivalsAndRecordsThePlaceInTheGarden(ContestType type, int picked)
+    [InlineData(ContestType.weight, 2, 3.51f)]
+    [InlineData(ContestType.gag, 1, 23.4f)]
+    public void TheContestRanksTheChosenAnimalsAndTheRivalsAndRecordsThePlaceInTheGarden(ContestType type, int picked, float firstRivalScore)
     {
         RuleTests.StartNewGame();
         if (picked == 2)
@@ -30,6 +30,8 @@ public class RankingContestTests
         Assert.Equal(type + "Contest", SceneManager.GetActiveScene().name);
         AnimalStat[] contestants = Object.FindObjectsOfType<AnimalStat>();
         Assert.Equal(picked + 2, contestants.Length);
+        // The first rival (level 5) has base + base × (0.03 + 0.032 + ... + 0.038), each level at its own rate.
+        Assert.Equal(firstRivalScore, Score(type, contestants.Single(stat => !datas.Contains(stat.data) && stat.data.animalLevel == 5)), 3);
         float best = contestants.Where(stat => datas.Contains(stat.data)).Max(stat => Score(type, stat));
         int place = 1 + contestants.Count(stat => !datas.Contains(stat.data) && Score(type, stat) > best);
         Assert.Equal(place, ContestManager.instance.CurrentContestResult);

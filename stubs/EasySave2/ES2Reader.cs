@@ -5,7 +5,7 @@ using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-public class ES2Reader
+public class ES2Reader : System.IDisposable
 {
 	private string file;
 	private JObject root;
@@ -42,6 +42,11 @@ public class ES2Reader
 	public Dictionary<K, V> ReadDictionary<K, V>(string tag) { return Read<Dictionary<K, V>>(tag); }
 
 	public T[,] Read2DArray<T>(string tag) { return Read<T[,]>(tag); }
+
+	public void Dispose()
+	{
+		root = null;
+	}
 
 	public bool TagExists(string tag)
 	{
