@@ -51,6 +51,14 @@ public class AnimalBookThumnailSlot : MonoBehaviour
         {
             lockImage.SetActive(false);
         }
+        if (lockBG != null)
+        {
+            lockBG.SetActive(false);
+        }
+        foreach (var gray in grayImageUIarray)
+        {
+            gray.setNormal();
+        }
         Sprite sprite = AnimalThumnailSpriteList.get(animalType.ToString());
 
         //초대권 갯수 읽어오기
@@ -76,6 +84,10 @@ public class AnimalBookThumnailSlot : MonoBehaviour
                 else
                 {
                     counterSliderUI.setSliderCount((int)ResourceManager.instance.animalCardInven[animalType],(int)GameDataManager.Instance.gameData.animalBaseStatTable[animalType].cardNum);
+                    if (specialCardImage != null)
+                    {
+                        specialCardImage.SetActive(false);
+                    }
                 }
 
 
@@ -122,7 +134,7 @@ public class AnimalBookThumnailSlot : MonoBehaviour
         btn.enabled = false;
     }
     /// <summary>
-    /// Greys the images and shows the lock overlays. This method only turns them on.
+    /// Greys the images and shows the lock overlays; SetSlot turns them off again.
     /// </summary>
     public void SetLock()
     {

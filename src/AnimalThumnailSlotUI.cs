@@ -49,6 +49,10 @@ public class AnimalThumnailSlotUI : MonoBehaviour
             emptySlot.SetActive(false);
 
         }
+        if (buySlot != null)
+        {
+            buySlot.SetActive(false);
+        }
        
 
 
@@ -113,6 +117,7 @@ public class AnimalThumnailSlotUI : MonoBehaviour
         emptySlot.SetActive(true);
         mainSlot.SetActive(false);
         lockSlot.SetActive(true);
+        buySlot.SetActive(false);
 
         lockBtn.onClick.RemoveAllListeners();
         lockBtn.onClick.AddListener(() => { OnlockBtnClicked(slotNum); });
@@ -131,6 +136,7 @@ public class AnimalThumnailSlotUI : MonoBehaviour
         emptySlot.SetActive(true);
         mainSlot.SetActive(false);
         lockSlot.SetActive(false);
+        buySlot.SetActive(false);
     }
 
     /// <summary>

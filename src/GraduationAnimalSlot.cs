@@ -104,9 +104,10 @@ public class GraduationAnimalSlot : MonoBehaviour
 
 	public void Start()
 	{
-		// Expects SetSlot to have placed a model with an AnimalFXrender before Start runs.
+		// The model SetSlot placed, when its prefab was found.
 		AnimalFXrender animalFXRenderer = animalThumnailTrans.GetComponentInChildren<AnimalFXrender>();
-		animalFXRenderer.faceRenderer.PauseParticleEffect(true);
+		if (animalFXRenderer != null)
+			animalFXRenderer.faceRenderer.PauseParticleEffect(true);
 	}
 
 	public void OpenGraduationInfo()

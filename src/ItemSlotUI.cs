@@ -80,6 +80,8 @@ public class ItemSlotUI : MonoBehaviour
                 if (remainNum > 0)
                 {
                     priceUI.SetActive(false);
+                    itemImage.GetComponent<GrayImageUI>().setNormal();
+                    dragableItemImage.enabled = true;
                 }
                 else
                 {
@@ -110,6 +112,8 @@ public class ItemSlotUI : MonoBehaviour
             if (remainNum > 0)
             {
                 priceUI.SetActive(false);
+                itemImage.GetComponent<GrayImageUI>().setNormal();
+                dragableItemImage.enabled = true;
             }
             else
             {
@@ -136,6 +140,8 @@ public class ItemSlotUI : MonoBehaviour
             if (remainNum > 0)
             {
                 priceUI.SetActive(false);
+                itemImage.GetComponent<GrayImageUI>().setNormal();
+                dragableItemImage.enabled = true;
             }
             else
             {
@@ -153,6 +159,8 @@ public class ItemSlotUI : MonoBehaviour
             if (remainNum > 0)
             {
                 priceUI.SetActive(false);
+                itemImage.GetComponent<GrayImageUI>().setNormal();
+                dragableItemImage.enabled = true;
             }
             else
             {
@@ -173,6 +181,8 @@ public class ItemSlotUI : MonoBehaviour
             if (remainNum > 0)
             {
                 priceUI.SetActive(false);
+                itemImage.GetComponent<GrayImageUI>().setNormal();
+                dragableItemImage.enabled = true;
             }
             else
             {

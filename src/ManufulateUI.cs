@@ -89,8 +89,8 @@ public class ManufulateUI : MonoBehaviour
         Vector2 convertCoordinates = new Vector2((realCoordinates.x - scaler.referenceResolution.x/2) / mainCam.rect.width + scaler.referenceResolution.x/2,
                                          (realCoordinates.y - scaler.referenceResolution.y/2) / mainCam.rect.height + scaler.referenceResolution.y/2);
 
-        // Starting angle from the rotate handle to the element centre, in degrees. DragRotate adds
-        // it to every pointer angle measured the same way.
+        // Starting angle from the rotate handle to the element centre, in degrees. DragRotate
+        // subtracts it from every pointer angle measured the same way.
         defaultAngle = Mathf.Atan2((this.targetRectTrasfrom.anchoredPosition.y) - convertCoordinates.y, 
             (this.targetRectTrasfrom.anchoredPosition.x) - convertCoordinates.x) * 180 / Mathf.PI;
         
@@ -146,7 +146,7 @@ public class ManufulateUI : MonoBehaviour
             (this.targetRectTrasfrom.anchoredPosition.x) - convertCoordinates.x) * 180 / Mathf.PI;
 
 
-        this.targetRectTrasfrom.rotation = Quaternion.Euler(0f, 0f, angle + defaultAngle);
+        this.targetRectTrasfrom.rotation = Quaternion.Euler(0f, 0f, angle - defaultAngle);
         fadeUI.WaitAndFadeOut(2);
     }
 

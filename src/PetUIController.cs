@@ -150,6 +150,11 @@ public class PetUIController : MonoBehaviour
                     }
                     else
                     {
+                        // A pet that can't be stroked now still ends the touch of the one before.
+                        if (lastTouchedPetObject != currentTouchedPetObject)
+                        {
+                            lastTouchedPetObject.OnTouchExit();
+                        }
                         currentTouchedPetObject.RenderPetProgress();
 
                         Debug.Log("lastTouchedPetObject == currentTouchedPetObject");

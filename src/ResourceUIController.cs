@@ -101,9 +101,13 @@ public class ResourceUIController : MonoBehaviour {
     private void EditNameConfirm()
     {
         
-        // Both rename routes end here, and this is the only place gems are spent.
-        ResourceManager.instance.SpendGem(EDITNAME_GEM_COST);
-        Debug.Log("Gem_spend:EditGardenName " + EDITNAME_GEM_COST);
+        // Both rename routes end here, and this is the only place gems are spent: only on the paid
+        // route after the whole tutorial.
+        if (TutorialManager.instance.finished_wholeTutorial)
+        {
+            ResourceManager.instance.SpendGem(EDITNAME_GEM_COST);
+            Debug.Log("Gem_spend:EditGardenName " + EDITNAME_GEM_COST);
+        }
         ResourceManager.instance.gardenName = msgPopupUIController.instance.inputField.text;
         gardenNameText.text = ResourceManager.instance.gardenName;
 

@@ -20,11 +20,12 @@ public class SeasonSticker : MonoBehaviour {
     }
 
     /// <summary>
-    /// Subscribed only while enabled. A month change during that time is not shown until the next
-    /// event or Start.
+    /// Subscribed only while enabled, so enabling again shows a month that changed meanwhile.
     /// </summary>
     void OnEnable() {
         ScheduleManager.monthChanged += UpdateUI;
+        if (ScheduleManager.instance != null)
+            UpdateUI(ScheduleManager.instance.currentMonthIndex);
     }
 
     void OnDisable() {

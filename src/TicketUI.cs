@@ -59,6 +59,7 @@ public class TicketUI : MonoBehaviour {
     }
 
     public void Set_scheduleTicket(string ticketName, UnityAction ButtonAction) {
+        schedulAdsLink = false;
         ticket = TicketManager.instance.scheduleTicketData[ticketName];
         buttonAction = ButtonAction;
         // Clearing first keeps exactly one ButtonClicked handler when the same UI is set up again.
@@ -68,6 +69,7 @@ public class TicketUI : MonoBehaviour {
     }
 
     public void Set_AdsTicket(string ticketName, UnityAction ButtonAction) {
+        schedulAdsLink = false;
         ticket = TicketManager.instance.adsTicketData[ticketName];
         buttonAction = ButtonAction;
         btn.onClick.RemoveAllListeners();

@@ -19,6 +19,7 @@ public class TouchInputManager : MonoBehaviour
 				// Record initial touch position.
 				case TouchPhase.Began:
 					startPos = touch.position;
+					direction = Vector2.zero;
 					directionChosen = false;
 					break;
 

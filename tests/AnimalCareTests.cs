@@ -138,6 +138,16 @@ public class AnimalCareTests
 
         Assert.Equal(0, ResourceManager.instance.GetETC_ItemNum(ResourceManager.etc_item_type.activitiesCandy));
         Assert.Equal(1, (int)ResourceManager.instance.SnackInventory["strawberry_cookie"]);
+        ItemSlotUI candySlot = UnityEngine.Object.FindObjectsOfType<ItemSlotUI>()[1];
+        Assert.False(candySlot.dragableItemImage.enabled);
+
+        // Candy comes in again: the next item given refreshes its slot back to normal.
+        ResourceManager.instance.AddETC_Item(ResourceManager.etc_item_type.activitiesCandy, 1);
+        Tap("DragDrapItem#0.OnPointerDown 0,0");
+        Tap("AnimalController.OnTouch");
+        Assert.Equal(0, (int)ResourceManager.instance.SnackInventory["strawberry_cookie"]);
+        Assert.True(candySlot.dragableItemImage.enabled);
+        Assert.Equal(Color.white, candySlot.itemImage.color);
     }
 
     [Fact]

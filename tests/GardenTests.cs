@@ -135,7 +135,10 @@ public class GardenTests
     public void TheGardenInfoSellsTheNextSlotOnlyToWhoCanPayAndShowsTheLockOfTheOthers()
     {
         StartGarden();
+        ResourceManager.instance.accountLevel = 10;
         Tap("CageInfoPopupUIController.Open", "wait 0.1");
+        // Of the animal slots (the fox, empty ones, the next to buy, locked ones) only one sells.
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<AnimalThumnailSlotUI>(), slot => slot.buySlot.activeSelf);
         EnvObjectSlot buySlot = UnityEngine.Object.FindObjectsOfType<EnvObjectSlot>().Single(slot => slot.buySlot.activeSelf && slot.priceText.text == "500");
         buySlot.buyBtn.onClick.Invoke();
         Assert.Equal("Not enough gold.", ProgressionTests.Message());

@@ -62,7 +62,10 @@ public class ProgressionTests
         Claim(4);
         Restart();
         Assert.Equal(MainQuestPhase.ready, MainQuestManager.Instance.questPhase);
+        // Naming the garden in the tutorial is free.
+        ResourceManager.instance.AddGem(10);
         Tap("MainQuestSlotUI.OnClick", "ResourceUIController.EditGardenName", "msgPopupUIController.inputField.set_text Sunny", "msgPopupUIController.OnClickYes");
+        Assert.Equal(10, (int)ResourceManager.instance.gem);
         Claim(5);
         Tap("MainQuestSlotUI.OnClick", "AnimalController.OnTouch", "AnimalInfoUIController.OnClick_EditName",
             "msgPopupUIController.inputField.set_text Momo", "msgPopupUIController.OnClickYes", "AnimalInfoUIController.Close");

@@ -168,12 +168,18 @@ public class ShopTests
         Action count = () => shared++;
         PlatformScreenshot.screenShotEvent += count;
         ResourceManager.instance.addMoney(500);
+        // The sticker's rotate handle sits off its centre.
+        ScreenShotUIController.instance.decoSlotPrefab.GetComponentInChildren<ManufulateUI>().DragRotateReceiver.transform.localPosition = new Vector3(100, 50, 0);
         Tap("ScreenShotUIController.Open", "wait 0.1", "ScreenShotItemSlotUI#0.buyBtn.onClick.Invoke",
             "ScreenShotItemSlotUI#1.buyBtn.onClick.Invoke", "msgPopupUIController.OnClickYes", "ScreenShotItemSlotUI#1.buyBtn.onClick.Invoke", "wait 0.1");
         Assert.Equal("frame_flower", ScreenShotUIController.instance.frameImage.sprite.name);
         Assert.Equal(0L, (long)ResourceManager.instance.gold);
         ScreenShotDecoSlot sticker = UnityEngine.Object.FindObjectsOfType<ScreenShotDecoSlot>().Single();
 
+        // Dragging the rotate handle where it stands leaves the sticker unturned.
+        Vector3 handle = sticker.GetComponentInChildren<ManufulateUI>().DragRotateReceiver.transform.position;
+        Tap("ManufulateUI.DragRotateReceiver.OnDrag " + handle.x + "," + handle.y);
+        Assert.Equal(0f, sticker.transform.rotation.eulerAngles.z, 1);
         Tap("ManufulateUI.DragMoveReceiver.OnDrag 360,640", "ManufulateUI.slider.set_value 1");
         Assert.NotEqual(Vector2.zero, ((RectTransform)sticker.transform).anchoredPosition);
         Assert.Equal(5f, sticker.transform.localScale.x, 3);
