@@ -27,6 +27,8 @@ public class Bitbox : MonoBehaviour
         offset = offsetTime;
         musicLength = SoundManager.instance.GetMusicPlayLength(musingStr);
         SoundManager.instance.PlayMusic(musingStr, SoundManager.StartMode.Immediately);
+        if (checkBitIEnumerator != null)
+            StopCoroutine(checkBitIEnumerator);
         checkBitIEnumerator = CheckBit();
         StartCoroutine(checkBitIEnumerator);
     }

@@ -431,6 +431,10 @@ public class DanceTimeManager : MonoBehaviour {
 			return;
 		}
 		if(danceTimeState == danceState.ready) {
+			// Still ready through the 5.1 s lead-in; the touch UI tells a show already under way.
+			if(danceTimeTouchUI.activeSelf) {
+				return;
+			}
 		
 			if(dancetimeStartEvent != null) {
 				dancetimeStartEvent();
@@ -560,13 +564,17 @@ public class DanceTimeManager : MonoBehaviour {
 	}
 	
 	private void MakeEventTransform() {
-		eventPositions = new Transform[flyColum,flyRaw];
+		if(eventPositions == null) {
+			eventPositions = new Transform[flyColum,flyRaw];
+		}
 		Vector3 TopPoint = CageManager.instance.GetCurrentCage().transform.position + leftTop.position;
 		Vector3 BottomPoint = CageManager.instance.GetCurrentCage().transform.position + rightBottom.position;
 		
 		for(int i = 0 ; i < flyColum; i ++) {
 			for(int j = 0 ; j < flyRaw; j++) {
-				eventPositions[i,j] = new GameObject().transform;
+				if(eventPositions[i,j] == null) {
+					eventPositions[i,j] = new GameObject().transform;
+				}
 				// Columns spread evenly along X from leftTop to rightBottom (i/9); rows sit along
 				// Y and Z at 0, 0.5 and 1.
 				eventPositions[i,j].position = new Vector3(Mathf.Lerp(TopPoint.x , BottomPoint.x, (float)i/(float)(flyColum - 1)), 

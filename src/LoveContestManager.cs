@@ -411,6 +411,7 @@ public class LoveContestManager : MonoBehaviour
         TutorialTextUIcontroller.instance.Close();
 
         SoundManager.instance.PlayFx("fx_gallery",0.3f); //start sound
+        galleryAnimator.enabled = true;
         galleryAnimator.Play("gallery_cheer"); //start animation
 
         ContestUIController.instance.OpenCounDownUI();

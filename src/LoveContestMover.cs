@@ -29,7 +29,7 @@ public class LoveContestMover : MonoBehaviour
     /// </summary>
     AnswerResult currentAnswerResult;
 
-    //for test
+    //distance moved toward the goal so far
     float test_MovedDistance;
 
     /// <summary>
@@ -266,7 +266,7 @@ public class LoveContestMover : MonoBehaviour
             // animal ends on the goal.
             if (point_current >= point_goal)
             {
-                distanceMove = distance_actual - transform.localPosition.x;
+                distanceMove = distance_actual - test_MovedDistance;
             }
             else
             {

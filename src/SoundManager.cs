@@ -230,6 +230,8 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void StopMusic(float fadeTime)
     {
+        if (VolumeFadeCoroutine != null)
+            StopCoroutine(VolumeFadeCoroutine);
         VolumeFadeCoroutine = VolumeFade(musicSource, 0.0f, fadeTime);
         StartCoroutine(VolumeFadeCoroutine);
     }   
@@ -528,6 +530,7 @@ public class SoundManager : MonoBehaviour
         if (!singleSound.isPlaying && singleSound.enabled)
         {
             singleSound.clip = clip;
+            singleSound.volume = volume;
             singleSound.Play();
         }
     }

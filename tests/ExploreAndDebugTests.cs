@@ -41,13 +41,21 @@ public class ExploreAndDebugTests
     public void DanceTimeRunsWithTapsAndEnds()
     {
         RuleTests.StartNewGame();
-        Tap("DanceTimeManager.SetMaxPoint", "DanceTimeManager.StartDanceTime", "wait 5.5");
+        // A second start tap in the lead-in starts no second show.
+        Tap("DanceTimeManager.SetMaxPoint", "DanceTimeManager.StartDanceTime", "wait 1", "DanceTimeManager.StartDanceTime", "wait 4.5");
         Assert.Equal(DanceTimeManager.danceState.danceTime, DanceTimeManager.instance.GetCurrentDanceState());
+        Assert.Equal(30, Object.FindObjectsOfType<FireFlyController>().Length);
         Tap("DanceTimeManager.Touched", "DanceTimeManager.Touched");
         Assert.True(DanceTimeManager.instance.bonusPoint > 0);
 
         Tap("wait 20");
         Assert.Equal(DanceTimeManager.danceState.gatherPoint, DanceTimeManager.instance.GetCurrentDanceState());
+
+        // A song started again keeps one beat clock; a stop in a track change's fade stays stopped.
+        Tap("Bitbox.StartMusicAndBit Funk_It 4.08 1.02", "wait 1", "Bitbox.StartMusicAndBit Funk_It 4.08 1.02", "wait 1");
+        Assert.InRange(DanceTimeManager.instance.GetComponent<Bitbox>().GetCurrentPlayTime(), 0.9f, 1.1f);
+        Tap("Bitbox.EndMusicAndBit", "MusicBoxManager.PlayBGM", "SoundManager.StopMusic 0.5", "wait 2");
+        Assert.Equal(0f, SoundManager.instance.musicSource.volume);
         Assert.Empty(Host.Errors);
     }
 
