@@ -101,8 +101,8 @@ public class ResourceUIController : MonoBehaviour {
     private void EditNameConfirm()
     {
         
-        // Both rename routes end here, and this is the only place gems are spent: only on the paid
-        // route after the whole tutorial.
+        // Both rename routes end here; gems are spent only on the paid route, after the whole
+        // tutorial.
         if (TutorialManager.instance.finished_wholeTutorial)
         {
             ResourceManager.instance.SpendGem(EDITNAME_GEM_COST);
